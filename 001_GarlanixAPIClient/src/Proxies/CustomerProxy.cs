@@ -1,0 +1,39 @@
+using System.Threading.Tasks;
+using Garlanix.API.Client.Configuration;
+using Garlanix.API.Client.Security;
+using Garlanix.API.Contracts.Data;
+using Garlanix.API.Contracts.Services;
+using Garlanix.API.Contracts.Transfer;
+
+namespace Garlanix.API.Client.Proxies
+{
+    public class CustomerProxy : ProxyBase, ICustomerService
+    {
+        public CustomerProxy(FederationProviderBase federationProvider)
+            : base(federationProvider)
+        {
+        }
+
+        public Task<Response<CustomerDetails>> GetDetails()
+        {
+            return Call<Response<CustomerDetails>>(Routes.Customer);
+        }
+
+        public Task Logout()
+        {
+            return Call(Routes.CustomerLogout);
+        }
+
+        public Task<Response> ChangePassword(string newPassword)
+        {
+            var request = new Request<string>(newPassword);
+            return Call<Response>(Routes.ChangePassword, request);
+        }
+
+        public Task<Response> ChangePersonalDetails(Person personalDetails)
+        {
+            var request = new Request<Person>(personalDetails);
+            return Call<Response>(Routes.ChangePersonalDetails, request);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using System.Threading.Tasks;
+using Garlanix.API.Client.Configuration;
+using Garlanix.API.Client.Security;
+using Garlanix.API.Extended.Contracts;
+
+namespace Garlanix.API.Client.Proxies
+{
+    public class OAuthProxy : ProxyBase, IOAuthProxy
+    {
+        #region Properties
+        OAuthHeaders headers = new OAuthHeaders();
+        #endregion
+
+        public OAuthProxy(FederationProviderBase federationProvider)
+            : base(federationProvider)
+        {
+        }
+
+        public Task<AuthToken> GetToken()
+        {
+            OAuthParameters parameters = new OAuthParameters();
+            // Token requests use the Basic client header, while later calls use the token's own
+            // type and value.
+            Task<AuthToken> authToken = CallAuthApi<AuthToken>(Routes.GetOAuthToken, ApiSettings.BaseOAuthTokenUrl, parameters, null, headers.GetTokenHeaders());
+            // Reading Result blocks until the token call completes and throws if it failed; the
+            // headers then hold the new token for later calls.
+            headers.SetPostTokenHeaders(authToken.Result);
+            return authToken;
+        }
+
+        public Task<MembershipNumber> GetMembershipNumber(AuthToken token, string cardNo, string dateOfBirth)
+        {
+            // Headers are shared per instance, so parallel calls with different tokens can
+            // overwrite each other's Authorization value.
+            headers.SetPostTokenHeaders(token);
+            return CallAuthApi<MembershipNumber>(Routes.GetMembershipNumber(cardNo,dateOfBirth), ApiSettings.BaseResAddress, null, null, headers.GetPostTokenHeaders());
+        }
+
+        public Task<PlaypointBalance> GetPlaypointBalance(AuthToken token, string membershipNumber)
+        {
+            headers.SetPostTokenHeaders(token);
+            return CallAuthApi<PlaypointBalance>(Routes.GetPlaypointBalance(membershipNumber), ApiSettings.BaseResAddress, null, null, headers.GetPostTokenHeaders());
+        }
+    }
+}

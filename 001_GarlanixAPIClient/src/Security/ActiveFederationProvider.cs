@@ -1,0 +1,117 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Reflection;
+using System.Threading.Tasks;
+using Garlanix.API.Client.Configuration;
+using Garlanix.API.Client.Support;
+
+namespace Garlanix.API.Client.Security
+{
+    public partial class ActiveFederationProvider : FederationProviderBase, IActiveFederationProvider
+    {
+        private readonly string _acsEndpoint;
+        private readonly string _acsNamespace;
+        private readonly string _activeFederationAddress;
+        private readonly string _scope;
+
+        public ActiveFederationProvider()
+        {
+            _activeFederationAddress = ApiSettings.ActiveFederationAddress;
+            _acsNamespace = ApiSettings.AcsNamespace;
+            _acsEndpoint = _acsNamespace + "v2/OAuth2-13";
+            _scope = ApiSettings.Scope;
+
+            // Load the SAML request template.
+            var assembly = this.GetType().GetTypeInfo().Assembly;
+            string samlSignInRequestResource = string.Format("{0}.Resources.ActiveFederationTokenRequest.xml", assembly.GetName().Name);
+            Stream stream = assembly.GetManifestResourceStream(samlSignInRequestResource);
+            if (stream != null)
+            {
+                using (var reader = new StreamReader(stream))
+                {
+                    this.SamlSignInRequestFormat = reader.ReadToEnd().Replace("\n", string.Empty).Replace("\r", string.Empty).Replace("\t", string.Empty);
+                }
+            }
+        }
+
+        private string SamlSignInRequestFormat { get; set; }
+        
+        public override event EventHandler LoggedIn;
+
+        public Task<Token> GetToken(string userName, string password, bool encrypted)
+        {
+            var tokenSaml = this.GetSamlToken(userName, password, encrypted).Result;
+            var loginTask = this.GetAccessToken(tokenSaml);
+            return loginTask;
+        }
+
+        public void Login(string userName, string password)
+        {
+            try
+            {
+                var getTokenTask = GetToken(userName, password, ApiSettings.UseEncryptedToken);
+                getTokenTask.Wait();
+                Token = getTokenTask.Result;
+
+                if (LoggedIn != null)
+                {
+                    LoggedIn(this, new EventArgs());
+                }
+            }
+            catch (AggregateException exAgg)
+            {
+                var webEx = exAgg.InnerExceptions.OfType<WebException>().FirstOrDefault();
+                if (webEx == null)
+                {
+                    throw;
+                }
+
+                throw webEx;
+            }
+        }
+
+        private string GetAccessTokenRequest(string xmlSamlToken)
+        {          
+            var requestData = string.Format(CultureInfo.InvariantCulture,
+                "grant_type={0}&assertion={1}&scope={2}",
+                Uri.EscapeDataString("urn:oasis:names:tc:SAML:2.0:assertion"),
+                Uri.EscapeDataString(xmlSamlToken),
+                Uri.EscapeDataString(_scope));
+            return requestData;
+        }
+
+        private string GetAccessTokenSegment(string accessToken, string segment)
+        {
+            var segmentFullName = string.Format("\"{0}\"", segment);
+            var selectedSegment = accessToken.Substring(accessToken.IndexOf(segmentFullName, StringComparison.Ordinal) + segmentFullName.Length);
+            selectedSegment = selectedSegment.Substring(selectedSegment.IndexOf("\"", StringComparison.Ordinal) + 1);
+            selectedSegment = selectedSegment.Substring(0, selectedSegment.IndexOf("\"", StringComparison.Ordinal));
+            return selectedSegment;
+        }
+
+        private string GetSamlTokenRequest(string userName, string password)
+        {
+            if (SamlSignInRequestFormat == null)
+            {
+                throw new Exception(string.Format("SamlSignInRequestFormat is null."));
+            }
+
+            // Load the SAML request and insert the user values.
+            string samlSignInRequest = string.Format(
+                CultureInfo.InvariantCulture,
+                this.SamlSignInRequestFormat,
+                Guid.NewGuid().ToString(),
+                _activeFederationAddress,
+                DateTime.UtcNow.ToString(@"yyyy'-'MM'-'ddTHH':'mm':'ss'.'fff'Z'"),
+                DateTime.UtcNow.AddMinutes(15).ToString(@"yyyy'-'MM'-'ddTHH':'mm':'ss'.'fff'Z'"),
+                userName,
+                password,
+                _acsNamespace);
+           
+            return samlSignInRequest;
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using System.Runtime.Serialization;
+
+namespace Rank.API.Contracts.Data
+{
+    /// <summary>
+    /// Members are marked EnumMember so they are included in data-contract serialization.
+    /// </summary>
+    [DataContract]
+    public enum ImageResolutions
+    {
+        [EnumMember]
+        High,
+
+        [EnumMember]
+        Low
+    }
+}

@@ -1,0 +1,22 @@
+namespace Rank.API.Contracts.Transfer
+{
+    public class Request<T> : Request
+    {
+        private T _result;
+
+        public Request(T result)
+        {
+            // This goes through the Data setter, and a null argument is stored as is.
+            Data = result;
+        }
+
+        /// <summary>
+        ///     Payment Request data
+        /// </summary>
+        public T Data
+        {
+            get => _result;
+            set => _result = value;
+        }
+    }
+}

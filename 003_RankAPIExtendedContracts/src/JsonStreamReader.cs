@@ -1,0 +1,13 @@
+namespace Rank.API.Extended.Contracts
+{
+    /// <summary>
+    /// Holds no state or behaviour.
+    /// </summary>
+    public class JsonStreamReader
+    {
+        public JsonStreamReader()
+        {
+
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+
+namespace Rank.Gardevex.Application.Core.Caching.Policies
+{
+    public class CombinedCachePolicy : CachePolicyBase
+    {
+        public CombinedCachePolicy(DateTime? dateTime, TimeSpan? duration)
+        {
+            DateTime = dateTime;
+            Duration = duration;
+        }
+
+        public TimeSpan? Duration { get; private set; }
+        public DateTime? DateTime { get; set; }
+
+        /// <summary>
+        /// Returns true when expired: no limits set, the stamp predates DateTime, or the duration
+        /// has elapsed since it.
+        /// </summary>
+        public override bool IsExpired(long timeStamp)
+        {
+            // With neither limit set, every entry counts as expired.
+            if(!Duration.HasValue && !DateTime.HasValue)
+                return true;
+
+            var dateTimeValid = false;
+            if(DateTime.HasValue)
+                dateTimeValid = DateTime.HasValue && new System.DateTime(timeStamp) < DateTime;
+
+            var durationValid = false;
+            if(Duration.HasValue)
+                durationValid = timeStamp + Duration.Value.Ticks <= System.DateTime.Now.Ticks;
+
+            return dateTimeValid || durationValid;
+        }
+    }
+}

@@ -1,0 +1,6 @@
+namespace Rank.Gardevex.Application.Core.Pages.Info.Model
+{
+    public class LongTextItem : Model.TextItem
+    {
+    }
+}

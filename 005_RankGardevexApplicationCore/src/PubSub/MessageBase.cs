@@ -1,0 +1,9 @@
+namespace Rank.Gardevex.Application.Core.PubSub
+{
+    /// <summary>
+    /// Common base for every pub-sub message type.
+    /// </summary>
+    public abstract class MessageBase
+    {
+    }
+}
