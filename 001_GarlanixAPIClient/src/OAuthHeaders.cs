@@ -1,9 +1,9 @@
 using System;
 using System.Text;
 using System.Net;
-using Garlanix.API.Extended.Contracts;
+using Rank.API.Extended.Contracts;
 
-namespace Garlanix.API.Client
+namespace Rank.API.Client
 {
     public class OAuthHeaders
     {

@@ -1,4 +1,4 @@
-namespace Garlanix.API.Client
+namespace Rank.API.Client
 {
     public class TournamentsParameters : Parameters
     {

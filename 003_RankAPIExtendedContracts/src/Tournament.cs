@@ -343,8 +343,8 @@ namespace Rank.API.Extended.Contracts
         }
 
         /// <summary>
-        /// Returns an empty string when there is no summary; the cut point is searched for in
-        /// gameNameDisplay.
+        /// Returns an empty string when there is no summary; the cut point is searched for in the
+        /// summary itself.
         /// </summary>
         [JsonIgnore]
         public string GetTournamentDetailSummary
@@ -355,7 +355,7 @@ namespace Rank.API.Extended.Contracts
 
                 char splitter = '£';
 
-                int split = gameNameDisplay.LastIndexOf(splitter);
+                int split = gameSummaryDisplay.LastIndexOf(splitter);
 
                 if (split >= 0)
                 {

@@ -1,6 +1,6 @@
 using System;
 
-namespace Garlanix.API.Client.Configuration
+namespace Rank.API.Client.Configuration
 {
     public static class ApiSettings
     {

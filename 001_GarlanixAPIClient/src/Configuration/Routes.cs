@@ -1,6 +1,6 @@
-using Garlanix.API.Contracts.Data;
+using Rank.API.Contracts.Data;
 
-namespace Garlanix.API.Client.Configuration
+namespace Rank.API.Client.Configuration
 {
     public class Route
     {

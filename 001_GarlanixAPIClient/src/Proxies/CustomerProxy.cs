@@ -1,11 +1,11 @@
 using System.Threading.Tasks;
-using Garlanix.API.Client.Configuration;
-using Garlanix.API.Client.Security;
-using Garlanix.API.Contracts.Data;
-using Garlanix.API.Contracts.Services;
-using Garlanix.API.Contracts.Transfer;
+using Rank.API.Client.Configuration;
+using Rank.API.Client.Security;
+using Rank.API.Contracts.Data;
+using Rank.API.Contracts.Services;
+using Rank.API.Contracts.Transfer;
 
-namespace Garlanix.API.Client.Proxies
+namespace Rank.API.Client.Proxies
 {
     public class CustomerProxy : ProxyBase, ICustomerService
     {

@@ -1,9 +1,9 @@
 using System.Threading.Tasks;
-using Garlanix.API.Client.Configuration;
-using Garlanix.API.Client.Security;
-using Garlanix.API.Extended.Contracts;
+using Rank.API.Client.Configuration;
+using Rank.API.Client.Security;
+using Rank.API.Extended.Contracts;
 
-namespace Garlanix.API.Client.Proxies
+namespace Rank.API.Client.Proxies
 {
     public class OAuthProxy : ProxyBase, IOAuthProxy
     {

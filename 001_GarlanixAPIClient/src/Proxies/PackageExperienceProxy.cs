@@ -1,14 +1,14 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Garlanix.API.Client.Configuration;
-using Garlanix.API.Client.Security;
+using Rank.API.Client.Configuration;
+using Rank.API.Client.Security;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using Garlanix.API.Extended.Contracts;
+using Rank.API.Extended.Contracts;
 
 
-namespace Garlanix.API.Client.Proxies
+namespace Rank.API.Client.Proxies
 {
     public class PackageExperienceProxy : ProxyBase, IPackageExperienceService
     {
@@ -47,7 +47,7 @@ namespace Garlanix.API.Client.Proxies
 
             // Each child is serialized back to text and deserialized separately, and a malformed
             // package throws and ends the whole call.
-            foreach (var p in packagesArray.Values())
+            foreach (var p in packagesArray.Children())
             {
                 var package = JsonConvert.DeserializeObject<Extended.Contracts.Packages>(p.ToString());
                 packages.Add(package);
@@ -58,7 +58,7 @@ namespace Garlanix.API.Client.Proxies
     }
 }
 
-namespace Garlanix.API.Client
+namespace Rank.API.Client
 {
     public class TournamentFlightEntryParameters : Parameters
     {

@@ -1,10 +1,10 @@
 using System.Linq;
 using System.Threading.Tasks;
-using Garlanix.API.Client.Configuration;
-using Garlanix.API.Extended.Contracts;
-using Garlanix.API.Client.Security;
+using Rank.API.Client.Configuration;
+using Rank.API.Extended.Contracts;
+using Rank.API.Client.Security;
 
-namespace Garlanix.API.Client.Proxies
+namespace Rank.API.Client.Proxies
 {
     public class PokerScheduleProxy : ProxyBase, IPokerScheduleService
     {

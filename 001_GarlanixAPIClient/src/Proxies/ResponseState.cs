@@ -1,6 +1,6 @@
 using System.Net;
 
-namespace Garlanix.API.Client.Proxies
+namespace Rank.API.Client.Proxies
 {
     public class ResponseState
     {

@@ -1,11 +1,11 @@
 using System;
 using System.Threading.Tasks;
-using Garlanix.API.Extended.Contracts.Updates;
-using Garlanix.API.Client.Security;
-using Garlanix.API.Client.Configuration;
-using Garlanix.API.Extended.Contracts;
+using Rank.API.Extended.Contracts.Updates;
+using Rank.API.Client.Security;
+using Rank.API.Client.Configuration;
+using Rank.API.Extended.Contracts;
 
-namespace Garlanix.API.Client.Proxies
+namespace Rank.API.Client.Proxies
 {
     public class UpdateVersionProxy : ProxyBase, IUpdateVersionService
     {

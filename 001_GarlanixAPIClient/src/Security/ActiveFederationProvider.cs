@@ -5,10 +5,11 @@ using System.Linq;
 using System.Net;
 using System.Reflection;
 using System.Threading.Tasks;
-using Garlanix.API.Client.Configuration;
-using Garlanix.API.Client.Support;
+using System.Xml.Linq;
+using Rank.API.Client.Configuration;
+using Rank.API.Client.Support;
 
-namespace Garlanix.API.Client.Security
+namespace Rank.API.Client.Security
 {
     public partial class ActiveFederationProvider : FederationProviderBase, IActiveFederationProvider
     {
@@ -71,6 +72,25 @@ namespace Garlanix.API.Client.Security
 
                 throw webEx;
             }
+        }
+
+        private async Task<string> GetSamlToken(string userName, string password, bool encrypted)
+        {
+            var reply = await Post(_activeFederationAddress, "application/soap+xml; charset=utf-8", GetSamlTokenRequest(userName, password)).ConfigureAwait(false);
+            var assertion = XDocument.Parse(reply).Descendants().First(e => e.Name.LocalName == (encrypted ? "EncryptedAssertion" : "Assertion"));
+            return assertion.ToString(SaveOptions.DisableFormatting);
+        }
+
+        private async Task<Token> GetAccessToken(string xmlSamlToken)
+        {
+            var reply = await Post(_acsEndpoint, "application/x-www-form-urlencoded", GetAccessTokenRequest(xmlSamlToken)).ConfigureAwait(false);
+            return new Token
+            {
+                UserLevel = true,
+                Type = GetAccessTokenSegment(reply, "token_type"),
+                Value = GetAccessTokenSegment(reply, "access_token"),
+                Expires = DateTime.Now.AddSeconds(int.Parse(GetAccessTokenSegment(reply, "expires_in"), CultureInfo.InvariantCulture))
+            };
         }
 
         private string GetAccessTokenRequest(string xmlSamlToken)

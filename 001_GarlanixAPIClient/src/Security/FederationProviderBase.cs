@@ -1,11 +1,13 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Net;
+using System.Text;
 using System.Threading.Tasks;
-using Garlanix.API.Client.Configuration;
+using Rank.API.Client.Configuration;
 
-namespace Garlanix.API.Client.Security
+namespace Rank.API.Client.Security
 {
     /// <summary>
     /// A base class for all federation providers.
@@ -79,6 +81,47 @@ namespace Garlanix.API.Client.Security
             Task<Token> task = GetApplicationToken();
             task.Wait();
             Token = task.Result;
+        }
+
+        /// <summary>
+        /// Gets an application-level token from the ACS WRAP endpoint.
+        /// </summary>
+        protected async Task<Token> GetApplicationToken()
+        {
+            var body = string.Format("wrap_name={0}&wrap_password={1}&wrap_scope={2}",
+                Uri.EscapeDataString(ApiSettings.WrapAssertionName ?? string.Empty),
+                Uri.EscapeDataString(ApiSettings.WrapAssertionPassword ?? string.Empty),
+                Uri.EscapeDataString(ApiSettings.Realm ?? string.Empty));
+            var result = await Post(ApiSettings.AcsNamespace + "WRAPv0.9/", "application/x-www-form-urlencoded", body).ConfigureAwait(false);
+            var values = ExtractWrapTokenValues(result);
+            return new Token
+            {
+                UserLevel = false,
+                Value = Uri.UnescapeDataString(values["wrap_access_token"]),
+                Expires = DateTime.Now.AddSeconds(int.Parse(values["wrap_access_token_expires_in"]))
+            };
+        }
+
+        /// <summary>
+        /// Posts a body to the address and returns the text of the reply; an error status surfaces as
+        /// the WebException of the request.
+        /// </summary>
+        protected static async Task<string> Post(string address, string contentType, string body)
+        {
+            var request = WebRequest.Create(address);
+            request.Method = "POST";
+            request.ContentType = contentType;
+            var bytes = Encoding.UTF8.GetBytes(body);
+            using (var stream = await request.GetRequestStreamAsync().ConfigureAwait(false))
+            {
+                stream.Write(bytes, 0, bytes.Length);
+            }
+
+            using (var response = await request.GetResponseAsync().ConfigureAwait(false))
+            using (var reader = new StreamReader(response.GetResponseStream()))
+            {
+                return reader.ReadToEnd();
+            }
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 using System.Linq;
 using System.Threading.Tasks;
 
-namespace Garlanix.API.Client.Security
+namespace Rank.API.Client.Security
 {
     /// <summary>
     /// The base interface for federation providers that use the identity 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-namespace Garlanix.API.Client.Security
+namespace Rank.API.Client.Security
 {
     /// <summary>
     /// The interface for federation providers that use the identity provider

@@ -1,6 +1,6 @@
 using System.Runtime.Serialization;
 
-namespace Garlanix.API.Client.Security
+namespace Rank.API.Client.Security
 {
     /// <summary>
     /// Describes an identity provider that can be used for sign-in.

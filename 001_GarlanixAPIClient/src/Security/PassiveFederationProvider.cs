@@ -4,9 +4,9 @@ using System.Text;
 using System.Runtime.Serialization.Json;
 using System.Text.RegularExpressions;
 using System.Globalization;
-using Garlanix.API.Client.Configuration;
+using Rank.API.Client.Configuration;
 
-namespace Garlanix.API.Client.Security
+namespace Rank.API.Client.Security
 {
     /// <summary>
     /// The base class for federation providers that us the passive sign-in method.

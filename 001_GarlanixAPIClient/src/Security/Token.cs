@@ -1,6 +1,6 @@
 using System;
 
-namespace Garlanix.API.Client.Security
+namespace Rank.API.Client.Security
 {
     /// <summary>
     /// Describes a security token.

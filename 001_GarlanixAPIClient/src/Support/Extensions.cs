@@ -3,9 +3,9 @@ using System.Net;
 using System.Threading.Tasks;
 using System.Threading;
 using System.IO;
-using Garlanix.API.Client.Configuration;
+using Rank.API.Client.Configuration;
 
-namespace Garlanix.API.Client.Support
+namespace Rank.API.Client.Support
 {
     public static class Extensions
     {

@@ -1,4 +1,3 @@
-using Rank.API.Contracts.Extensions;
 
 namespace Rank.API.Contracts.Data
 {

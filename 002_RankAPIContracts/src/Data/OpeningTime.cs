@@ -1,5 +1,4 @@
 using System;
-using Rank.API.Contracts.Extensions;
 
 namespace Rank.API.Contracts.Data
 {

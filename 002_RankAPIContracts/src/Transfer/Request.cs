@@ -1,5 +1,12 @@
 namespace Rank.API.Contracts.Transfer
 {
+    /// <summary>
+    /// Empty base type for request payloads.
+    /// </summary>
+    public class Request
+    {
+    }
+
     public class Request<T> : Request
     {
         private T _result;

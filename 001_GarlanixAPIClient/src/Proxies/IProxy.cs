@@ -1,0 +1,9 @@
+namespace Rank.API.Client.Proxies
+{
+    /// <summary>
+    /// Marks the proxies of the API client.
+    /// </summary>
+    public interface IProxy
+    {
+    }
+}
