@@ -1,10 +1,11 @@
 using MetroLog;
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Lifetime;
+using Unity.Resolution;
 using Rank.API.Client.Proxies;
 using Rank.API.Client.Security;
 using Rank.API.Contracts.Services;
 using Rank.API.Extended.Contracts;
-using Rank.Gardevex.Application.Core.Applications;
 using Rank.Gardevex.Application.Core.Caching;
 using Rank.Gardevex.Application.Core.Caching.Policies;
 using Rank.Gardevex.Application.Core.Caching.Retention;
@@ -14,7 +15,6 @@ using Rank.Gardevex.Application.Core.Pages;
 using Rank.Gardevex.Application.Core.Pages.MainMenu;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.ViewModels;
-using Rank.Gardevex.Application.Core.Dialogs;
 using Rank.Gardevex.Application.Core.Themes;
 using System;
 using System.IO;
@@ -57,8 +57,10 @@ namespace Rank.Gardevex.Application.Core
 				Container.RegisterType(typeof(IDirectionsService), platformSpecificProvider.DirectionsService, new ContainerControlledLifetimeManager());
 	            Container.RegisterType(typeof(IConnectivityProvider), platformSpecificProvider.ConnectivityProvider, new ContainerControlledLifetimeManager());            
 	           	Container.RegisterType(typeof(IConnectivityService), typeof(ConnectivityService), new ContainerControlledLifetimeManager());
-	            Container.RegisterType(typeof(FederationProviderBase), typeof(ActiveFederationProvider), new ContainerControlledLifetimeManager());
-	            Container.RegisterType(typeof(IActiveFederationProvider), typeof(ActiveFederationProvider), new ContainerControlledLifetimeManager());
+	            // One provider serves both types, so a sign-in reaches the proxies and the session.
+	            Container.RegisterType(typeof(ActiveFederationProvider), new ContainerControlledLifetimeManager());
+	            Container.RegisterType(typeof(FederationProviderBase), typeof(ActiveFederationProvider));
+	            Container.RegisterType(typeof(IActiveFederationProvider), typeof(ActiveFederationProvider));
 	            Container.RegisterType(typeof(IMainThreadRunner), typeof(MainThreadRunner), new ContainerControlledLifetimeManager());
 	            Container.RegisterType(typeof(ISessionService), typeof(SessionService), new ContainerControlledLifetimeManager());
 				Container.RegisterType(typeof (ITheme), typeof (DefaultTheme), new ContainerControlledLifetimeManager());
@@ -93,7 +95,7 @@ namespace Rank.Gardevex.Application.Core
 				// is the one the container keeps.
 				Container.RegisterInstance(typeof(IAnalyticsService), new AnalyticsService(analyticsProvider), new ContainerControlledLifetimeManager());
 
-	            Container.RegisterType(typeof(IPubSub), typeof(PubSub), new ContainerControlledLifetimeManager());
+	            Container.RegisterType(typeof(IPubSub), typeof(Services.PubSub), new ContainerControlledLifetimeManager());
                 Container.RegisterType(typeof(INavigationManager), typeof(NavigationManager), new ContainerControlledLifetimeManager());
 
                 TypeInfo tabbedPageBase = typeof(TabbedPageBase).GetTypeInfo();
@@ -103,8 +105,8 @@ namespace Rank.Gardevex.Application.Core
 
                 // These registrations have no lifetime manager, so each Resolve builds a new
                 // instance.
-                foreach (TypeInfo type in apiAssembly.DefinedTypes)
-                    if (type.IsAssignableFrom(tabbedPageBase) || type.IsAssignableFrom(tabbedPageBaseiOS) || type.IsAssignableFrom(pageBase) || type.IsAssignableFrom(viewModelBase))
+                foreach (TypeInfo type in coreAssembly.DefinedTypes)
+                    if (tabbedPageBase.IsAssignableFrom(type) || tabbedPageBaseiOS.IsAssignableFrom(type) || pageBase.IsAssignableFrom(type) || viewModelBase.IsAssignableFrom(type))
                         Container.RegisterType(type.AsType());
 
                 Stream configStream = ResourceLoader.GetEmbeddedResourceStream(coreAssembly, "App.Config");

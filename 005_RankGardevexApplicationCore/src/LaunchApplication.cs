@@ -2,7 +2,7 @@ using System;
 using Donky.Core.Xamarin.Forms;
 using Donky.Messaging.Rich;
 using Donky.Messaging.Rich.Logic;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.API.Extended.Contracts;
 using Rank.API.Extended.Contracts.Updates;
 using Rank.Gardevex.Application.Core.Services;
@@ -17,7 +17,7 @@ namespace Rank.Gardevex.Application.Core
 		{
 			// MainPage is set before the update check so the app always has a page, even if the
 			// check fails.
-			MainPage = GardevexApplication.Current.StartupPage;
+			MainPage = (Page)GardevexApplication.Current.StartupPage;
 			try
 			{
 				var service = GardevexApplication.Current.Container.Resolve<IPromotionService>();

@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Rank.Gardevex.Application.Core.Caching.Contract;
 using Rank.Gardevex.Application.Core.Caching.Policies;
 using Rank.Gardevex.Application.Core.Caching.Store;
 

@@ -26,14 +26,14 @@ namespace Rank.Gardevex.Application.Core.Controls
         }
 
         public static readonly BindableProperty CommandProperty =
-            BindableProperty.Create<FlatRoundedButton, ICommand>(control => control.Command, null, BindingMode.OneWay);
+            BindableProperty.Create<BackgroundButton, ICommand>(control => control.Command, null, BindingMode.OneWay);
 
 		public static readonly BindableProperty TextProperty =
-            BindableProperty.Create<FlatRoundedButton, string>(control => control.Text, null, BindingMode.OneWay,
+            BindableProperty.Create<BackgroundButton, string>(control => control.Text, null, BindingMode.OneWay,
                 propertyChanged: TextChanged);
 
 	    public static readonly BindableProperty InnerPaddingProperty =
-		    BindableProperty.Create<FlatRoundedButton, double>(control => control.InnerPadding, 0d, BindingMode.OneWay,
+		    BindableProperty.Create<BackgroundButton, double>(control => control.InnerPadding, 0d, BindingMode.OneWay,
 			    propertyChanged: InnerPaddingChanged);
 
         static void InnerPaddingChanged(BindableObject bindable, double oldValue, double newValue)

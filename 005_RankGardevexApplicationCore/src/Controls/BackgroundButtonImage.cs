@@ -35,7 +35,7 @@ namespace Rank.Gardevex.Application.Core.Controls
          view._image.Source = newValue;
       }
 
-      public static readonly BindableProperty ImageSourceProperty = BindableProperty.Create<BackgroundButtonImage,string>(control => control.ImageSource,
+      public static readonly BindableProperty ImageSourceProperty = BindableProperty.Create<BackgroundButtonImage,string>(control => control.ImageSource, null,
          propertyChanged: ImageSourceChanged);
       private static void ImageSizeChanged(BindableObject bindable, Size oldValue, Size newValue)
       {

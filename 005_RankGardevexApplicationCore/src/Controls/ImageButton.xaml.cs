@@ -27,7 +27,7 @@ namespace Rank.Gardevex.Application.Core.Controls
 
 		string automationId;
 
-		[DebuggerBrowsable(value: DebuggerBrowsableState.Never)]
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		bool animate;
 
 		public ImageButton()

@@ -16,7 +16,7 @@ namespace Rank.Gardevex.Application.Core.Controls
     public class LayoutControl : LayoutControl<View>
     {
         public static readonly BindableProperty CommandProperty =
-            BindableProperty.Create<TappableCustomFontLabel, ICommand>(control => control.Command, null, BindingMode.OneWay, null,
+            BindableProperty.Create<LayoutControl, ICommand>(control => control.Command, null, BindingMode.OneWay, null,
                 CommandChanged);
 
         /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Pages.Info.Controls;
 using Rank.Gardevex.Application.Core.Services;

@@ -57,7 +57,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                 }
 
                 // *. Build simple text
-                if (newValue[i].ViewType == OverlayItemType.SimpleText)
+                if (newValue[i].ViewType == OverlayItemType.Label)
                 {
                     itemControl = new OverlayListItem(newValue[i], i < newValue.Length - 1);
                     item.Children.Add(itemControl);

@@ -28,13 +28,13 @@ namespace Rank.Gardevex.Application.Core.Controls
     {
         public static readonly BindableProperty SegmentsProperty =
             BindableProperty.Create<SegmentedControl, IEnumerable<SegmentDefinition>>(
-                control => control.Segments);
+                control => control.Segments, null);
 
         public static readonly BindableProperty ForeColorProperty =
-            BindableProperty.Create<SegmentedControl, Color>(control => control.ForeColor);
+            BindableProperty.Create<SegmentedControl, Color>(control => control.ForeColor, default(Color));
 
         public static readonly BindableProperty SelectedForeColorProperty =
-            BindableProperty.Create<SegmentedControl, Color>(control => control.SelectedForeColor);
+            BindableProperty.Create<SegmentedControl, Color>(control => control.SelectedForeColor, default(Color));
 
         /// <summary>
         /// The default comes from the theme that is current when this class is first initialised. A

@@ -16,7 +16,7 @@ namespace Rank.Gardevex.Application.Core.Controls
 	{
 		public static readonly BindableProperty CommandProperty = BindableProperty.Create<TappableImage, ICommand>(control => control.Command, null, propertyChanged: null);
 
-		[DebuggerBrowsable(value: DebuggerBrowsableState.Never)]
+		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		bool animate;
 
 		public TappableImage()

@@ -52,7 +52,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                 SetValue(DisableScrollingProperty, value);
                 // Raises a further notification under this property's name, so listeners can see
                 // the change twice.
-                OnPropertyChanged();
+                OnPropertyChanged("DisableScrolling");
             }
         }
 
@@ -65,7 +65,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                     return;
 
                 SetValue(LoadingCompletedProperty, value);
-                OnPropertyChanged();
+                OnPropertyChanged("LoadingCompleted");
             }
         }
 
@@ -80,7 +80,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                     return;
 
                 SetValue(PageLoadedCommandProperty, value);
-                OnPropertyChanged();
+                OnPropertyChanged("PageLoadedCommand");
             }
         }
 
@@ -95,7 +95,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                     return;
 
                 SetValue(JQuerySelectorProperty, value);
-                OnPropertyChanged();
+                OnPropertyChanged("JQuerySelector");
             }
         }
 
@@ -110,7 +110,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                     return;
 
                 SetValue(ExecuteJavascriptProperty, value);
-                OnPropertyChanged();
+                OnPropertyChanged("ExecuteJavascript");
             }
         }
 
@@ -123,7 +123,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                     return;
 
                 SetValue(UrlLoadingCommandProperty, value);
-                OnPropertyChanged();
+                OnPropertyChanged("UrlLoadingCommand");
             }
         }
     }

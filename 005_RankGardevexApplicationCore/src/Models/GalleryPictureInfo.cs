@@ -1,4 +1,4 @@
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.PubSub;
 using Xamarin.Forms;

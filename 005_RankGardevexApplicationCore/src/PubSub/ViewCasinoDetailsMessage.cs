@@ -1,5 +1,3 @@
-using Rank.Gardevex.Application.Core.Pages.Casino;
-
 namespace Rank.Gardevex.Application.Core.PubSub
 {
     /// <summary>

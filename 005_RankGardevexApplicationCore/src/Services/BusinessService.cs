@@ -3,17 +3,15 @@ using Newtonsoft.Json;
 using Rank.API.Contracts.Data;
 using Rank.API.Contracts.Services;
 using Rank.Gardevex.Application.Core.Caching.Retention;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Exceptions;
-using Rank.Gardevex.Application.Core.Security.MultiFactor;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Rank.API.Contracts.Transfer;
 using System.IO;
 using Rank.Gardevex.Application.Core.Caching;
-using Rank.Gardevex.Application.Core.Package;
 using Newtonsoft.Json.Linq;
 
 namespace Rank.Gardevex.Application.Core.Services
@@ -118,7 +116,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var result = await InfoService.GetPlaypointsInfo().WithErrorHandling();
 
 				return result.Result;
-			}, () => ReadFromPrecompiledCache(key, new GeneralInfo()), singleStore: true);
+			}, () => ReadFromPrecompiledCache(key, new GeneralInfo()));
 
 			return data.WithErrorHandling();
 		}
@@ -132,7 +130,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await InfoService.GetHelpInfo().WithErrorHandling();
 
 				return response.Result;
-			}, () => ReadFromPrecompiledCache(key, new GeneralInfo()), singleStore: true);
+			}, () => ReadFromPrecompiledCache(key, new GeneralInfo()));
 
 			return data.WithErrorHandling();
 		}
@@ -146,7 +144,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await InfoService.GetLegalInfo().WithErrorHandling();
 
 				return response.Result;
-			}, () => ReadFromPrecompiledCache(key, new GeneralInfo()), singleStore: true);
+			}, () => ReadFromPrecompiledCache(key, new GeneralInfo()));
 
 			return data.WithErrorHandling();
 		}
@@ -160,7 +158,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await CasinoService.GetCasinos().WithErrorHandling();
 
 				return response.Result;
-			}, () => ReadFromPrecompiledCache(key, new Casino[0]), singleStore: true);
+			}, () => ReadFromPrecompiledCache(key, new Casino[0]));
 
 			return data.WithErrorHandling();
 		}
@@ -190,7 +188,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				// absent from it makes the indexer throw inside this fallback. The partition keeps
 				// each casino's media separate under the one key.
 				return media.ToArray();
-			}, () => ReadFromPrecompiledCache(key, new Dictionary<int, MediaLink[]>())[casinoNumber], singleStore: true, partition: $"{key}-{casinoNumber}");
+			}, () => ReadFromPrecompiledCache(key, new Dictionary<int, MediaLink[]>())[casinoNumber], cacheKey: $"{key}-{casinoNumber}");
 
 			return data.WithErrorHandling();
 		}
@@ -208,7 +206,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var result = await CasinoService.GetCasinoDetails(casinoId).WithErrorHandling();
 
 				return result.Result;
-			}, partition: $"{key}-{casinoId}");
+			}, cacheKey: $"{key}-{casinoId}");
 
 			return data.WithErrorHandling();
 		}
@@ -222,7 +220,7 @@ namespace Rank.Gardevex.Application.Core.Services
                 var response = await CasinoService.GetEventCategories(false).WithErrorHandling();
 
                 return response.Result;
-            }, partition: key.ToString());
+            }, cacheKey: key.ToString());
 
             return data.WithErrorHandling();
 		}
@@ -236,7 +234,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var result = await CasinoService.GetEventsByCategory(eventCategoryId).WithErrorHandling();
 
 				return result.Result;
-			}, partition: $"{key}-{eventCategoryId}");
+			}, cacheKey: $"{key}-{eventCategoryId}");
 
 			return data.WithErrorHandling();
 		}
@@ -250,7 +248,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var result = await CasinoService.GetCasinoEvents(casinoNumber).WithErrorHandling();
 
 				return result.Result;
-			}, partition: $"{key}-{casinoNumber}");
+			}, cacheKey: $"{key}-{casinoNumber}");
 
 			return data.WithErrorHandling();
 		}
@@ -268,7 +266,7 @@ namespace Rank.Gardevex.Application.Core.Services
 						var response = await PokerScheduleService.GetTournamentForId(siteId, tournamentId).WithErrorHandling();
 
 						return response;
-					}, partition: string.Format("{0}-{1}", key.ToString(), tournamentId));
+					}, cacheKey: string.Format("{0}-{1}", key.ToString(), tournamentId));
 
 					return data.WithErrorHandling();
 				});
@@ -285,7 +283,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await PokerScheduleService.GetTournamentForId(siteId, tournamentId).WithErrorHandling();
 
 				return response;
-			}, partition: $@"{key.ToString()}-{tournamentId}");
+			}, cacheKey: $@"{key.ToString()}-{tournamentId}");
 
 			return data.WithErrorHandling();
 		}
@@ -299,7 +297,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await PokerScheduleService.GetAllTournamentsBySiteId(siteId).WithErrorHandling();
 
 				return response;
-			}, partition: $"{key}-{siteId}");
+			}, cacheKey: $"{key}-{siteId}");
 
 			return data.WithErrorHandling();
 		}
@@ -316,7 +314,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				// Partitioned by stage only, so two tournaments sharing a stageId would share one
 				// cached entry.
 				return response;
-			}, partition: $"{key}-{tournamentStage.stageId}");
+			}, cacheKey: $"{key}-{tournamentStage.stageId}");
 
 			return data.WithErrorHandling();
 		}
@@ -335,7 +333,7 @@ namespace Rank.Gardevex.Application.Core.Services
 						var response = await PokerScheduleService.GetTournamentEntrants(siteId, tournament).WithErrorHandling();
 
 						return response;
-					}, partition: string.Format("{0}-{1}-{2}", key, siteId, tournament.tournamentId));
+					}, cacheKey: string.Format("{0}-{1}-{2}", key, siteId, tournament.tournamentId));
 
 					return data.WithErrorHandling();
 				});
@@ -351,7 +349,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await PokerScheduleService.GetTournamentEntrants(siteId, tournament).WithErrorHandling();
 
 				return response;
-			}, partition: $"{key}-{siteId}-{tournament.tournamentId}");
+			}, cacheKey: $"{key}-{siteId}-{tournament.tournamentId}");
 
 			return data.WithErrorHandling();
 		}
@@ -365,7 +363,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await PokerScheduleService.GetAllSites().WithErrorHandling();
 
 				return response;
-			}, partition: $"{key}-{"listOfTournSites"}");
+			}, cacheKey: $"{key}-{"listOfTournSites"}");
 
 			return data.WithErrorHandling();
 		}
@@ -380,7 +378,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
 				// A single fixed partition, so only one token is held at a time.
 				return response;
-			}, partition: $"{key}-{"OAuthToken"}");
+			}, cacheKey: $"{key}-{"OAuthToken"}");
 
 			return data.WithErrorHandling();
 		}
@@ -399,7 +397,7 @@ namespace Rank.Gardevex.Application.Core.Services
 						var response = await OAuthService.GetMembershipNumber(token, cardNumber, dateOfBirth).WithErrorHandling();
 
 						return response;
-					}, partition: string.Format("{0}-{1}", key.ToString(), "MembershipNumber"));
+					}, cacheKey: string.Format("{0}-{1}", key.ToString(), "MembershipNumber"));
 
 					return data.WithErrorHandling();
 				});
@@ -417,7 +415,7 @@ namespace Rank.Gardevex.Application.Core.Services
 			var data = RetentionService.GetData(key, async () =>
 			{
 				return new MembershipNumber();
-			}, partition: $"{"MembershipNumber"}-{"MembershipNumber"}");
+			}, cacheKey: $"{"MembershipNumber"}-{"MembershipNumber"}");
 			return data.WithErrorHandling();
 		}
 
@@ -430,7 +428,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await OAuthService.GetPlaypointBalance(token, membershipNumber).WithErrorHandling();
 
 				return response;
-			}, partition: $"{key + membershipNumber}-{"playpointBalance"}");
+			}, cacheKey: $"{key + membershipNumber}-{"playpointBalance"}");
 
 			return data.WithErrorHandling();
 		}
@@ -469,7 +467,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				var response = await PokerScheduleService.GetAllCashGamesBySiteId(siteId).WithErrorHandling();
 
 				return response;
-			}, partition: $"{key}-{siteId}");
+			}, cacheKey: $"{key}-{siteId}");
 
 			return data.WithErrorHandling();
 		}
@@ -488,7 +486,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
                 return result;
 
-			}, partition: $"{key}");
+			}, cacheKey: $"{key}");
 
 			return data;
 		}
@@ -516,11 +514,11 @@ namespace Rank.Gardevex.Application.Core.Services
 			// and the media projection is lazy and never enumerated.
 			foreach (var casino in castinoResponse.Result)
 			{
-				var response = await CasinoService.GetCasinoDetails(casino.casinoNumber);
+				var response = await CasinoService.GetCasinoDetails(casino.Id);
 
-				var eventsResponse = await CasinoService.GetCasinoEvents(casino.casinoNumber);
+				var eventsResponse = await CasinoService.GetCasinoEvents(casino.Number);
 
-				var mediaResponse = await CasinoService.GetMediaLinks(casino.casinoNumber);
+				var mediaResponse = await CasinoService.GetMediaLinks(casino.Number);
 
 				var mediaItems = mediaResponse.Result.Select(m =>
 				{

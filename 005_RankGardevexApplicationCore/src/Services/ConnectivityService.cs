@@ -1,5 +1,5 @@
 using System.Net.Http;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Services;
 using Xamarin.Forms;
 
@@ -11,7 +11,7 @@ namespace Rank.Gardevex.Application.Core.Services
         {
         }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IConnectivityProvider ConnectivityProvider { get; set; }
 
         /// <summary>

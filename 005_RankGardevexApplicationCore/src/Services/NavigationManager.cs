@@ -1,4 +1,5 @@
-using Microsoft.Practices.Unity;
+using Unity;
+using Unity.Resolution;
 using Rank.Gardevex.Application.Core.Exceptions;
 using Rank.Gardevex.Application.Core.Pages;
 using Rank.Gardevex.Application.Core.Pages.MainMenu;
@@ -310,14 +311,11 @@ namespace Rank.Gardevex.Application.Core.Services
             var contentPage = page as IPage;
             if (contentPage != null)
             {
-                // The view model is disposed and torn down before its page, then the page itself
-                // is torn down from the container.
+                // The view model is disposed before its page. Unity keeps no reference to the
+                // transient pages and view models, so nothing is torn down from the container.
                 contentPage.ViewModel.Dispose();
-                GardevexApplication.Current.Container.Teardown(contentPage.ViewModel);
                 contentPage.Dispose();
             }
-
-            GardevexApplication.Current.Container.Teardown(page);
 
             GC.Collect();
         }

@@ -1,6 +1,5 @@
 using Rank.Gardevex.Application.Core.Caching;
 using Rank.Gardevex.Application.Core.ViewModels;
-using Rank.Gardevex.Application.ViewModels.UnAuthenticated;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Services

@@ -1,6 +1,5 @@
 using System;
 using Rank.Gardevex.Application.Core.Caching;
-using Rank.Gardevex.Application.Core.Map;
 
 namespace Rank.Gardevex.Application.Core.Support
 {

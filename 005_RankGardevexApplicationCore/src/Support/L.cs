@@ -92,6 +92,14 @@ namespace Rank.Gardevex.Application.Core.Support
 			return ((View)v).Height (height);
 		}
 
+		/// <summary>
+		/// Marks the view as auto sized.
+		/// </summary>
+		public static View Height(this View v)
+		{
+			return v.Height(AutoSize);
+		}
+
 		public static View Height(this View v, double height)
 		{
 		
@@ -134,6 +142,14 @@ namespace Rank.Gardevex.Application.Core.Support
 			if (prev == null)
 				return v.Left (0);
 			return v.Before (prev, margin);
+		}
+
+		/// <summary>
+		/// Places the view before the given sibling.
+		/// </summary>
+		public static View BeforePrev(this View v, View prev, double margin = 0)
+		{
+			return v.Before(prev, margin);
 		}
 
 		public static View BeforeNext(this View v, double margin = 0)
@@ -182,6 +198,19 @@ namespace Rank.Gardevex.Application.Core.Support
 		public static View BelowNext(this View v, double margin = 0)
 		{
 			return v.Below (v.NextSibling(), margin);
+		}
+
+		/// <summary>
+		/// Places the view below the given sibling, as Below does.
+		/// </summary>
+		public static View BelowPrev(this View v, View prev, double margin = 0)
+		{
+			return v.Below(prev, margin);
+		}
+
+		public static View BelowNext(this View v, View next, double margin = 0)
+		{
+			return v.Below(next, margin);
 		}
 
 		public static View Below(this View v, View view, double margin = 0)
@@ -237,8 +266,12 @@ namespace Rank.Gardevex.Application.Core.Support
 		static double PageWidth { get { return Theme.Current.PageSize.Width; } }
 		static double PageHeight { get { return Theme.Current.PageSize.Height; } }
 
-		public static View CenterX(this View v, View view = null)
+		/// <summary>
+		/// container is another name for view.
+		/// </summary>
+		public static View CenterX(this View v, View view = null, View container = null)
 		{
+			view = view ?? container;
 			var rect = v.Rect ();
 			var width = PageWidth;
 			var x = 0d;
@@ -282,8 +315,12 @@ namespace Rank.Gardevex.Application.Core.Support
 			return v.Set (rect);
 		}
 
-		public static View Left(this View v, double margin = M)
+		/// <summary>
+		/// padding is another name for margin.
+		/// </summary>
+		public static View Left(this View v, double margin = M, double? padding = null)
 		{
+			margin = padding ?? margin;
 			var rect = v.Rect ();
 			rect.X = margin;
 			return v.Set (rect);
@@ -344,14 +381,21 @@ namespace Rank.Gardevex.Application.Core.Support
 		/// <summary>
 		/// The margin is applied on all four sides of the page.
 		/// </summary>
-		public static View Fill(this View v, double margin = 0)
+		public static View Fill(this View v, double margin = 0, double? padding = null, double? bottom = null)
 		{
+			// padding and bottom are other names for margin.
+			margin = padding ?? bottom ?? margin;
 			// sets x and y to margin and x2 and y2 to maximum width/height
 			return v.FillX(margin: margin).FillY(margin: margin);
 		}
 
-		public static View FillX(this View v, View from = null, View to = null, double margin = 0)
+		/// <summary>
+		/// resizableView is another name for from; padding and right for margin.
+		/// </summary>
+		public static View FillX(this View v, View from = null, View to = null, double margin = 0, View resizableView = null, double? padding = null, double? right = null)
 		{
+			from = from ?? resizableView;
+			margin = padding ?? right ?? margin;
 			var rect = v.Rect ();
 			var x = margin;
 
@@ -373,8 +417,13 @@ namespace Rank.Gardevex.Application.Core.Support
 			return v.Set (rect);
 		}
 
-		public static View FillY(this View v, View from = null, View to = null, double margin = 0)
+		/// <summary>
+		/// top is another name for from; padding and bottom for margin.
+		/// </summary>
+		public static View FillY(this View v, View from = null, View to = null, double margin = 0, View top = null, double? padding = null, double? bottom = null)
 		{
+			from = from ?? top;
+			margin = padding ?? bottom ?? margin;
 			var rect = v.Rect ();
 			var y = margin;
 
@@ -392,6 +441,13 @@ namespace Rank.Gardevex.Application.Core.Support
 			rect.Y = y;
 			rect.Height = y2 - y;
 			return v.Set (rect);
+		}
+
+		/// <summary>
+		/// Ends a chain of layout calls.
+		/// </summary>
+		public static void DoneL(this View v)
+		{
 		}
 	}
 }

@@ -1,5 +1,3 @@
-using Rank.Gardevex.Application.Core.CrossCutting.Logging;
-
 using Rank.Gardevex.Application.Core.Themes.Fonts;
 using Xamarin.Forms;
 

@@ -2,7 +2,7 @@ namespace Rank.Gardevex.Application.Core.Themes
 {
     using System.Linq;
 
-    using Microsoft.Practices.Unity;
+    using Unity;
 
     using Xamarin.Forms;
 

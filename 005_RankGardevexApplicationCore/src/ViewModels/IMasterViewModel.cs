@@ -1,9 +1,6 @@
 using Rank.Gardevex.Application.Core.Caching;
-using Rank.Gardevex.Application.Core.CrossCutting.Language;
-using Rank.Gardevex.Application.Core.CrossCutting.Logging;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.Themes;
-using Rank.Gardevex.Application.ViewModels.UnAuthenticated;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.ViewModels

@@ -10,7 +10,8 @@ using Rank.Gardevex.Application.Core.Models;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Themes;
-using Microsoft.Practices.Unity;
+using Unity;
+using DependencyAttribute = Unity.DependencyAttribute;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.ViewModels

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using Newtonsoft.Json;
 using Rank.Gardevex.Application.Core.Caching.Policies;
 using Rank.Gardevex.Application.Core.Services;
@@ -29,10 +29,10 @@ namespace Rank.Gardevex.Application.Core.Caching.Retention
             private set { _currentPolicy = value; }
         }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public ICacheService Cache { get; set; }
 
-        [Microsoft.Practices.Unity.Dependency]
+        [Unity.Dependency]
         public IConnectivityService ConnectivityService { get; set; }
 
         public Task ClearKey<T>(string key) where T : class

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using Microsoft.Practices.Unity;
+using Unity;
+using DependencyAttribute = Unity.DependencyAttribute;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Extensions;
 using Rank.Gardevex.Application.Core.Services;

@@ -1,5 +1,5 @@
 using System;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Pages.Info;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Services;

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.API.Client.Security;
 using Rank.Gardevex.Application.Core.Models;
 using Rank.Gardevex.Application.Core.MyAccount;

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.ViewModels;

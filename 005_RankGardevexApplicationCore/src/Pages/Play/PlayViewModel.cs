@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
+using DependencyAttribute = Unity.DependencyAttribute;
 using Rank.API.Client.Security;
 using Rank.Gardevex.Application.Core.Messages;
 using Rank.Gardevex.Application.Core.Pages.Sms;

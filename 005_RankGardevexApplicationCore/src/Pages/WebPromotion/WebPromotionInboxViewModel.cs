@@ -2,7 +2,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 using Donky.Messaging.Rich.Logic;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Runtime.CompilerServices;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;

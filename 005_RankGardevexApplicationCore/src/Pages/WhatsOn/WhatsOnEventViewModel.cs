@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Input;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Models;
 using Rank.Gardevex.Application.Core.Pages.WhatsOn.Model;
 using Rank.Gardevex.Application.Core.Support;

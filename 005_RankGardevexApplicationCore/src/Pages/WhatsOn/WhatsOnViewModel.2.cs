@@ -8,7 +8,7 @@ using Rank.Gardevex.Application.Core.ViewModels;
 using Xamarin.Forms;
 using System.Windows.Input;
 using Rank.Gardevex.Application.Core.Themes;
-using Microsoft.Practices.Unity;
+using Unity;
 
 namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.API.Contracts.Data;
 using Rank.Gardevex.Application.Core.Extensions;
 using Rank.Gardevex.Application.Core.Models;

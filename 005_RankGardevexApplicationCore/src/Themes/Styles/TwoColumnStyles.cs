@@ -4,6 +4,8 @@ namespace Rank.Gardevex.Application.Core.Themes.Styles
 
     using Xamarin.Forms;
 
+    using Style = Rank.Gardevex.Application.Core.Themes.Style;
+
     /// <summary>
     /// Styles for a two-column Grid. "left" puts the view in column 0 with label text aligned to
     /// the end, and "right" puts it in column 1 aligned to the start, so the two texts meet at the

@@ -1,6 +1,6 @@
 using Xamarin.Forms;
 
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Contracts;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model;
 using Rank.Gardevex.Application.Core.Services;

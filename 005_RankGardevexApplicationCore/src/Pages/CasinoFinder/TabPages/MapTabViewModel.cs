@@ -14,7 +14,8 @@ using Rank.Gardevex.Application.Core.ViewModels;
 using Rank.Gardevex.Application.Core.Themes;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
-using Microsoft.Practices.Unity;
+using Unity;
+using DependencyAttribute = Unity.DependencyAttribute;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 {

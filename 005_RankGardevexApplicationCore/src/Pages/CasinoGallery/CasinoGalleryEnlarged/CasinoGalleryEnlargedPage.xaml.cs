@@ -7,7 +7,8 @@ using Rank.Gardevex.Application.Core.ViewModels;
 using Xamarin.Forms;
 
 using Rank.Gardevex.Application.Core.Models;
-using Microsoft.Practices.Unity;
+using Unity;
+using DependencyAttribute = Unity.DependencyAttribute;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoGallery.CasinoGalleryEnlarged
 {

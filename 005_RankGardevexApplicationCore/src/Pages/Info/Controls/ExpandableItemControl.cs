@@ -1,8 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
 using Rank.Gardevex.Application.Core.PubSub;

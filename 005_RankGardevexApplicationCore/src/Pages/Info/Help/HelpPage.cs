@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.Info.Help.TabPages;
 using Rank.Gardevex.Application.Core.Support;

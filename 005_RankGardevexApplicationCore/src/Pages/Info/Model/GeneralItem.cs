@@ -1,5 +1,4 @@
 using Rank.API.Contracts.Data;
-using Rank.API.Contracts.DTO;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 

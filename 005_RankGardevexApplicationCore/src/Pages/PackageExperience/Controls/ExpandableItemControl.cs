@@ -7,7 +7,7 @@ using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Themes;
 using Xamarin.Forms;
 using Rank.Gardevex.Application.Core.Services;
-using Microsoft.Practices.Unity;
+using Unity;
 using System.Collections.Generic;
 
 namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls

@@ -1,10 +1,8 @@
-using Rank.Gardevex.Application.Core.Navigation;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model;
 using Rank.Gardevex.Application.Core.Pages.WhatsOn;
 using Rank.Gardevex.Application.Core.Pages.WhatsOn.Model;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Support;
-using Rank.Gardevex.Application.Core.ViewModels.Common;
 using System;
 using System.Diagnostics;
 using System.Linq;

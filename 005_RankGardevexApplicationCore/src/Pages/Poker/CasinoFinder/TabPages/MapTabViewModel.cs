@@ -1,5 +1,5 @@
 using Xamarin.Forms.Maps;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.API.Contracts.Data;
 using Rank.Gardevex.Application.Core.Models;
 using Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Model;

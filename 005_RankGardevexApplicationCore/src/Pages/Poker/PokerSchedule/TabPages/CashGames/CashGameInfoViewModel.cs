@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using Microsoft.Practices.Unity;
+using Unity;
 using Rank.API;
 using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Controls;

@@ -1,6 +1,6 @@
-using Garlanix.Gardevex.Application.Core.Pages.WhatsOn.Model;
+using Rank.Gardevex.Application.Core.Pages.WhatsOn.Model;
 
-namespace Garlanix.Gardevex.Application.Core.Pages.WhatsOn
+namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 {
 	/// <summary>
 	/// Carries the event being shown into the page constructor.

@@ -1,8 +1,8 @@
-using Garlanix.API.Contracts;
-using Garlanix.API.Extended.Contracts;
+using Rank.API.Contracts;
+using Rank.API.Extended.Contracts;
 using System.Collections.Generic;
 
-namespace Garlanix.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight.TabPages.FlightEntants
+namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight.TabPages.FlightEntants
 {
     /// <summary>
     /// This carries what the page shows: the tournament, the flight's entrants bound to the list,

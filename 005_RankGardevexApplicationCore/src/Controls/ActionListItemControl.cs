@@ -3,17 +3,15 @@ using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using Microsoft.Practices.ObjectBuilder2;
-using Microsoft.Practices.Unity;
-using Garlanix.Gardevex.Application.Core.Behaviours;
-using Garlanix.Gardevex.Application.Core.PubSub;
-using Garlanix.Gardevex.Application.Core.Services;
-using Garlanix.Gardevex.Application.Core.Support;
-using Garlanix.Gardevex.Application.Core.Themes;
-using Garlanix.Gardevex.Application.Core.Pages.Info.Controls;
+using Unity;
+using Rank.Gardevex.Application.Core.PubSub;
+using Rank.Gardevex.Application.Core.Services;
+using Rank.Gardevex.Application.Core.Support;
+using Rank.Gardevex.Application.Core.Themes;
+using Rank.Gardevex.Application.Core.Pages.Info.Controls;
 using Xamarin.Forms;
 
-namespace Garlanix.Gardevex.Application.Core.Controls
+namespace Rank.Gardevex.Application.Core.Controls
 {
     public class ActionListItemControl : LayoutControl, ILayoutListItem
     {

@@ -1,16 +1,16 @@
-using Garlanix.Gardevex.Application.Core.Controls;
-using Garlanix.Gardevex.Application.Core.Pages.WhatsOn.Model;
-using Garlanix.Gardevex.Application.Core.Services;
-using Garlanix.Gardevex.Application.Core.Slim;
-using Garlanix.Gardevex.Application.Core.Store;
-using Garlanix.Gardevex.Application.Core.Support;
-using Garlanix.Gardevex.Application.Core.Table;
-using Garlanix.Gardevex.Application.Core.Themes;
+using Rank.Gardevex.Application.Core.Controls;
+using Rank.Gardevex.Application.Core.Pages.WhatsOn.Model;
+using Rank.Gardevex.Application.Core.Services;
+using Rank.Gardevex.Application.Core.Slim;
+using Rank.Gardevex.Application.Core.Store;
+using Rank.Gardevex.Application.Core.Support;
+using Rank.Gardevex.Application.Core.Table;
+using Rank.Gardevex.Application.Core.Themes;
 using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
-namespace Garlanix.Gardevex.Application.Core.Pages.WhatsOn
+namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 {
 	[ViewModelType(typeof(WhatsOnEventViewModel))]
 	public partial class WhatsOnEventPage : PageBase

@@ -1,7 +1,7 @@
 using System.Windows.Input;
 using Xamarin.Forms;
 
-namespace Garlanix.Gardevex.Application.Core.Controls
+namespace Rank.Gardevex.Application.Core.Controls
 {
     public class TappableStackLayout : StackLayout
     {

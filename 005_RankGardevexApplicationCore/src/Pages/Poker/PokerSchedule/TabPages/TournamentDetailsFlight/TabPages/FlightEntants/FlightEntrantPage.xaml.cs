@@ -1,30 +1,30 @@
 using MetroLog;
-using Microsoft.Practices.Unity;
-using Garlanix.API.Contracts;
-using Garlanix.API.Extended.Contracts;
-using Garlanix.Gardevex.Application.Core.Alerts;
-using Garlanix.Gardevex.Application.Core.MainMenus;
-using Garlanix.Gardevex.Application.Core.PageParameters;
-using Garlanix.Gardevex.Application.Core.Pages.Menu;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerCalllists;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerSchedule;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight;
-using Garlanix.Gardevex.Application.Core.Properties;
-using Garlanix.Gardevex.Application.Core.Themes;
-using Garlanix.Gardevex.Application.Core.Support;
-using Garlanix.Gardevex.Application.Core.ViewModels;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerTables;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerTournaments;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerTDAssist;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.PokerAccount;
-using Garlanix.Gardevex.Application.Core.Pages.Poker;
-using Garlanix.Gardevex.Application.Core.Pages.Poker.Favourites;
-using Garlanix.Gardevex.Application.Core.Pages.WebPromotion;
-using Garlanix.Gardevex.Application.Core.Pages.MyClub.MyClubMenu.ProgramsJourney;
+using Unity;
+using Rank.API.Contracts;
+using Rank.API.Extended.Contracts;
+using Rank.Gardevex.Application.Core.Alerts;
+using Rank.Gardevex.Application.Core.MainMenus;
+using Rank.Gardevex.Application.Core.PageParameters;
+using Rank.Gardevex.Application.Core.Pages.Menu;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerCalllists;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight;
+using Rank.Gardevex.Application.Core.Properties;
+using Rank.Gardevex.Application.Core.Themes;
+using Rank.Gardevex.Application.Core.Support;
+using Rank.Gardevex.Application.Core.ViewModels;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerTables;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerTournaments;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerTDAssist;
+using Rank.Gardevex.Application.Core.Pages.Poker.PokerAccount;
+using Rank.Gardevex.Application.Core.Pages.Poker;
+using Rank.Gardevex.Application.Core.Pages.Poker.Favourites;
+using Rank.Gardevex.Application.Core.Pages.WebPromotion;
+using Rank.Gardevex.Application.Core.Pages.MyClub.MyClubMenu.ProgramsJourney;
 using Xamarin.Forms;
 
-namespace Garlanix.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight.TabPages.FlightEntants
+namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight.TabPages.FlightEntants
 {
     [ViewModelType(typeof(FlightEntrantViewModel))]
     public partial class FlightEntrantPage : PageBase

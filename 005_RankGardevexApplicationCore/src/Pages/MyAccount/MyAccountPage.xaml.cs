@@ -1,7 +1,7 @@
-using Garlanix.Gardevex.Application.Core.Support;
+using Rank.Gardevex.Application.Core.Support;
 using Xamarin.Forms;
 
-namespace Garlanix.Gardevex.Application.Core.Pages.MyAccount
+namespace Rank.Gardevex.Application.Core.Pages.MyAccount
 {
     [ViewModelType(typeof(MyAccountViewModel))]
     public partial class MyAccountPage : PageBase
