@@ -6,7 +6,6 @@ using Rank.API.Contracts.Data;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Themes;
-using Rank.Gardevex.Application.Core.Pages.CasinoFinderPage;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails

@@ -5,8 +5,6 @@ using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model;
 using Rank.Gardevex.Application.Core.Controls;
 using Xamarin.Forms.Maps;
 using Rank.Gardevex.Application.Core.Models;
-using Rank.Gardevex.Application.Core.Pages.CasinoFinder.CasinoDetails;
-using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model.UIModel;
 using Rank.Gardevex.Application.Core.ViewModels;
 using Rank.Gardevex.Application.Core.Pages.CasinoGallery;
 

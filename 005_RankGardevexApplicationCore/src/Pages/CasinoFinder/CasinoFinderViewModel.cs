@@ -383,7 +383,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
 
             // Only media matching this device's display class is used, so each image appears once,
             // at the right resolution.
-            var imageResolution = PlatformSpecificProvider.HasHighResolutionDisplay ? Rank.API.Contracts.Data.ImageResolutions.RETINA : Rank.API.Contracts.Data.ImageResolutions.NONRETINA;
+            var imageResolution = PlatformSpecificProvider.HasHighResolutionDisplay ? Rank.API.Contracts.Data.ImageResolutions.High : Rank.API.Contracts.Data.ImageResolutions.Low;
 
             var casinoPromoImagePictures =
                 from i in mediaLinks.Where(i => i.Resolution == imageResolution)
@@ -396,12 +396,12 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
             // Only promotional images go into the gallery; an empty array results when there are
             // none.
             casino.GalleryPictures =
-                images.Where(i => i.ImageType == Rank.API.Contracts.Data.ImageTypes.PROMOTIONAL).Select(i => i.GalleryPictureInfo).ToArray();
+                images.Where(i => i.ImageType == Rank.API.Contracts.Data.ImageTypes.GalleryImage).Select(i => i.GalleryPictureInfo).ToArray();
 
             // The cover is the first plain image, or null when the media list has none at this
             // resolution.
             var coverBackground2 =
-                (from i in images where i.ImageType == Rank.API.Contracts.Data.ImageTypes.IMAGE select i.GalleryPictureInfo.Url).FirstOrDefault();
+                (from i in images where i.ImageType == Rank.API.Contracts.Data.ImageTypes.BackGroundImage select i.GalleryPictureInfo.Url).FirstOrDefault();
 
             casino.CoverBackground = coverBackground2;
             return casino;

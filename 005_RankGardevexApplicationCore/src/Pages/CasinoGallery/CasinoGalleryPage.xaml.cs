@@ -3,7 +3,6 @@ using System.Diagnostics;
 using Unity;
 using DependencyAttribute = Unity.DependencyAttribute;
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Extensions;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels.CasinoGallery;

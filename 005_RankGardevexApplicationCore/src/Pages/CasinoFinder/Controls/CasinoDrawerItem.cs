@@ -6,7 +6,6 @@ using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages;
 using Rank.Gardevex.Application.Core.Support;
-using Rank.Gardevex.Application.Core.Support.DataModel.Providers;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls
 {

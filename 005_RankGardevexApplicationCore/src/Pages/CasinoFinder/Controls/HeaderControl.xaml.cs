@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Pages.CasinoFinder.ViewModels;
 using Rank.Gardevex.Application.Core.Support;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls

@@ -1,12 +1,10 @@
 using Xamarin.Forms;
 
 using Unity;
-using Rank.Gardevex.Application.Core.Contracts;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Support.DataModel.Providers;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls

@@ -45,7 +45,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls
         /// Position is a struct, so the default is a zeroed position and never null.
         /// </summary>
         public static readonly BindableProperty UserLocationProperty =
-            BindableProperty.Create<SearchMap, Position>(control => control.UserLocation);
+            BindableProperty.Create<SearchMap, Position>(control => control.UserLocation, default(Position));
 
         public static readonly BindableProperty MapCompletedCommandProperty =
             BindableProperty.Create<SearchMap, ICommand>(

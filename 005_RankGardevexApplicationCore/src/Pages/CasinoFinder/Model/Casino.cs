@@ -14,6 +14,7 @@ using Rank.Gardevex.Application.Core.Themes;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Position = Xamarin.Forms.Maps.Position;
+using SwipeDirection = Rank.Gardevex.Application.Core.Controls.SwipeDirection;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model
 {
@@ -376,8 +377,8 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model
                 // Chooses x2 images on high resolution displays and x1 otherwise. No fallback to
                 // the other resolution is attempted.
                 var expectedResolution = currentTheme.HasHighResolutionDisplay
-                    ? ImageResolutions.x2
-                    : ImageResolutions.x1;
+                    ? ImageResolutions.High
+                    : ImageResolutions.Low;
                 
 
                 //See if there's an image for the expected resolution

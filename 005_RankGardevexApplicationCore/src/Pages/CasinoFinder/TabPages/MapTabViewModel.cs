@@ -16,6 +16,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 using Unity;
 using DependencyAttribute = Unity.DependencyAttribute;
+using Casino = Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model.Casino;
+using Position = Xamarin.Forms.Maps.Position;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 {
@@ -420,10 +422,10 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
             // = 960.
             var centerLocation = (int)(position + Math.Round(Theme.ConvertDpToPixels(Theme.ScreenSize.Width)/2.0));
             // Integer division picks the drawer item under the screen centre. With 960 and a 150
-            // dp item at 2 px/dp (300 px), this gives index 3. The index is used in ListCasinos
+            // dp item at 2 px/dp (300 px), this gives index 3. The index is used in DrawerCasinos
             // without a bounds check.
             var itemIndex = centerLocation/Theme.ConvertDpToPixels(MapTabPage.DrawerItemWidth);
-            var casino = ListCasinos[itemIndex];
+            var casino = DrawerCasinos[itemIndex];
             FocusCasino(casino);
         }
 
