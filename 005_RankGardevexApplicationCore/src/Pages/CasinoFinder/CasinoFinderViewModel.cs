@@ -327,6 +327,10 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
             PubSub.SubScribe<ViewCasinoDetailsMessage>(this, message =>
             {
                 ViewModelBase currentViewModel = Services.NavigationManager.CurrentPage.ViewModel;
+                // The poker finder takes this message too, carrying a casino Number; only the
+                // finder whose tab is showing answers it.
+                var currentTab = currentViewModel as FinderTabViewModelBase;
+                if (currentTab == null || currentTab.Root != this) return;
                 // The work runs through whichever page is showing when the message arrives, not
                 // necessarily this view model, so busy and error handling follow the visible page.
                 currentViewModel.RunAsync(async () =>
