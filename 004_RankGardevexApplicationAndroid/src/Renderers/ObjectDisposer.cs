@@ -13,7 +13,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
     /// </summary>
     public static class ObjectDisposer
     {
-        public static void SubscribeElement(IDisposable disposable, Element formsElement)
+        public static void SubscribeElement(this IDisposable disposable, Element formsElement)
         {
             // If the element is not on a page yet, nothing is subscribed and the object is never
             // disposed this way.

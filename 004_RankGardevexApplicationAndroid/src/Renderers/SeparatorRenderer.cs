@@ -2,6 +2,7 @@ using Android.Graphics;
 using Rank.Gardevex.Application.Core.Controls;
 using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
+using Rect = Android.Graphics.Rect;
 
 namespace Rank.Gardevex.Application.Android.Renderers {
     /// <summary>

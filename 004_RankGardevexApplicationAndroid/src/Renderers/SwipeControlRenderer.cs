@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using Xamarin.Forms.Platform.Android;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core;
+using SwipeDirection = Rank.Gardevex.Application.Core.Controls.SwipeDirection;
 
 namespace Rank.Gardevex.Application.Android.Renderers
 {

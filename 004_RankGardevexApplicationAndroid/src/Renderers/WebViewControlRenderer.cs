@@ -11,6 +11,7 @@ using Android.Text;
 using Android.Util;
 using Android.Text.Method;
 using Android.Widget;
+using WebView = Xamarin.Forms.WebView;
 
 namespace Rank.Gardevex.Application.Android.Renderers
 {

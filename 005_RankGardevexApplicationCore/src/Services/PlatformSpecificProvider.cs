@@ -43,6 +43,9 @@ namespace Rank.Gardevex.Application.Core.Services
 
         public void RaiseDeviceOrientationChanged(Orientation deviceOrientation)
         {
+            if (DeviceOrientation == deviceOrientation)
+                return;
+
             DeviceOrientation = deviceOrientation;
             DeviceOrientationChanged?.Invoke(this, deviceOrientation);
         }

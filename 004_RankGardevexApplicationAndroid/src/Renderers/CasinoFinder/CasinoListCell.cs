@@ -3,7 +3,6 @@ using Android.Graphics;
 using Android.Widget;
 using Rank.Gardevex.Application.Android.Support;
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Interfaces.General;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages;
 using Rank.Gardevex.Application.Core.Themes;
