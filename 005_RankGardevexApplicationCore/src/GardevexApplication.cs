@@ -45,6 +45,7 @@ namespace Rank.Gardevex.Application.Core
 			try
 			{
 	            PlatformSpecificProvider = platformSpecificProvider;
+	            InitializeLogging(platformSpecificProvider.LoggingInitiator);
 	            Container = new UnityContainer();
 
 	            Assembly coreAssembly = typeof(ViewModelBase).GetTypeInfo().Assembly;

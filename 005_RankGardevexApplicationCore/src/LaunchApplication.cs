@@ -20,10 +20,13 @@ namespace Rank.Gardevex.Application.Core
 			MainPage = (Page)GardevexApplication.Current.StartupPage;
 			try
 			{
+				// Donky's modules start with the app, before the promotions subscribe to them.
+				AppBootstrap.Initialise();
 				var service = GardevexApplication.Current.Container.Resolve<IPromotionService>();
 				// If rich media setup throws, the catch below skips the launch update check but
 				// still logs it under the update-check message.
 				service.SetupRichMediaNotifications();
+				service.SetupSimplePushNotifications();
 				// lets make sure we have the latest app available
 				CheckForUpdate(ApplicationSettings.Version);
 			}
@@ -40,6 +43,7 @@ namespace Rank.Gardevex.Application.Core
 		/// </summary>
 		protected override void OnResume()
 		{
+			base.OnResume();
 			CheckForUpdate(ApplicationSettings.Version);
 		}
 

@@ -23,6 +23,12 @@ namespace Android.App
 		internal static LoadedApk Package { get; private set; }
 
 		/// <summary>
+		/// The app's private files folder; by default a folder for its package under this machine's temporary
+		/// folder.
+		/// </summary>
+		public static string DataDirectory { get; set; }
+
+		/// <summary>
 		/// The task's activities, the one on screen last.
 		/// </summary>
 		public static IReadOnlyList<Activity> Activities
@@ -45,6 +51,10 @@ namespace Android.App
 				BackStack.Clear();
 			Package = new LoadedApk(app);
 			Application.Context = new Application();
+			// The app's files folder is its home and its personal folder (SpecialFolder.Personal).
+			var files = Directory.CreateDirectory(DataDirectory ?? Path.Combine(Path.GetTempPath(), "android-data", Package.PackageName)).FullName;
+			System.Environment.SetEnvironmentVariable("HOME", files);
+			System.Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", files);
 
 			var launcher = app.GetTypes().Single(t => t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
 			var intent = new Intent(Intent.ActionMain)
@@ -58,6 +68,33 @@ namespace Android.App
 		internal static void StartActivity(Context from, Intent intent)
 		{
 			new Handler(Looper.MainLooper).Post(() => Launch(intent));
+		}
+
+		/// <summary>
+		/// Takes a finished activity off the back stack; the one below comes back. When none is left the
+		/// app's task is gone and its main loop ends.
+		/// </summary>
+		internal static void Finish(Activity activity)
+		{
+			new Handler(Looper.MainLooper).Post(() =>
+			{
+				bool wasTop;
+				lock (BackStack)
+				{
+					wasTop = BackStack.LastOrDefault() == activity;
+					if (!BackStack.Remove(activity))
+						return;
+				}
+				if (wasTop)
+				{
+					activity.PerformPause();
+					BackStack.LastOrDefault()?.PerformRestart();
+				}
+				activity.PerformStop();
+				activity.PerformDestroy();
+				if (Activities.Count == 0)
+					Looper.MainLooper.Quit();
+			});
 		}
 
 		static void Launch(Intent intent)

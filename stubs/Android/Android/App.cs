@@ -90,6 +90,19 @@ namespace Android.App
 			return true;
 		}
 
+		/// <summary>
+		/// The back key: by default the activity finishes.
+		/// </summary>
+		public virtual void OnBackPressed()
+		{
+			Finish();
+		}
+
+		public void Finish()
+		{
+			ActivityThread.Finish(this);
+		}
+
 		internal void PerformCreate(Bundle savedInstanceState)
 		{
 			OnCreate(savedInstanceState);
@@ -100,6 +113,12 @@ namespace Android.App
 		internal void PerformPause()
 		{
 			OnPause();
+		}
+
+		internal void PerformRestart()
+		{
+			OnStart();
+			OnResume();
 		}
 
 		internal void PerformStop()

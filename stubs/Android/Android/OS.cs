@@ -52,6 +52,7 @@ namespace Android.OS
 		[ThreadStatic] static Looper _current;
 		readonly List<KeyValuePair<DateTime, Action>> _queue = new List<KeyValuePair<DateTime, Action>>();
 		bool _quit;
+		bool _running;
 
 		Looper()
 		{
@@ -61,6 +62,27 @@ namespace Android.OS
 		public static Looper MainLooper { get; private set; }
 
 		public Thread Thread { get; private set; }
+
+		/// <summary>
+		/// True when no message is running or due now (only later ones wait), or once the looper has quit.
+		/// </summary>
+		internal bool IsIdle
+		{
+			get
+			{
+				lock (_queue)
+					return _quit || !_running && (_queue.Count == 0 || _queue[0].Key > DateTime.UtcNow);
+			}
+		}
+
+		internal bool HasQuit
+		{
+			get
+			{
+				lock (_queue)
+					return _quit;
+			}
+		}
 
 		public static Looper MyLooper()
 		{
@@ -98,8 +120,17 @@ namespace Android.OS
 					}
 					next = looper._queue[0].Value;
 					looper._queue.RemoveAt(0);
+					looper._running = true;
 				}
-				next();
+				try
+				{
+					next();
+				}
+				finally
+				{
+					lock (looper._queue)
+						looper._running = false;
+				}
 			}
 		}
 

@@ -84,6 +84,11 @@ namespace Android.Views
 		{
 			return _y;
 		}
+
+		public static MotionEvent Obtain(long downTime, long eventTime, MotionEventActions action, float x, float y, int metaState)
+		{
+			return new MotionEvent { Action = action, RawX = x, RawY = y, _x = x, _y = y };
+		}
 	}
 
 	public class TouchDelegate : Java.Lang.Object
@@ -206,8 +211,24 @@ namespace Android.Views
 
 		public event EventHandler<TouchEventArgs> Touch;
 
+		IOnTouchListener _touchListener;
+
 		public void SetOnTouchListener(IOnTouchListener listener)
 		{
+			_touchListener = listener;
+		}
+
+		internal bool HasTouchListener
+		{
+			get { return _touchListener != null; }
+		}
+
+		/// <summary>
+		/// A touch on this view, handed to its touch listener.
+		/// </summary>
+		public bool DispatchTouchEvent(MotionEvent e)
+		{
+			return _touchListener != null && _touchListener.OnTouch(this, e);
 		}
 
 		public void SetPadding(int left, int top, int right, int bottom)

@@ -44,6 +44,11 @@ namespace Xamarin.Forms
 
 		public static bool IsInitialized { get; private set; }
 
+		/// <summary>
+		/// True while an animation runs (the ticker is on).
+		/// </summary>
+		internal static bool Animating { get; private set; }
+
 		public static void Init(Context activity, Bundle bundle)
 		{
 			Context = activity;
@@ -183,6 +188,7 @@ namespace Xamarin.Forms
 
 			protected override void EnableTimer()
 			{
+				Animating = true;
 				_timer = new Timer(_ => new Handler(Looper.MainLooper).Post(() => SendSignals()), null, 16, 16);
 			}
 
@@ -190,6 +196,7 @@ namespace Xamarin.Forms
 			{
 				_timer?.Dispose();
 				_timer = null;
+				Animating = false;
 			}
 		}
 
@@ -245,6 +252,17 @@ namespace Xamarin.Forms.Platform.Android
 			FormsApplication = application;
 			Application.SetCurrentApplication(application);
 			application.SendStart();
+		}
+
+		/// <summary>
+		/// The app's page has the back key first (a navigation page goes back a page); otherwise the
+		/// activity finishes.
+		/// </summary>
+		public override void OnBackPressed()
+		{
+			if (FormsApplication?.MainPage?.SendBackButtonPressed() == true)
+				return;
+			base.OnBackPressed();
 		}
 
 		protected override void OnPause()

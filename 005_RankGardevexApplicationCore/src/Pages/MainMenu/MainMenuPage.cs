@@ -3,40 +3,25 @@ using System.Collections.Generic;
 using MetroLog;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Converters;
-using Rank.Gardevex.Application.Core.Helpers;
 using Rank.Gardevex.Application.Core.Pages.MainMenu.Controls;
 using Rank.Gardevex.Application.Core.Support;
-using Rank.Gardevex.Application.Core.Support.Input;
-using Rank.Gardevex.Application.Core.Support.Input.Manager;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.ViewModels;
-using Rank.Gardevex.Application.Core.WebServices;
 using Xamarin.Forms;
+using MenuItem = Rank.Gardevex.Application.Core.Pages.MainMenu.Model.MenuItem;
 using Rank.Gardevex.Application.Core.Pages.Play;
-using Rank.Gardevex.Application.Core.Pages.MakeBooking;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Rank.Gardevex.Application.Core.Pages.Poker;
 using Rank.Gardevex.Application.Core.Pages.OtherApps;
 using Rank.Gardevex.Application.Core.Pages.Info.AboutLegal;
 using Rank.Gardevex.Application.Core.Pages.Info.PlayPoints;
 using Rank.Gardevex.Application.Core.Pages.Info.Help;
-using Rank.Gardevex.Application.Core.Coachmarks;
 using Rank.Gardevex.Application.Core.Services;
-using Rank.Gardevex.Application.Core.Pages.News.Notification;
 using Rank.Gardevex.Application.Core.Pages.Login;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder;
-using Rank.Gardevex.Application.Core.Pages.ComingSoon;
-using Rank.Gardevex.Application.Core.Pages.Settings;
-using Rank.Gardevex.Application.Core.Services.Donky;
-using Rank.Gardevex.Application.Core.Services.Storage;
 using System.Runtime.CompilerServices;
 using Rank.API.Contracts;
-using Rank.Gardevex.Application.Core.Pages.Registration.UnderEighteens;
-using Rank.Gardevex.Application.Core.Pages.Registration;
-using Rank.Gardevex.Application.Core.Pages.Registration.MobileSignIn;
-using Rank.Gardevex.Application.Core.Pages.Registration.MobileSignUp;
 using Donky.Core.Notifications;
-using Rank.Gardevex.Application.Core.Pages.Registration.NonUserOffers;
 using System.Windows.Input;
 using System.Threading.Tasks;
 using Rank.Gardevex.Application.Core.Pages.MainMenu.Model;
@@ -123,7 +108,7 @@ namespace Rank.Gardevex.Application.Core.Pages.MainMenu
         /// </summary>
         public override async Task Initialize(object navigationParameter)
         {
-            await base.Initialize();
+            await base.Initialize(navigationParameter);
 
             PromotionButtonImage = "pushNotification.png";
             // Promotions and login use the same Do flags as every menu item, so all buttons on

@@ -2,6 +2,7 @@ using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.MainMenu.Model;
 using Rank.Gardevex.Application.Core.Support;
 using Xamarin.Forms;
+using MenuItem = Rank.Gardevex.Application.Core.Pages.MainMenu.Model.MenuItem;
 using Rect = Xamarin.Forms.Rectangle;
 
 namespace Rank.Gardevex.Application.Core.Pages.MainMenu.Controls
@@ -20,7 +21,7 @@ namespace Rank.Gardevex.Application.Core.Pages.MainMenu.Controls
         {
             _scrollContent = new LayoutControl();
             _scrollContent.Height(MainMenuPage.MenuImageItemHeight).Left(0).Top(0);
-            Size(MainMenuPage.MenuImageItemWidth, MainMenuPage.MenuImageItemHeight).Top(0).Left(0);
+            this.Size(MainMenuPage.MenuImageItemWidth, MainMenuPage.MenuImageItemHeight).Top(0).Left(0);
             Content = _scrollContent;
         }
 

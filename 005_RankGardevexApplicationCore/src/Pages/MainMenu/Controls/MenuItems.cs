@@ -2,9 +2,9 @@ using System;
 using System.Threading.Tasks;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.MainMenu.Model;
-using Rank.Gardevex.Application.Core.Properties;
 using Rank.Gardevex.Application.Core.Support;
 using Xamarin.Forms;
+using MenuItem = Rank.Gardevex.Application.Core.Pages.MainMenu.Model.MenuItem;
 
 namespace Rank.Gardevex.Application.Core.Pages.MainMenu.Controls
 {

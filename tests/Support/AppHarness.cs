@@ -1,0 +1,119 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Reflection;
+using System.Text.Json.Nodes;
+using System.Xml.Serialization;
+using Android.StandIn;
+using Donky.Core;
+using Microsoft.AspNetCore.Builder;
+using Rank.API.Client.Configuration;
+using Rank.Gardevex.Application.Core;
+using Rank.Gardevex.Application.Core.Pages;
+using Rank.Gardevex.Application.Core.Services;
+using RankApi;
+
+namespace Rank.Gardevex.Tests.Support
+{
+    /// <summary>
+    /// Starts the app as the host does: the stand-in phone launches the Android app's MainLauncher activity
+    /// (headless, on its own main thread), with its own API replacement on a free port serving the data file
+    /// given. The app keeps the addresses of its App.Config; the requests it sends there reach this server.
+    /// Tests run device commands (Run) and read the screen. One app at a time: join the "Api server"
+    /// collection, and dispose the harness (it restores what the start changed).
+    /// </summary>
+    public sealed class AppHarness : IDisposable
+    {
+        private readonly (PropertyInfo, object)[] _savedSettings = typeof(ApiSettings).GetProperties().Select(p => (p, p.GetValue(null))).ToArray();
+        private readonly string _home = Environment.GetEnvironmentVariable("HOME");
+        private readonly string _documents = Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR");
+        private readonly WebApplication _server;
+
+        public AppHarness(string dataPath = null)
+        {
+            _server = RankApiServer.Start(0, dataPath ?? RankApiServer.DefaultDataPath);
+            BaseUrl = _server.Urls.First().TrimEnd('/') + "/";
+            var route = new ConfiguredServerRoute(new Uri(BaseUrl));
+            HttpClient.DefaultProxy = route;
+            WebRequest.DefaultWebProxy = route;
+
+            // What an earlier start in this process left behind: the start page is built once, Donky keeps its
+            // subscribers.
+            typeof(GardevexApplication).GetField("_isInitialised", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GardevexApplication.Current, false);
+            GardevexApplication.Current.StartupPage = null;
+            NavigationManager.RequestedMasterPage = null;
+            PageBase.ServerErrorPresented.Clear();
+            ((System.Collections.IDictionary)typeof(DonkyCore).GetField("_subscribers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DonkyCore.Instance)).Clear();
+
+            global::Android.App.ActivityThread.DataDirectory = Directory.CreateTempSubdirectory("gardevex-app-").FullName;
+            Phone = Phone.Start(typeof(Rank.Gardevex.Application.Android.SplashScreen).Assembly);
+        }
+
+        /// <summary>The API replacement's root, e.g. http://127.0.0.1:PORT/.</summary>
+        public string BaseUrl { get; }
+
+        public Phone Phone { get; }
+
+        /// <summary>The screen now, as the device prints it.</summary>
+        public string Screen => Phone.Screen;
+
+        /// <summary>Runs a device command (tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML,
+        /// location LAT LON) and returns the screen once it has settled.</summary>
+        public string Run(string command) => Phone.Run(command);
+
+        /// <summary>Waits (up to 15 s) until the settled screen contains text, and returns it.</summary>
+        public string WaitFor(string text) => Phone.WaitFor(s => s.Contains(text));
+
+        /// <summary>
+        /// A copy of the API replacement's data file with change made to it, for a test's own data.
+        /// </summary>
+        public static string DataWith(Action<JsonObject> change)
+        {
+            var data = JsonNode.Parse(File.ReadAllText(RankApiServer.DefaultDataPath)).AsObject();
+            change(data);
+            var path = Path.Combine(Directory.CreateTempSubdirectory("gardevex-data-").FullName, "data.json");
+            File.WriteAllText(path, data.ToJsonString());
+            return path;
+        }
+
+        public void Dispose()
+        {
+            Phone.Dispose();
+            _server.DisposeAsync().AsTask().Wait();
+            HttpClient.DefaultProxy = new WebProxy();
+            WebRequest.DefaultWebProxy = null;
+            Environment.SetEnvironmentVariable("HOME", _home);
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", _documents);
+            Directory.Delete(global::Android.App.ActivityThread.DataDirectory, true);
+            foreach (var (property, value) in _savedSettings)
+                property.SetValue(null, value);
+        }
+
+        /// <summary>
+        /// Sends what is addressed to the server the app's App.Config names to this test's server instead,
+        /// as a proxy would; every other address is reached directly.
+        /// </summary>
+        private sealed class ConfiguredServerRoute : IWebProxy
+        {
+            private static readonly string Configured = ConfiguredAuthority();
+            private readonly Uri _server;
+
+            public ConfiguredServerRoute(Uri server) => _server = server;
+
+            public ICredentials Credentials { get; set; }
+
+            public Uri GetProxy(Uri destination) => IsBypassed(destination) ? destination : _server;
+
+            public bool IsBypassed(Uri host) => host.Authority != Configured;
+
+            private static string ConfiguredAuthority()
+            {
+                var core = typeof(GardevexApplication).Assembly;
+                using var config = ResourceLoader.GetEmbeddedResourceStream(core, "App.Config");
+                return new Uri(((Configuration)new XmlSerializer(typeof(Configuration)).Deserialize(config)).BaseAddress).Authority;
+            }
+        }
+    }
+}
