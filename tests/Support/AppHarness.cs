@@ -27,6 +27,8 @@ namespace Rank.Gardevex.Tests.Support
     public sealed class AppHarness : IDisposable
     {
         private readonly (PropertyInfo, object)[] _savedSettings = typeof(ApiSettings).GetProperties().Select(p => (p, p.GetValue(null))).ToArray();
+        private readonly IWebProxy _proxy = HttpClient.DefaultProxy;
+        private readonly IWebProxy _webRequestProxy = WebRequest.DefaultWebProxy;
         private readonly string _home = Environment.GetEnvironmentVariable("HOME");
         private readonly string _documents = Environment.GetEnvironmentVariable("XDG_DOCUMENTS_DIR");
         private readonly WebApplication _server;
@@ -82,8 +84,8 @@ namespace Rank.Gardevex.Tests.Support
         {
             Phone.Dispose();
             _server.DisposeAsync().AsTask().Wait();
-            HttpClient.DefaultProxy = new WebProxy();
-            WebRequest.DefaultWebProxy = null;
+            HttpClient.DefaultProxy = _proxy;
+            WebRequest.DefaultWebProxy = _webRequestProxy;
             Environment.SetEnvironmentVariable("HOME", _home);
             Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", _documents);
             Directory.Delete(global::Android.App.ActivityThread.DataDirectory, true);
