@@ -1,8 +1,13 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
+using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Caching.Policies;
+using Rank.Gardevex.Application.Core.Models;
 using Rank.Gardevex.Application.Core.Pages.CasinoGallery;
+using Rank.Gardevex.Application.Core.Pages.PackageExperience;
+using Rank.Gardevex.Application.Core.Pages.SocialNetworking;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Themes;
@@ -21,12 +26,17 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
         private CancellableCommand _favouriteCommand;
         private CancellableCommand _viewMapCommand;
         private CancellableCommand _galleryCommand;
+        private List<Packages> _packages;
+        private CancellableCommand _packagesCommand;
+        private CancellableCommand _facebookCommand;
+        private CancellableCommand _twitterCommand;
 
         public CasinoDetailsViewModel()
         {
             BackIcon = FontIcon.LeftArrow;
             ViewMapText = "View on map";
             GalleryText = "Gallery";
+            PackagesText = "Experience Packages";
         }
 
         protected override string ReadyAnalyticsReport
@@ -37,6 +47,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
         public string BackIcon { get; private set; }
         public string ViewMapText { get; private set; }
         public string GalleryText { get; private set; }
+        public string PackagesText { get; private set; }
 
         public CasinoDetail CasinoDetails
         {
@@ -47,7 +58,39 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
                 _casinoDetails = value;
                 RaisePropertyChanged();
                 RaisePropertyChanged("GalleryVisible");
+                RaisePropertyChanged("FacebookVisible");
+                RaisePropertyChanged("TwitterVisible");
             }
+        }
+
+        /// <summary>
+        /// The club's experience packages; the link to them shows only when there are some.
+        /// </summary>
+        public List<Packages> Packages
+        {
+            get { return _packages; }
+            set
+            {
+                if (_packages == value) return;
+                _packages = value;
+                RaisePropertyChanged();
+                RaisePropertyChanged("PackagesVisible");
+            }
+        }
+
+        public bool PackagesVisible
+        {
+            get { return Packages != null && Packages.Count > 0; }
+        }
+
+        public bool FacebookVisible
+        {
+            get { return CasinoDetails != null && CasinoDetails.SocialNetworkLinks != null && !string.IsNullOrEmpty(CasinoDetails.SocialNetworkLinks.FacebookUrl); }
+        }
+
+        public bool TwitterVisible
+        {
+            get { return CasinoDetails != null && CasinoDetails.SocialNetworkLinks != null && !string.IsNullOrEmpty(CasinoDetails.SocialNetworkLinks.TwitterUrl); }
         }
 
         public FacilityItem[] Facilities
@@ -148,6 +191,39 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
             }
         }
 
+        public CancellableCommand PackagesCommand
+        {
+            get { return _packagesCommand; }
+            set
+            {
+                if (_packagesCommand == value) return;
+                _packagesCommand = value;
+                RaisePropertyChanged();
+            }
+        }
+
+        public CancellableCommand FacebookCommand
+        {
+            get { return _facebookCommand; }
+            set
+            {
+                if (_facebookCommand == value) return;
+                _facebookCommand = value;
+                RaisePropertyChanged();
+            }
+        }
+
+        public CancellableCommand TwitterCommand
+        {
+            get { return _twitterCommand; }
+            set
+            {
+                if (_twitterCommand == value) return;
+                _twitterCommand = value;
+                RaisePropertyChanged();
+            }
+        }
+
         public override async Task Initialize(object navigationParameter)
         {
             await base.Initialize(navigationParameter);
@@ -164,6 +240,11 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
             FavouriteCommand = Do(ToggleFavourite);
             ViewMapCommand = Do(ViewMap);
             GalleryCommand = Do(ShowGallery);
+            PackagesCommand = Do(ShowPackages);
+            FacebookCommand = Do(() => ShowSocialNetwork(SocialNetwork.Facebook, CasinoDetails.SocialNetworkLinks.FacebookUrl));
+            TwitterCommand = Do(() => ShowSocialNetwork(SocialNetwork.Twitter, CasinoDetails.SocialNetworkLinks.TwitterUrl));
+
+            Packages = BusinessService.GetPackageListFromObject(await BusinessService.GetPackagesForAllClubs(), CasinoDetails.Number);
         }
 
         public override void OnSubScribe()
@@ -217,6 +298,21 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
             {
                 CasinoDetails = CasinoDetails,
                 GalleryPictures = CasinoDetails.GalleryPictures
+            });
+        }
+
+        private Task ShowPackages()
+        {
+            return NavigationManager.Show<PackageExperiencePage>(PackageExperienceParameter.FromPackages(CasinoDetails.Name, Packages));
+        }
+
+        private Task ShowSocialNetwork(SocialNetwork socialNetwork, string url)
+        {
+            return NavigationManager.Show<SocialNetworkingPage>(new SocialNetworkingPageParameter
+            {
+                SocialNetwork = socialNetwork,
+                SocialUrl = url,
+                DoneUrl = new Uri(url)
             });
         }
     }

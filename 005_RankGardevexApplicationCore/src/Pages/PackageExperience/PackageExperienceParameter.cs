@@ -1,5 +1,9 @@
+using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
+using Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls;
 using System.Collections.Generic;
+using System.Linq;
+using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Pages.PackageExperience
 {
@@ -8,6 +12,8 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience
     /// </summary>
     public class PackageExperienceParameter
     {
+        private const int PackageContentHeight = 60;
+
         public PackageExperienceParameter()
         {
         }
@@ -18,5 +24,26 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience
         /// Each item is turned into one expandable row on the page.
         /// </summary>
         public IEnumerable<StackItem> InfoContent { get; set; }
+
+        /// <summary>
+        /// One expandable row per package, named after it; opened, it offers the package's text,
+        /// which opens in its own page.
+        /// </summary>
+        public static PackageExperienceParameter FromPackages(string clubTitle, IEnumerable<Packages> packages)
+        {
+            return new PackageExperienceParameter
+            {
+                ClubTitle = clubTitle,
+                InfoContent = packages.Select(package => new StackItem
+                {
+                    Title = package.packname,
+                    Height = PackageContentHeight,
+                    Content = new StackLayout
+                    {
+                        Children = { InfoControlFactory.Instance.GetInfoControl(new LongTextItem { Title = package.packname, Content = package.html }, 1) }
+                    }
+                }).ToList()
+            };
+        }
     }
 }

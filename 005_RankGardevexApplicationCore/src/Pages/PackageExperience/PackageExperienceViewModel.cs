@@ -7,9 +7,7 @@ using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.ViewModels;
 using Rank.API.Client;
 using Rank.API.Contracts;
-using Rank.API.Contracts.Common;
 using System.Collections.Generic;
-using Rank.API.Contracts.Casino;
 
 namespace Rank.Gardevex.Application.Core.Pages.PackageExperience
 {

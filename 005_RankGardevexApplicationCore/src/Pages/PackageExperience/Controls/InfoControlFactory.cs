@@ -55,7 +55,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
                         {
                             // Captures lt, so the title and content are read when the row is
                             // tapped, not when it is built.
-                            NavigationManager.Current.Show<SimpleTextPage>( new SimpleTextParameter() { Title = lt.Title, Body = lt.Content }, animate: false);
+                            NavigationManager.Current.Show<SimpleTextPage>( new SimpleTextParameter() { Title = lt.Title, Body = lt.Content });
                         })
                 };
             }

@@ -143,8 +143,8 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Simple
             this.Title = this.NavigationParameter.Title.ToUpper();
             this.Body = this.NavigationParameter.Body;
 
-            // Closing is wrapped by Do with animation on.
-            this.CloseCommand = this.Do(()=> this.NavigationManager.Close(), animate: true, leaveHolding: false);
+            // Closing is wrapped by Do, which manages the activity indicator.
+            this.CloseCommand = this.Do(()=> this.NavigationManager.Close(), true, false);
         }
     }
 }
