@@ -393,9 +393,10 @@ namespace Android.StandIn
 					var controller = (IMenuItemController)tool;
 					items.Add(new Item { Kind = "toolbar", Text = tool.Text, Tap = controller.Activate });
 				}
+				// A tab shows in the strip by its title; a page whose tabs have none shows only the current one.
 				var tabs = shown as MultiPage<Page>;
 				if (tabs != null)
-					foreach (var tab in tabs.Children)
+					foreach (var tab in tabs.Children.Where(t => !string.IsNullOrEmpty(t.Title)))
 					{
 						var selected = tab;
 						items.Add(new Item { Kind = tab == tabs.CurrentPage ? "tab*" : "tab", Text = tab.Title, Tap = () => tabs.CurrentPage = selected });
