@@ -545,8 +545,7 @@ namespace Android.StandIn
 			}
 			if (element is Map)
 			{
-				foreach (var pin in ((Map)element).Pins)
-					items.Add(new Item { Kind = "pin", Text = pin.Label });
+				Pins((Map)element, items);
 				return;
 			}
 			if (element is WebView)
@@ -584,6 +583,75 @@ namespace Android.StandIn
 			foreach (var child in ((IElementController)element).LogicalChildren)
 				foreach (var name in Pictures(child))
 					yield return name;
+		}
+
+		/// <summary>
+		/// The markers the map's renderer put on its native map (a tap clicks one; an open info window is a
+		/// button of its own), or else the map's pins.
+		/// </summary>
+		void Pins(Map map, List<Item> items)
+		{
+			var native = Native<Android.Gms.Maps.MapView>(Renderer(map)?.ViewGroup)?.Map;
+			if (native == null || native.Markers.Count == 0)
+			{
+				foreach (var pin in map.Pins)
+					items.Add(new Item { Kind = "pin", Text = pin.Label });
+				return;
+			}
+			foreach (var marker in native.Markers)
+			{
+				var clicked = marker;
+				items.Add(new Item { Kind = "pin", Text = marker.Title, Tap = () => native.ClickMarker(clicked) });
+				if (marker.IsInfoWindowShown)
+				{
+					var adapter = native.InfoWindowAdapter;
+					var window = adapter == null ? null : adapter.GetInfoWindow(marker) ?? adapter.GetInfoContents(marker);
+					var text = string.Join(" ", Texts(window));
+					items.Add(new Item { Kind = "button", Text = text.Length > 0 ? text : marker.Title, Tap = () => native.ClickInfoWindow(clicked) });
+				}
+			}
+		}
+
+		static IEnumerable<string> Texts(AView view)
+		{
+			var text = view as Android.Widget.TextView;
+			if (text != null && !string.IsNullOrEmpty(text.Text))
+				yield return text.Text;
+			var group = view as AViewGroup;
+			if (group != null)
+				for (var i = 0; i < group.ChildCount; i++)
+					foreach (var inner in Texts(group.GetChildAt(i)))
+						yield return inner;
+		}
+
+		static T Native<T>(AView view) where T : AView
+		{
+			if (view == null || view is T)
+				return (T)view;
+			var group = view as AViewGroup;
+			if (group != null)
+				for (var i = 0; i < group.ChildCount; i++)
+				{
+					var found = Native<T>(group.GetChildAt(i));
+					if (found != null)
+						return found;
+				}
+			return null;
+		}
+
+		/// <summary>
+		/// The element's renderer, made (once) as the platform makes it when the element is first shown.
+		/// </summary>
+		static IVisualElementRenderer Renderer(VisualElement element)
+		{
+			var renderer = Platform.GetRenderer(element);
+			if (renderer == null)
+			{
+				renderer = RendererFactory.GetRenderer(element);
+				if (renderer != null)
+					Platform.SetRenderer(element, renderer);
+			}
+			return renderer;
 		}
 
 		static string WebUtility(string html)
@@ -669,14 +737,9 @@ namespace Android.StandIn
 		/// </summary>
 		static Action TouchOf(VisualElement element)
 		{
-			var renderer = Platform.GetRenderer(element);
+			var renderer = Renderer(element);
 			if (renderer == null)
-			{
-				renderer = RendererFactory.GetRenderer(element);
-				if (renderer == null)
-					return null;
-				Platform.SetRenderer(element, renderer);
-			}
+				return null;
 			var native = Touchable(renderer.ViewGroup);
 			if (native == null)
 				return null;

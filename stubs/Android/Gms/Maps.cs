@@ -39,29 +39,70 @@ namespace Android.Gms.Maps
 		public GoogleMap Map { get; } = new GoogleMap();
 	}
 
+	/// <summary>
+	/// The map a MapView shows: its markers, the marker click listener and the info window adapter. A marker
+	/// click goes to the listener; when none takes it, the marker's info window opens, as on the device.
+	/// </summary>
 	public sealed class GoogleMap : Java.Lang.Object
 	{
+		readonly System.Collections.Generic.List<Marker> _markers = new System.Collections.Generic.List<Marker>();
+		IOnMarkerClickListener _markerClickListener;
+
 		internal GoogleMap()
 		{
 		}
 
 		public event EventHandler<InfoWindowClickEventArgs> InfoWindowClick;
 
+		internal IInfoWindowAdapter InfoWindowAdapter { get; private set; }
+
+		internal System.Collections.Generic.IReadOnlyList<Marker> Markers
+		{
+			get { return _markers.ToArray(); }
+		}
+
 		public Marker AddMarker(MarkerOptions options)
 		{
-			return new Marker(options.Title);
+			var marker = new Marker(this, options.Title);
+			_markers.Add(marker);
+			return marker;
 		}
 
 		public void Clear()
 		{
+			_markers.Clear();
 		}
 
 		public void SetInfoWindowAdapter(IInfoWindowAdapter adapter)
 		{
+			InfoWindowAdapter = adapter;
 		}
 
 		public void SetOnMarkerClickListener(IOnMarkerClickListener listener)
 		{
+			_markerClickListener = listener;
+		}
+
+		internal void ClickMarker(Marker marker)
+		{
+			if (_markerClickListener == null || !_markerClickListener.OnMarkerClick(marker))
+				marker.ShowInfoWindow();
+		}
+
+		internal void ClickInfoWindow(Marker marker)
+		{
+			InfoWindowClick?.Invoke(this, new InfoWindowClickEventArgs(marker));
+		}
+
+		internal void Remove(Marker marker)
+		{
+			_markers.Remove(marker);
+		}
+
+		internal void InfoWindowShown(Marker marker)
+		{
+			foreach (var other in _markers)
+				other.IsInfoWindowShown = other == marker;
 		}
 
 		public interface IInfoWindowAdapter : IJavaObject
@@ -140,19 +181,26 @@ namespace Android.Gms.Maps.Model
 
 	public sealed class Marker : Java.Lang.Object
 	{
-		internal Marker(string title)
+		readonly GoogleMap _map;
+
+		internal Marker(GoogleMap map, string title)
 		{
+			_map = map;
 			Title = title;
 		}
 
 		public string Title { get; set; }
 
+		internal bool IsInfoWindowShown { get; set; }
+
 		public void Remove()
 		{
+			_map.Remove(this);
 		}
 
 		public void ShowInfoWindow()
 		{
+			_map.InfoWindowShown(this);
 		}
 	}
 }
