@@ -3,6 +3,8 @@ using Rank.Gardevex.Application.Core.Pages.Info.Model;
 using Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls;
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Pages.PackageExperience
@@ -26,7 +28,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience
         public IEnumerable<StackItem> InfoContent { get; set; }
 
         /// <summary>
-        /// One expandable row per package, named after it; opened, it offers the package's text,
+        /// One expandable row per package, named after it; opened, it lists the package's text,
         /// which opens in its own page.
         /// </summary>
         public static PackageExperienceParameter FromPackages(string clubTitle, IEnumerable<Packages> packages)
@@ -40,10 +42,18 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience
                     Height = PackageContentHeight,
                     Content = new StackLayout
                     {
-                        Children = { InfoControlFactory.Instance.GetInfoControl(new LongTextItem { Title = package.packname, Content = package.html }, 1) }
+                        Children = { new InfoListControl(1) { Items = new[] { new LongTextItem { Title = package.packname, Content = ToText(package.html) } } } }
                     }
                 }).ToList()
             };
+        }
+
+        /// <summary>
+        /// The package's markup as the plain text its text page shows.
+        /// </summary>
+        private static string ToText(string html)
+        {
+            return WebUtility.HtmlDecode(Regex.Replace(html, "<[^>]+>", "")).Trim();
         }
     }
 }
