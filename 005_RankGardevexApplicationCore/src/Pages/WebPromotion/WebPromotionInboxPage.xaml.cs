@@ -1,5 +1,4 @@
 using Xamarin.Forms;
-using Rank.Gardevex.Application.Core.Collections;
 using Rank.Gardevex.Application.Core.Converters;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Models;

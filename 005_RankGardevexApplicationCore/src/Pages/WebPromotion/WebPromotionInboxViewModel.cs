@@ -133,12 +133,10 @@ namespace Rank.Gardevex.Application.Core.Pages.WebPromotion
 
 			var promotionService = GardevexApplication.Current.Container.Resolve<IPromotionService> ();
 
-			// The service may return null; Messages then stays null rather than becoming an empty
-			// collection.
+			// The service may return null; Messages then becomes an empty collection.
 			IEnumerable<RichMessage> promotions = await promotionService.GetAllPromotions ();
 
-			if (promotions != null)
-			{ Messages = new ObservableCollection<RichMessage> (promotions); }
+			Messages = new ObservableCollection<RichMessage> (promotions ?? Enumerable.Empty<RichMessage> ());
 
 			TitleText = "Notifications";
 			CloseText = "Menu";
@@ -174,6 +172,13 @@ namespace Rank.Gardevex.Application.Core.Pages.WebPromotion
 				PromotionsVisible = Messages.Count() > 0;
 				IsNoPromotionsMessageVisible = !PromotionsVisible;
 				});
+		}
+
+		public override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			// Unsubscribes so a closed inbox no longer deletes the promotions of the next one.
+			MessagingCenter.Unsubscribe<RichMessage> (this, "DeletePromotion");
 		}
 	}
 }

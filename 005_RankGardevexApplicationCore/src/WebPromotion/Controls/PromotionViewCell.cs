@@ -189,8 +189,7 @@ namespace Rank.Gardevex.Application.Core.WebPromotion.Controls
                         rightArrow
                     }
             };
-            // Column 2 is beyond the two defined columns; the grid adds the extra column itself.
-            outerGrid.Children.Add(master, 2, 0);
+            outerGrid.Children.Add(master, 1, 0);
 
             outerGrid.BackgroundColor = Theme.Current.PageBackgroundColor;
             View = outerGrid;
