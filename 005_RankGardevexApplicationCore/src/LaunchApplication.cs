@@ -40,6 +40,7 @@ namespace Rank.Gardevex.Application.Core
 		/// </summary>
 		protected override void OnResume()
 		{
+			base.OnResume();
 			CheckForUpdate(ApplicationSettings.Version);
 		}
 

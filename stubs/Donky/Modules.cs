@@ -1,6 +1,6 @@
 // Stands in for the Donky modules the app initialises at start (core analytics, common messaging,
-// push logic, Xamarin.Forms, rich logic), Donky's Xamarin.Forms application base, its asset helper
-// and its task extension. Each module registers itself, and the services it provides, with DonkyCore.
+// push logic, Xamarin.Forms with its simple push alerts, rich logic), Donky's Xamarin.Forms
+// application base, its asset helper and its task extension. Each module registers itself, and the services it provides, with DonkyCore.
 using System.Diagnostics;
 using System.Threading.Tasks;
 
@@ -42,6 +42,8 @@ namespace Donky.Core.Xamarin.Forms
         {
             DonkyCore.Instance.RegisterModule(Module);
             DonkyCore.Instance.RegisterService<IAppState>(DonkyCore.Instance.AppState);
+            // Simple push alerts asked for while the app is open are shown on its page.
+            DonkyCore.Instance.SubscribeToLocalEvent<global::Donky.Messaging.Push.UI.XamarinForms.DisplaySimplePushAlertEvent>(global::Donky.Messaging.Push.UI.XamarinForms.DonkyPushUIXamarinForms.ShowAlert);
         }
     }
 

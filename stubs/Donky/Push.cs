@@ -1,6 +1,6 @@
 // Stands in for Donky's simple push (Donky.Messaging.Push.Logic) and its Xamarin.Forms alert
 // module (Donky.Messaging.Push.UI.XamarinForms): the message, the event raised when one arrives,
-// and the event asking the alert module to show it.
+// and the event asking the alert module to show it, which it does as an alert on the app's page.
 using System;
 using Donky.Core;
 
@@ -47,6 +47,12 @@ namespace Donky.Messaging.Push.UI.XamarinForms
     public static class DonkyPushUIXamarinForms
     {
         public static readonly ModuleDefinition Module = new ModuleDefinition(nameof(DonkyPushUIXamarinForms), "1.0");
+
+        internal static void ShowAlert(DisplaySimplePushAlertEvent alert)
+        {
+            var message = alert.MessageReceivedEvent.Message;
+            global::Xamarin.Forms.Application.Current?.MainPage?.DisplayAlert(message.SenderDisplayName, message.Body, "OK");
+        }
     }
 
     public class DisplaySimplePushAlertEvent
