@@ -1,16 +1,116 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Donky.Core;
 using Donky.Core.Notifications;
+using Donky.Messaging.Push.Logic;
 using Donky.Messaging.Rich.Logic;
 using Rank.Gardevex.Application.Core;
+using Rank.Gardevex.Tests.Support;
 using Xunit;
 
 namespace Rank.Gardevex.Tests.Screens
 {
+    [Collection(ApiServerCollection.Name)]
     public class PromotionsTests
     {
+        private const string Promotion = "push Tonight|<p>Free chips</p>";
+
+        private static AppHarness Start()
+        {
+            return new AppHarness(AppHarness.DataWith(data => data["Update"]["Android"] = null));
+        }
+
+        /// <summary>
+        /// What the device logs (its notifications, the apps it starts) while action runs.
+        /// </summary>
+        private static string Logged(Action action)
+        {
+            var original = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(TextWriter.Synchronized(log));
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetError(original);
+            }
+            return log.ToString();
+        }
+
+        [Fact]
+        public async Task PushedPromotionOpensAndIsMarkedRead()
+        {
+            using var app = Start();
+
+            var screen = app.Run(Promotion);
+
+            Assert.StartsWith("== WebPromotionPage ==\n1 web Free chips\n2 label Tonight\n3 button Close", screen);
+            var stored = await DonkyCore.Instance.GetService<IRichMessagingManager>().GetAllAsync();
+            Assert.NotNull(stored.Single().ReadTimestamp);
+        }
+
+        [Fact]
+        public void PromotionPushedWhilePausedAlsoRaisesALocalNotification()
+        {
+            using var app = Start();
+            app.Run("pause");
+
+            var log = Logged(() => app.Run(Promotion));
+
+            Assert.Contains("I/NotificationManager: notify 1: Tonight - Tonight", log);
+            Assert.StartsWith("== WebPromotionPage ==", app.Run("resume"));
+        }
+
+        [Fact]
+        public void SimplePushAlertsWhileOpenAndNotifiesWhilePaused()
+        {
+            using var app = Start();
+
+            DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = "Gardevex", Body = "Doors open at 7" });
+            Assert.EndsWith("[alert] Gardevex\nDoors open at 7\n1 button OK", app.Phone.WaitForIdle());
+            app.Run("tap OK");
+            app.Run("pause");
+            var log = Logged(() =>
+            {
+                DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = "Gardevex", Body = "Last orders" });
+                app.Phone.WaitForIdle();
+            });
+
+            Assert.Contains("I/NotificationManager: notify 1: Gardevex - Last orders", log);
+        }
+
+        [Fact]
+        public void InboxListsOpensAndDeletesPromotions()
+        {
+            using var app = Start();
+            app.Run(Promotion);
+            app.Run("tap Close");
+
+            Assert.EndsWith("== WebPromotionInboxPage ==\n1 label Notifications\n2 button Menu\n3 row [icon] Tonight >\n4 action Delete", app.Run("tap pushNotification.png"));
+            Assert.StartsWith("== WebPromotionPage ==\n1 web Free chips", app.Run("tap 3"));
+            app.Run("back");
+            Assert.EndsWith("\n2 button Menu\n3 label No promotions available", app.Run("tap Delete"));
+            Assert.StartsWith("== MainMenuPage ==", app.Run("tap Menu"));
+            Assert.Contains("3 label No promotions available", app.Run("tap pushNotification.png"));
+        }
+
+        [Fact]
+        public void LinkInAPromotionOpensOutsideTheApp()
+        {
+            using var app = Start();
+            app.Run("push Tonight|<p><a href=\"https://club.example/offer\">Book now</a></p>");
+
+            string screen = null;
+            var log = Logged(() => screen = app.Run("tap Book now"));
+
+            Assert.Contains("I/ActivityManager: START android.intent.action.VIEW https://club.example/offer (another app)", log);
+            Assert.StartsWith("== WebPromotionPage ==\n1 web Book now", screen);
+        }
+
         [Fact]
         public async Task PromotionsListNewestFirstWithOneAConversationAndTheRestDeleted()
         {
@@ -25,9 +125,9 @@ namespace Rank.Gardevex.Tests.Screens
                 DonkyNetwork.Deliver(message);
             var service = new PromotionService();
 
-            var mine = (await service.GetAllPromotions()).Where(m => new[] { older, newer, expired, latest }.Contains(m)).ToList();
+            var listed = (await service.GetAllPromotions()).ToList();
 
-            Assert.Equal(new[] { latest, newer }, mine);
+            Assert.Equal(new[] { latest, newer }, listed.Where(m => m == latest || m == newer || m == older || m == expired));
             var stored = await DonkyCore.Instance.GetService<IRichMessagingManager>().GetAllAsync();
             Assert.DoesNotContain(older, stored);
             Assert.DoesNotContain(expired, stored);

@@ -1,8 +1,8 @@
 // Stand-in for the device's screen and touch: the phone runs an app on its own main thread (ActivityThread.Main),
 // does what the Android platform does for the page on screen (Appearing and Disappearing, the alert and action
 // sheet dialogs), shows that page as text (its title, then each visible label, button, entry, switch, tab,
-// toolbar item, list row with its context actions and map pin, numbered) and takes commands: tap N|TEXT, type N TEXT, back, pause,
-// resume, push TITLE|HTML, location LAT LON, quit.
+// toolbar item, list row with its context actions, web page with its links and map pin, numbered) and takes
+// commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML, location LAT LON, quit.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Metrics;
@@ -556,6 +556,19 @@ namespace Android.StandIn
 				var shown = html != null ? Regex.Replace(WebUtility(html.Html ?? ""), @"\s+", " ").Trim() : url?.Url;
 				if (!string.IsNullOrEmpty(shown))
 					items.Add(new Item { Kind = "web", Text = shown });
+				// Its links: a tap asks the page (Navigating) and, unless it cancels, loads the link in place.
+				var webView = (WebView)element;
+				foreach (Match link in Regex.Matches(html?.Html ?? "", @"<a\s[^>]*href=""([^""]*)""[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+				{
+					var href = link.Groups[1].Value;
+					items.Add(new Item { Kind = "link", Text = WebUtility(link.Groups[2].Value).Trim(), Tap = () =>
+					{
+						var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, webView.Source, href);
+						((IWebViewController)webView).SendNavigating(navigating);
+						if (!navigating.Cancel)
+							webView.Source = href;
+					} });
+				}
 				return;
 			}
 			if (tap != null && !(element is Page))
