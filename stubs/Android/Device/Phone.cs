@@ -375,6 +375,7 @@ namespace Android.StandIn
 			public string Text;
 			public Action Tap;
 			public Action<string> Type;
+			public object Context;
 		}
 
 		string Render()
@@ -473,7 +474,7 @@ namespace Android.StandIn
 				var label = (Label)element;
 				var text = Regex.Replace(label.Text ?? label.FormattedText?.ToString() ?? "", @"[\uE000-\uF8FF]+", Icon);
 				if (!string.IsNullOrEmpty(text) || tap != null)
-					items.Add(new Item { Kind = tap != null ? "button" : "label", Text = text, Tap = tap });
+					items.Add(new Item { Kind = tap != null ? "button" : "label", Text = text, Tap = tap, Context = label.BindingContext });
 				return;
 			}
 			if (element is Button)
@@ -511,13 +512,13 @@ namespace Android.StandIn
 				var image = (Image)element;
 				var name = FileName(image.Source);
 				if (tap != null && name != null)
-					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
+					items.Add(new Item { Kind = "image", Text = name, Tap = tap, Context = image.BindingContext });
 				else if (name == null && (tap = TouchOf(image)) != null)
 				{
 					// A touch surface over its siblings (a swipe area over a picture) goes by the picture it covers.
 					var covered = (image.Parent as Layout)?.Children.OfType<Image>().Select(i => FileName(i.Source)).FirstOrDefault(n => n != null);
 					if (covered != null)
-						items.Add(new Item { Kind = "image", Text = covered, Tap = tap });
+						items.Add(new Item { Kind = "image", Text = covered, Tap = tap, Context = image.BindingContext });
 				}
 				return;
 			}
@@ -771,6 +772,10 @@ namespace Android.StandIn
 			var item = Find(target);
 			if (item == null)
 				return "nothing on screen is " + target;
+			// A caption does what the picture or button of the same item (its binding context) does.
+			var page = ShownPages().LastOrDefault();
+			if (item.Tap == null && item.Context != null && item.Context != page?.BindingContext)
+				item = _items.FirstOrDefault(i => i.Tap != null && i.Context == item.Context) ?? item;
 			if (item.Tap == null)
 				return target + " does nothing when tapped";
 			item.Tap();
