@@ -8,6 +8,7 @@ using System.Text.Json.Nodes;
 using System.Xml.Serialization;
 using Android.StandIn;
 using Donky.Core;
+using Donky.Messaging.Rich.Logic;
 using Microsoft.AspNetCore.Builder;
 using Rank.API.Client.Configuration;
 using Rank.Gardevex.Application.Core;
@@ -42,12 +43,14 @@ namespace Rank.Gardevex.Tests.Support
             WebRequest.DefaultWebProxy = route;
 
             // What an earlier start in this process left behind: the start page is built once, Donky keeps its
-            // subscribers.
+            // subscribers and messages.
             typeof(GardevexApplication).GetField("_isInitialised", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GardevexApplication.Current, false);
             GardevexApplication.Current.StartupPage = null;
             NavigationManager.RequestedMasterPage = null;
             PageBase.ServerErrorPresented.Clear();
             ((System.Collections.IDictionary)typeof(DonkyCore).GetField("_subscribers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DonkyCore.Instance)).Clear();
+            var richMessages = typeof(DonkyRichLogic).GetField("Manager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            ((System.Collections.IList)richMessages.GetType().GetField("_messages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(richMessages)).Clear();
 
             global::Android.App.ActivityThread.DataDirectory = Directory.CreateTempSubdirectory("gardevex-app-").FullName;
             Phone = Phone.Start(typeof(Rank.Gardevex.Application.Android.SplashScreen).Assembly);
