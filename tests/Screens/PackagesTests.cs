@@ -1,0 +1,75 @@
+using System;
+using System.Linq;
+using Rank.Gardevex.Application.Core;
+using Rank.Gardevex.Application.Core.Pages.SocialNetworking;
+using Rank.Gardevex.Application.Core.PubSub;
+using Rank.Gardevex.Application.Core.Services;
+using Rank.Gardevex.Tests.Support;
+using Unity;
+using Xamarin.Forms;
+using Xunit;
+
+namespace Rank.Gardevex.Tests.Screens
+{
+    [Collection(ApiServerCollection.Name)]
+    public class PackagesTests
+    {
+        [Fact]
+        public void LeedsShowsItsPackagesAndAPackagesTextOpens()
+        {
+            using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
+            OpenDetails(app, 101);
+
+            var packages = app.Run("tap Experience Packages");
+            Assert.StartsWith("== PackageExperiencePage", packages);
+            Assert.Contains("label Gardevex Leeds", packages);
+            Assert.Contains("button Poker night", packages);
+
+            var opened = app.Run("tap Dinner and chips").Split('\n');
+            var textRow = opened.Where(line => line.EndsWith(" button Dinner and chips")).Last().Split(' ')[0];
+            var text = app.Run("tap " + textRow);
+            Assert.StartsWith("== SimpleTextPage", text);
+            Assert.Contains("label DINNER AND CHIPS", text);
+            Assert.Contains("label Two courses and £10 of chips each.", text);
+        }
+
+        [Fact]
+        public void BristolHasNoPackagesAndNoTwitterLink()
+        {
+            using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
+            var details = OpenDetails(app, 102);
+
+            Assert.Contains("button Facebook", details);
+            Assert.DoesNotContain("Experience Packages", details);
+            Assert.DoesNotContain("Twitter", details);
+        }
+
+        [Fact]
+        public void FacebookLinkOpensTheSocialPageWithTheCasinosPage()
+        {
+            using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
+            OpenDetails(app, 101);
+
+            var login = app.Run("tap Facebook");
+            Assert.StartsWith("== SocialNetworkingPage", login);
+            Assert.Contains("label FACEBOOK", login);
+            Assert.EndsWith(" web https://m.facebook.com/login.php?next=https%3A%2F%2Ffacebook.example%2Fgardevexleeds", login);
+
+            // The hidden probe lands on the casino's page without a redirect: signed in, so the feed shows it.
+            var social = ((Grid)NavigationManager.CurrentPage.Content).Children.OfType<SocialControl>().Single();
+            Device.BeginInvokeOnMainThread(() => social.VerifyAuthenticationWebView.PageLoadedCommand.Execute("https://facebook.example/gardevexleeds"));
+            Assert.EndsWith(" web https://facebook.example/gardevexleeds", app.Phone.WaitForIdle());
+        }
+
+        /// <summary>
+        /// Opens the finder, then asks for the casino's details as a tap on it in the finder does.
+        /// </summary>
+        private static string OpenDetails(AppHarness app, int casinoId)
+        {
+            app.WaitFor("CASINOS");
+            app.Run("tap globe.png");
+            Device.BeginInvokeOnMainThread(() => GardevexApplication.Current.Container.Resolve<IPubSub>().Publish(new ViewCasinoDetailsMessage { CasinoId = casinoId }));
+            return app.WaitFor("button View on map");
+        }
+    }
+}
