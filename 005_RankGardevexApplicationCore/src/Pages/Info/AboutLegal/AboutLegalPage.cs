@@ -4,8 +4,6 @@ using Rank.Gardevex.Application.Core.ViewModels;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Controls;
 using Xamarin.Forms;
-using Rank.Gardevex.Application.Core.Pages.Account.ForgotPasword;
-using Rank.Gardevex.Application.Core.Pages.Account.Login;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.API.Contracts.Data;
 using System.Threading.Tasks;

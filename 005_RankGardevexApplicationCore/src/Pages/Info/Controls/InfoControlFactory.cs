@@ -2,6 +2,7 @@ using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
 using Xamarin.Forms;
 using Rank.Gardevex.Application.Core.Services;
+using Rank.Gardevex.Application.Core.Support;
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
 {

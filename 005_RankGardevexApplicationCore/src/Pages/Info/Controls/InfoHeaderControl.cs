@@ -1,20 +1,10 @@
-using Rank.Gardevex.Application.Core.Affiliates;
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model.UIModel;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels;
 using ImageCircle.Forms.Plugin.Abstractions;
 using Rank.API.Contracts.Data;
 using Xamarin.Forms;
-using Rank.Gardevex.Application.Core.Pages.LiveRoulette.Controls;
-using Rank.Gardevex.Application.Core.Styles;
-using Rank.Gardevex.Application.Core.Resources;
-using Rank.Gardevex.Application.Core.Style;
-using Rank.Gardevex.Application.Core.Data;
-using Rank.Gardevex.Application.Core.Enums;
-using Rank.Gardevex.Application.Core.Platform_Specific;
-using StorageFile = Rank.Gardevex.Application.Core.Data.StorageFile;
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
 {

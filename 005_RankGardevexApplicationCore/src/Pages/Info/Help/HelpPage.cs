@@ -8,7 +8,7 @@ using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
 using Rank.API.Contracts.Data;
-using Rank.Gardevex.Application.Core.Resources;
+using GeneralItem = Rank.Gardevex.Application.Core.Pages.Info.Model.GeneralItem;
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.Help
 {

@@ -6,10 +6,9 @@ using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
 using Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages;
-using Rank.Gardevex.Application.Core.Pages.Info.WebInfoPage;
-using Rank.Gardevex.Application.Core.Pages.PerfectView;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels;
+using GeneralItem = Rank.Gardevex.Application.Core.Pages.Info.Model.GeneralItem;
 
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints
@@ -168,8 +167,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints
         {
             SetupSegmentedControl();
 
-            // This command closes the screen and does not navigate back.
-            MainMenuCommand = Do(() => NavigationManager.Close(), moveBack: false);
+            // This command closes the screen.
+            MainMenuCommand = Do(() => NavigationManager.Close());
         }
         #endregion
 

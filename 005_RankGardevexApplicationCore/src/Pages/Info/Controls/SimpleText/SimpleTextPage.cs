@@ -4,19 +4,9 @@ using System.Windows.Input;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.ViewModels;
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Pages.Account.Login;
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.SimpleText
 {
-    [ViewModelType(typeof(SimpleTextViewModel))]
-    public partial class SimpleTextPage : XamlPageBase
-    {
-        public SimpleTextPage()
-        {
-            InitializeComponent();
-        }
-    }
-
     /// <summary>
     /// Navigation payload for the article page: the row's title and the full body text.
     /// </summary>

@@ -1,4 +1,3 @@
-using Rank.Gardevex.Application.Core.Components;
 using Rank.Gardevex.Application.Core.Support;
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.SimpleText

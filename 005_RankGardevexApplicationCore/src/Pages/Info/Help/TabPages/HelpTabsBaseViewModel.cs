@@ -7,6 +7,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Help.TabPages
 
     using Rank.API.Contracts.Data;
     using Rank.Gardevex.Application.Core.Pages.Info.Model;
+    using GeneralItem = Rank.Gardevex.Application.Core.Pages.Info.Model.GeneralItem;
 
 
     /// <summary>

@@ -10,7 +10,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Help.TabPages
     {
         public TopFaqsTabViewModel()
         {
-            InfoTab = InfoItems.FAQs;
+            InfoTab = InfoItems.TopFaqs;
         }
 
         protected override string ReadyAnalyticsReport => "HelpTopFaqsTab";

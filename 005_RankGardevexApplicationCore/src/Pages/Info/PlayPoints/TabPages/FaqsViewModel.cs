@@ -10,7 +10,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
     {
         public FaqsViewModel()
         {
-            InfoTab = InfoItems.FullFAQs;
+            InfoTab = InfoItems.PlaypointsFaq;
         }
 
         protected override string ReadyAnalyticsReport => "PlaypointsFaqsTab";

@@ -53,7 +53,6 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
                 try
                 {
                     SetupPlaypointsInit();
-                    SetUpLoggedInElements();
                 }catch(Exception){
                     // The inputs are cleared so the guest re-enters both the card number and the
                     // date of birth.

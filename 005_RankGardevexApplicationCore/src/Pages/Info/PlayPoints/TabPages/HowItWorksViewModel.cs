@@ -4,11 +4,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
 
     using Rank.API.Contracts.Data;
     using Rank.Gardevex.Application.Core.Pages.Info.Model;
+    using ShortTextItem = Rank.Gardevex.Application.Core.Pages.Info.Model.ShortTextItem;
     
     using System;
     using System.Threading.Tasks;
-
-    using Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.PlayPointsTiles;
 
     /// <summary>
     /// View model for the first Play Points tab; its tiles are fixed text built in code, not loaded
@@ -22,6 +21,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
 
         public HowItWorksViewModel()
         {
+            this.InfoTab = InfoItems.HowItWorks;
             this.CardImageSource = "PlayPointCard.png";
 
             CardNumberTextField = "";

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Rank.API.Contracts.Data;
 using Rank.Gardevex.Application.Core.Pages.Info.Model;
-using Rank.Gardevex.ApplicationFramework;
 using GeneralItem = Rank.Gardevex.Application.Core.Pages.Info.Model.GeneralItem;
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages

@@ -1,14 +1,11 @@
 using System;
 using Rank.API.Contracts.Data;
-using Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.PlayPointsTiles;
 using Rank.Gardevex.Application.Core.Support;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
 {
-    using Rank.Gardevex.Application.Core.Control;
-    using Rank.Gardevex.Application.Core.Control.InfoTilesControls;
     using Rank.Gardevex.Application.Core.Controls;
     using Rank.Gardevex.Application.Core.Pages.Info.Controls;
     using Rank.Gardevex.Application.Core.Support;

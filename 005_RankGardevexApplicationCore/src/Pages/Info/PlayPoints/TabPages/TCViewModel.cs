@@ -11,7 +11,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
         public TCViewModel()
         {
             // Picks which entry of the shared help content this tab shows.
-            this.InfoTab = InfoItems.TermsAndConditions;
+            this.InfoTab = InfoItems.TermsAnsConditions;
         }
 
         protected override string ReadyAnalyticsReport
