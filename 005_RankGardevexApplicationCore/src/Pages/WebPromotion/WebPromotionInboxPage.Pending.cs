@@ -1,9 +1,9 @@
 namespace Rank.Gardevex.Application.Core.Pages.WebPromotion
 {
     /// <summary>
-    /// Stands in for WebPromotionInboxPage (WebPromotionInboxPage.xaml.cs), which the info pages'
-    /// promotions button opens, while the promotion pages are out of the build; delete this file
-    /// when they come in.
+    /// Stands in for WebPromotionInboxPage (WebPromotionInboxPage.xaml.cs), which every page header's
+    /// promotions icon opens, while the promotion pages are out of the build; delete this file when
+    /// they come in.
     /// </summary>
     public class WebPromotionInboxPage : PageBase
     {
