@@ -223,6 +223,23 @@ namespace Android.Views
 			get { return _touchListener != null; }
 		}
 
+		internal bool HasClickListener
+		{
+			get { return Click != null; }
+		}
+
+		/// <summary>
+		/// A click on this view, handed to its click listeners.
+		/// </summary>
+		public bool PerformClick()
+		{
+			var click = Click;
+			if (click == null)
+				return false;
+			click(this, EventArgs.Empty);
+			return true;
+		}
+
 		/// <summary>
 		/// A touch on this view, handed to its touch listener.
 		/// </summary>

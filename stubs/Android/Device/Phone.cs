@@ -1,7 +1,7 @@
 // Stand-in for the device's screen and touch: the phone runs an app on its own main thread (ActivityThread.Main),
 // does what the Android platform does for the page on screen (Appearing and Disappearing, the alert and action
 // sheet dialogs), shows that page as text (its title, then each visible label, button, entry, switch, tab,
-// toolbar item, list row and map pin, numbered) and takes commands: tap N|TEXT, type N TEXT, back, pause,
+// toolbar item, list row, date field and map pin, numbered) and takes commands: tap N|TEXT, type N TEXT, back, pause,
 // resume, push TITLE|HTML, location LAT LON, quit.
 using System;
 using System.Collections.Generic;
@@ -500,6 +500,13 @@ namespace Android.StandIn
 				});
 				return;
 			}
+			if (element is DatePicker)
+			{
+				// A date field shows its date; typing a date (e.g. 1980-03-07) picks it.
+				var picker = (DatePicker)element;
+				items.Add(new Item { Kind = "date", Text = picker.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), Type = value => picker.Date = DateTime.Parse(value, CultureInfo.InvariantCulture) });
+				return;
+			}
 			if (element is Switch)
 			{
 				var toggle = (Switch)element;
@@ -554,6 +561,9 @@ namespace Android.StandIn
 				var html = source as HtmlWebViewSource;
 				var url = source as UrlWebViewSource;
 				var shown = html != null ? Regex.Replace(WebUtility(html.Html ?? ""), @"\s+", " ").Trim() : url?.Url;
+				// A page of nothing but an embedded frame (a video) shows by the address it embeds.
+				if (string.IsNullOrEmpty(shown) && html != null)
+					shown = System.Net.WebUtility.HtmlDecode(Regex.Match(html.Html ?? "", @"<iframe[^>]*\ssrc=""([^""]*)""", RegexOptions.IgnoreCase).Groups[1].Value);
 				if (!string.IsNullOrEmpty(shown))
 					items.Add(new Item { Kind = "web", Text = shown });
 				return;
@@ -569,10 +579,37 @@ namespace Android.StandIn
 					items.Add(new Item { Kind = "button", Text = name, Tap = tap });
 				else if ((name = Pictures(element).FirstOrDefault()) != null)
 					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
+				else if ((element.Parent as Layout)?.Children.OfType<WebView>().Any() == true)
+				{
+					// A blank touch surface over a web page (a video's picture) makes that page tappable.
+					var covered = items.LastOrDefault(i => i.Kind == "web" && i.Tap == null);
+					if (covered != null)
+						covered.Tap = tap;
+				}
 				return;
 			}
-			foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+			var children = ((IElementController)element).LogicalChildren.ToList();
+			if (children.Count == 0 && view != null && !(element is Layout))
+			{
+				// A view its renderer draws as native buttons (a segmented control): each is a button.
+				foreach (var button in NativeButtons(Renderer(view)?.ViewGroup))
+					items.Add(new Item { Kind = "button", Text = button.Text, Tap = () => button.PerformClick() });
+				return;
+			}
+			foreach (var child in children)
 				Walk(child, items);
+		}
+
+		static IEnumerable<Android.Widget.Button> NativeButtons(AView view)
+		{
+			var button = view as Android.Widget.Button;
+			if (button != null && button.HasClickListener)
+				yield return button;
+			var group = view as AViewGroup;
+			if (group != null)
+				for (var i = 0; i < group.ChildCount; i++)
+					foreach (var inner in NativeButtons(group.GetChildAt(i)))
+						yield return inner;
 		}
 
 		static IEnumerable<string> Pictures(Element element)
