@@ -41,6 +41,19 @@ namespace Rank.Gardevex.Tests.Support
             HttpClient.DefaultProxy = route;
             WebRequest.DefaultWebProxy = route;
 
+            global::Android.App.ActivityThread.DataDirectory = Directory.CreateTempSubdirectory("gardevex-app-").FullName;
+            Start();
+        }
+
+        /// <summary>Turns the phone off and on again: the app starts anew with the data it kept.</summary>
+        public void Restart()
+        {
+            Phone.Dispose();
+            Start();
+        }
+
+        private void Start()
+        {
             // What an earlier start in this process left behind: the start page is built once, Donky keeps its
             // subscribers.
             typeof(GardevexApplication).GetField("_isInitialised", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GardevexApplication.Current, false);
@@ -49,14 +62,13 @@ namespace Rank.Gardevex.Tests.Support
             PageBase.ServerErrorPresented.Clear();
             ((System.Collections.IDictionary)typeof(DonkyCore).GetField("_subscribers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DonkyCore.Instance)).Clear();
 
-            global::Android.App.ActivityThread.DataDirectory = Directory.CreateTempSubdirectory("gardevex-app-").FullName;
             Phone = Phone.Start(typeof(Rank.Gardevex.Application.Android.SplashScreen).Assembly);
         }
 
         /// <summary>The API replacement's root, e.g. http://127.0.0.1:PORT/.</summary>
         public string BaseUrl { get; }
 
-        public Phone Phone { get; }
+        public Phone Phone { get; private set; }
 
         /// <summary>The screen now, as the device prints it.</summary>
         public string Screen => Phone.Screen;

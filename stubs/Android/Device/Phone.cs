@@ -572,8 +572,31 @@ namespace Android.StandIn
 					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
 				return;
 			}
-			foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+			var children = ((IElementController)element).LogicalChildren.ToList();
+			if (children.Count == 0 && view != null)
+			{
+				// A view drawn natively (a segmented control) shows the buttons of its native view.
+				foreach (var button in NativeButtons(Renderer(view)?.ViewGroup))
+				{
+					var clicked = button;
+					items.Add(new Item { Kind = "button", Text = button.Text, Tap = () => clicked.PerformClick() });
+				}
+				return;
+			}
+			foreach (var child in children)
 				Walk(child, items);
+		}
+
+		static IEnumerable<Android.Widget.Button> NativeButtons(AView view)
+		{
+			var button = view as Android.Widget.Button;
+			if (button != null)
+				yield return button;
+			var group = view as AViewGroup;
+			if (group != null)
+				for (var i = 0; i < group.ChildCount; i++)
+					foreach (var inner in NativeButtons(group.GetChildAt(i)))
+						yield return inner;
 		}
 
 		static IEnumerable<string> Pictures(Element element)
@@ -685,8 +708,21 @@ namespace Android.StandIn
 			{
 				var rowIndex = r;
 				var cell = templated[r];
-				items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
+				var native = NativeCell(cell);
+				if (native != null)
+					// A cell drawn natively shows the texts of its native row; a tap clicks that row.
+					items.Add(new Item { Kind = "row", Text = string.Join(" ", Texts(native).Where(t => !Regex.IsMatch(t, @"^[\uE000-\uF8FF]+$"))), Tap = () => native.PerformClick() });
+				else
+					items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
 			}
+		}
+
+		static AView NativeCell(Cell cell)
+		{
+			if (cell is TextCell || cell is SwitchCell || cell is EntryCell || cell is ViewCell)
+				return null;
+			var renderer = Registrar.Registered.GetHandlerForObject<CellRenderer>(cell);
+			return renderer == null ? null : renderer.GetCell(cell, null, null, Android.App.Application.Context);
 		}
 
 		string CellText(Cell cell)

@@ -302,6 +302,11 @@ namespace Xamarin.Forms.Platform.Android
 
 	public class CellRenderer : IRegisterable
 	{
+		public AView GetCell(Cell item, AView convertView, AViewGroup parent, Context context)
+		{
+			return GetCellCore(item, convertView, parent, context);
+		}
+
 		protected virtual AView GetCellCore(Cell item, AView convertView, AViewGroup parent, Context context)
 		{
 			return null;

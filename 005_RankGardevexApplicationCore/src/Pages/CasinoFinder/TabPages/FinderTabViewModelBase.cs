@@ -110,6 +110,8 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 		public override void OnTabSelected()
 		{
 			base.OnTabSelected();
+			// The segmented control does not write the segment picked back, so the tab shown sets it.
+			this.Root.SelectedSegmentIndex = this.TabIndex;
 			this.ReloadFavouriteCasinos().ContinueWith(t => RecalculateList());
 			this.ReloadFavouriteCasinos().ContinueWith(t => FilterCasinos());
 		}
