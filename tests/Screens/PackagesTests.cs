@@ -62,11 +62,13 @@ namespace Rank.Gardevex.Tests.Screens
         }
 
         /// <summary>
-        /// Opens the finder, then asks for the casino's details as a tap on it in the finder does.
+        /// Opens the finder where the phone has a location, then asks for the casino's details as a
+        /// tap on it in the finder does.
         /// </summary>
         private static string OpenDetails(AppHarness app, int casinoId)
         {
             app.WaitFor("CASINOS");
+            app.Run("location 53.80 -1.54");
             app.Run("tap globe.png");
             Device.BeginInvokeOnMainThread(() => GardevexApplication.Current.Container.Resolve<IPubSub>().Publish(new ViewCasinoDetailsMessage { CasinoId = casinoId }));
             return app.WaitFor("button View on map");
