@@ -1,11 +1,7 @@
-using System;
 using System.Linq;
-using Rank.Gardevex.Application.Core;
 using Rank.Gardevex.Application.Core.Pages.SocialNetworking;
-using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Tests.Support;
-using Unity;
 using Xamarin.Forms;
 using Xunit;
 
@@ -18,7 +14,7 @@ namespace Rank.Gardevex.Tests.Screens
         public void LeedsShowsItsPackagesAndAPackagesTextOpens()
         {
             using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
-            OpenDetails(app, 101);
+            OpenDetails(app, "Gardevex Leeds");
 
             var packages = app.Run("tap Experience Packages");
             Assert.StartsWith("== PackageExperiencePage", packages);
@@ -37,7 +33,7 @@ namespace Rank.Gardevex.Tests.Screens
         public void BristolHasNoPackagesAndNoTwitterLink()
         {
             using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
-            var details = OpenDetails(app, 102);
+            var details = OpenDetails(app, "Gardevex Bristol");
 
             Assert.Contains("button Facebook", details);
             Assert.DoesNotContain("Experience Packages", details);
@@ -48,7 +44,7 @@ namespace Rank.Gardevex.Tests.Screens
         public void FacebookLinkOpensTheSocialPageWithTheCasinosPage()
         {
             using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
-            OpenDetails(app, 101);
+            OpenDetails(app, "Gardevex Leeds");
 
             var login = app.Run("tap Facebook");
             Assert.StartsWith("== SocialNetworkingPage", login);
@@ -62,15 +58,16 @@ namespace Rank.Gardevex.Tests.Screens
         }
 
         /// <summary>
-        /// Opens the finder where the phone has a location, then asks for the casino's details as a
-        /// tap on it in the finder does.
+        /// Taps the casino in the finder's list, where the phone has a location.
         /// </summary>
-        private static string OpenDetails(AppHarness app, int casinoId)
+        private static string OpenDetails(AppHarness app, string casino)
         {
             app.WaitFor("CASINOS");
             app.Run("location 53.80 -1.54");
             app.Run("tap globe.png");
-            Device.BeginInvokeOnMainThread(() => GardevexApplication.Current.Container.Resolve<IPubSub>().Publish(new ViewCasinoDetailsMessage { CasinoId = casinoId }));
+            app.Run("tap List");
+            var row = app.WaitFor("row " + casino).Split('\n').First(line => line.Contains(" row " + casino)).Split(' ')[0];
+            app.Run("tap " + row);
             return app.WaitFor("button View on map");
         }
     }
