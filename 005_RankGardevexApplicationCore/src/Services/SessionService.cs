@@ -32,12 +32,12 @@ namespace Rank.Gardevex.Application.Core.Services
             {
                 // A new token source is created on every login, so the loop below stops only on
                 // the logout that follows that login.
-                _cts = new CancellationTokenSource();
+                var cts = _cts = new CancellationTokenSource();
                 Task.Run(async () =>
                 {
                     while (true)
                     {
-                        if (_cts.Token.IsCancellationRequested)
+                        if (cts.Token.IsCancellationRequested)
                         {
                             // User has logged out, end the task
                             break;
@@ -64,15 +64,15 @@ namespace Rank.Gardevex.Application.Core.Services
                         // after it is due.
                         await Task.Delay(1000);
                     }
-                }, _cts.Token);
+                }, cts.Token);
             };
 
             // Hook logout event, stop the polling task when the user logs out.
             federationProvider.LoggedOut += (sender, args) =>
             {
                 // Cancelling stops the polling loop at its next check. Clearing the field lets the
-                // next login install a fresh source.
-                _cts.Cancel();
+                // next login install a fresh source; a logout with no login before has none.
+                _cts?.Cancel();
                 _cts = null;
             };
         }

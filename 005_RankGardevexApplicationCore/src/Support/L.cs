@@ -418,6 +418,14 @@ namespace Rank.Gardevex.Application.Core.Support
 		}
 
 		/// <summary>
+		/// Fills the page width less the margin on both sides.
+		/// </summary>
+		public static View FillX(this View v, double margin)
+		{
+			return v.FillX(null, null, margin);
+		}
+
+		/// <summary>
 		/// top is another name for from; padding and bottom for margin.
 		/// </summary>
 		public static View FillY(this View v, View from = null, View to = null, double margin = 0, View top = null, double? padding = null, double? bottom = null)

@@ -1,16 +1,19 @@
 using System;
 using System.Threading.Tasks;
+using Rank.API.Contracts.Data;
+using Rank.API.Contracts.Services;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.ViewModels;
+using Unity;
 
 namespace Rank.Gardevex.Application.Core.Pages.EditContactDetails
 {
     /// <summary>
-    /// View model for the contact-details screen; its close and save commands both only close the
-    /// page, and nothing here reads or stores contact fields.
+    /// View model for the contact-details screen: it edits the contact fields of the person it is
+    /// opened with, and saving sends the person to the server before the page closes.
     /// </summary>
-    public class EditContactDetailsViewModel : ViewModelBase
+    public class EditContactDetailsViewModel : ViewModelBase<Person>
     {
         public EditContactDetailsViewModel()
         {
@@ -45,6 +48,54 @@ namespace Rank.Gardevex.Application.Core.Pages.EditContactDetails
                 }
                 _closeCommand = value;
                 RaisePropertyChanged("CloseCommand");
+            }
+        }
+
+        [Dependency]
+        public ICustomerService CustomerService { get; set; }
+
+        private string _email;
+        public string Email
+        {
+            get { return _email; }
+            set
+            {
+                if (string.Equals(_email, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+                _email = value;
+                RaisePropertyChanged("Email");
+            }
+        }
+
+        private string _telephone;
+        public string Telephone
+        {
+            get { return _telephone; }
+            set
+            {
+                if (string.Equals(_telephone, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+                _telephone = value;
+                RaisePropertyChanged("Telephone");
+            }
+        }
+
+        private string _mobile;
+        public string Mobile
+        {
+            get { return _mobile; }
+            set
+            {
+                if (string.Equals(_mobile, value, StringComparison.Ordinal))
+                {
+                    return;
+                }
+                _mobile = value;
+                RaisePropertyChanged("Mobile");
             }
         }
 
@@ -90,11 +141,21 @@ namespace Rank.Gardevex.Application.Core.Pages.EditContactDetails
             // values when that step completes.
             PageTitle = "MY ACCOUNT";
             HamburgerIcon = FontIcon.Menu;
-            await base.Initialize();
+            await base.Initialize(navigationParameter);
+            Email = NavigationParameter.Email;
+            Telephone = NavigationParameter.Telephone;
+            Mobile = NavigationParameter.Mobile;
             // Commands are created after the base initialization awaits, so until it finishes both
             // stay null and the bound actions do nothing.
             CloseCommand = Do(() => NavigationManager.Close());
-            SaveCommand = Do(() => NavigationManager.Close());
+            SaveCommand = Do(async () =>
+            {
+                NavigationParameter.Email = Email;
+                NavigationParameter.Telephone = Telephone;
+                NavigationParameter.Mobile = Mobile;
+                await CustomerService.ChangePersonalDetails(NavigationParameter);
+                await NavigationManager.Close();
+            });
         }
     }
 }

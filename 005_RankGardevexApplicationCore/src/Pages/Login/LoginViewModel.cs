@@ -4,14 +4,11 @@ using System.Threading.Tasks;
 using Unity;
 using Rank.API.Client.Security;
 using Rank.Gardevex.Application.Core.Models;
-using Rank.Gardevex.Application.Core.MyAccount;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels;
-using Rank.Gardevex.Application.Core.ViewModels.Parameters;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.Pages.Registration;
 using Rank.Gardevex.Application.Core.Pages.MyAccount;
-using Rank.Gardevex.Application.Core.Pages.PreLogin;
 using Rank.Gardevex.Application.Core.Pages.WebSite;
 
 namespace Rank.Gardevex.Application.Core.Pages.Login
@@ -319,29 +316,29 @@ namespace Rank.Gardevex.Application.Core.Pages.Login
                         // once connectivity returns.
                         case System.Net.WebExceptionStatus.ConnectFailure:
                             {
-                                NavigationManager.ShowMessageBox("Communication failure", "Check internet connection.");
+                                NavigationManager.ShowMessageBox("Communication failure", "Check internet connection.", "OK");
                             }
                             break;
-                        case (System.Net.WebExceptionStatus)401:
+                        case System.Net.WebExceptionStatus.ProtocolError:
                             {
                                 // Clearing the credentials raises UserName and Password changes,
                                 // which runs the handler above and hides the login button again
                                 // until both are re-entered. The chained assignment sets Password
                                 // first, then UserName.
                                 UserName = Password = string.Empty;
-                                NavigationManager.ShowMessageBox("Login failed", "Invalid credentials.");
+                                NavigationManager.ShowMessageBox("Login failed", "Invalid credentials.", "OK");
                             }
                             break;
                         default:
                             {
-                                NavigationManager.ShowMessageBox("Unknowin failure", "Please try again.");
+                                NavigationManager.ShowMessageBox("Unknown failure", "Please try again.", "OK");
                             }
                             break;
                     }
                 }
                 catch
                 {
-                    NavigationManager.ShowMessageBox("Unknowin failure", "Please try again.");
+                    NavigationManager.ShowMessageBox("Unknown failure", "Please try again.", "OK");
                 }
             }, true, true);
 
