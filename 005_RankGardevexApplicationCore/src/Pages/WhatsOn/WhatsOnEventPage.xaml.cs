@@ -1,10 +1,7 @@
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.WhatsOn.Model;
 using Rank.Gardevex.Application.Core.Services;
-using Rank.Gardevex.Application.Core.Slim;
-using Rank.Gardevex.Application.Core.Store;
 using Rank.Gardevex.Application.Core.Support;
-using Rank.Gardevex.Application.Core.Table;
 using Rank.Gardevex.Application.Core.Themes;
 using System.Linq;
 using Xamarin.Forms;

@@ -1,18 +1,16 @@
-using System.CodeDom.Compiler;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Models;
 using Rank.Gardevex.Application.Core.Pages.WhatsOn.Controls;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Themes;
-using Rank.Gardevex.Application.Core.Themes.Style;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 {
     [ViewModelType(typeof(WhatsOnViewModel))]
-    public class WhatsOnPage
+    public partial class WhatsOnPage
          : PageBase
     {
         public WhatsOnPage (WhatsOnParameter navigationParameter)
@@ -62,35 +60,5 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 
         public static double ListItemWidth { get; private set; }
         public static double ItemHeight { get; private set; }
-
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private void InitializeComponent() {
-        	this.LoadFromXaml(typeof(WhatsOnPage));
-        	RootLayout = this.FindByName<LayoutControl>("RootLayout");
-        	EventList = this.FindByName<CasinosListControl>("EventList");
-        	NoCategories1 = this.FindByName<CustomFontLabel>("NoCategories1");
-        	NoCategories2 = this.FindByName<CustomFontLabel>("NoCategories2");
-        	Header = this.FindByName<LayoutControl>("Header");
-        	TitleText = this.FindByName<CustomFontLabel>("TitleText");
-        	BackIcon = this.FindByName<TappableCustomFontLabel>("BackIcon");
-        	Indicator = this.FindByName<ProgressIndicator>("Indicator");
-        }
-        
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private LayoutControl RootLayout;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private CasinosListControl EventList;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private CustomFontLabel NoCategories1;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private CustomFontLabel NoCategories2;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private LayoutControl Header;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private CustomFontLabel TitleText;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private TappableCustomFontLabel BackIcon;
-        [GeneratedCode("Xamarin.Forms.Build.Tasks.XamlG", "0.0.0.0")]
-        private ProgressIndicator Indicator;
     }
 }

@@ -3,6 +3,7 @@ using Xamarin.Forms;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls;
+using Rank.Gardevex.Application.Core.ViewModels.CasinoFinder.Tabs;
 
 namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 {

@@ -4,8 +4,6 @@ using System.Text.RegularExpressions;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Services;
 
-using CommandBase = Rank.Gardevex.Application.Core.ViewModels.CommandBase;
-
 namespace Rank.Gardevex.Application.Core.Pages.WhatsOn.Model
 {
     /// <summary>

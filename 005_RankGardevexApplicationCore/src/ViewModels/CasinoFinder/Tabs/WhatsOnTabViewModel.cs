@@ -1,4 +1,5 @@
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model;
+using Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages;
 using Rank.Gardevex.Application.Core.Pages.WhatsOn;
 using Rank.Gardevex.Application.Core.Pages.WhatsOn.Model;
 using Rank.Gardevex.Application.Core.PubSub;
@@ -127,7 +128,6 @@ namespace Rank.Gardevex.Application.Core.ViewModels.CasinoFinder.Tabs
             }
             catch
             {
-                NoCategoriesVisible = true;
                 eventCategoryDatas = new EventCategoryData[ 0 ];
             }
             var categories =
@@ -136,6 +136,7 @@ namespace Rank.Gardevex.Application.Core.ViewModels.CasinoFinder.Tabs
             // Sorted by name using the current culture's string comparison; equal names keep the
             // service's order.
             AllCategories = categories.OrderBy( c => c.CategoryName ).ToArray();
+            NoCategoriesVisible = !AllCategories.Any();
         }
 
         #endregion
