@@ -375,6 +375,7 @@ namespace Android.StandIn
 			public string Text;
 			public Action Tap;
 			public Action<string> Type;
+			public object Context;
 		}
 
 		string Render()
@@ -473,7 +474,7 @@ namespace Android.StandIn
 				var label = (Label)element;
 				var text = Regex.Replace(label.Text ?? label.FormattedText?.ToString() ?? "", @"[\uE000-\uF8FF]+", Icon);
 				if (!string.IsNullOrEmpty(text) || tap != null)
-					items.Add(new Item { Kind = tap != null ? "button" : "label", Text = text, Tap = tap });
+					items.Add(new Item { Kind = tap != null ? "button" : "label", Text = text, Tap = tap, Context = label.BindingContext });
 				return;
 			}
 			if (element is Button)
@@ -511,13 +512,13 @@ namespace Android.StandIn
 				var image = (Image)element;
 				var name = FileName(image.Source);
 				if (tap != null && name != null)
-					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
+					items.Add(new Item { Kind = "image", Text = name, Tap = tap, Context = image.BindingContext });
 				else if (name == null && (tap = TouchOf(image)) != null)
 				{
 					// A touch surface over its siblings (a swipe area over a picture) goes by the picture it covers.
 					var covered = (image.Parent as Layout)?.Children.OfType<Image>().Select(i => FileName(i.Source)).FirstOrDefault(n => n != null);
 					if (covered != null)
-						items.Add(new Item { Kind = "image", Text = covered, Tap = tap });
+						items.Add(new Item { Kind = "image", Text = covered, Tap = tap, Context = image.BindingContext });
 				}
 				return;
 			}
@@ -571,8 +572,31 @@ namespace Android.StandIn
 					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
 				return;
 			}
-			foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+			var children = ((IElementController)element).LogicalChildren.ToList();
+			if (children.Count == 0 && view != null)
+			{
+				// A view drawn natively (a segmented control) shows the buttons of its native view.
+				foreach (var button in NativeButtons(Renderer(view)?.ViewGroup))
+				{
+					var clicked = button;
+					items.Add(new Item { Kind = "button", Text = button.Text, Tap = () => clicked.PerformClick() });
+				}
+				return;
+			}
+			foreach (var child in children)
 				Walk(child, items);
+		}
+
+		static IEnumerable<Android.Widget.Button> NativeButtons(AView view)
+		{
+			var button = view as Android.Widget.Button;
+			if (button != null)
+				yield return button;
+			var group = view as AViewGroup;
+			if (group != null)
+				for (var i = 0; i < group.ChildCount; i++)
+					foreach (var inner in NativeButtons(group.GetChildAt(i)))
+						yield return inner;
 		}
 
 		static IEnumerable<string> Pictures(Element element)
@@ -684,8 +708,21 @@ namespace Android.StandIn
 			{
 				var rowIndex = r;
 				var cell = templated[r];
-				items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
+				var native = NativeCell(cell);
+				if (native != null)
+					// A cell drawn natively shows the texts of its native row; a tap clicks that row.
+					items.Add(new Item { Kind = "row", Text = string.Join(" ", Texts(native).Where(t => !Regex.IsMatch(t, @"^[\uE000-\uF8FF]+$"))), Tap = () => native.PerformClick() });
+				else
+					items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
 			}
+		}
+
+		static AView NativeCell(Cell cell)
+		{
+			if (cell is TextCell || cell is SwitchCell || cell is EntryCell || cell is ViewCell)
+				return null;
+			var renderer = Registrar.Registered.GetHandlerForObject<CellRenderer>(cell);
+			return renderer == null ? null : renderer.GetCell(cell, null, null, Android.App.Application.Context);
 		}
 
 		string CellText(Cell cell)
@@ -771,6 +808,10 @@ namespace Android.StandIn
 			var item = Find(target);
 			if (item == null)
 				return "nothing on screen is " + target;
+			// A caption does what the picture or button of the same item (its binding context) does.
+			var page = ShownPages().LastOrDefault();
+			if (item.Tap == null && item.Context != null && item.Context != page?.BindingContext)
+				item = _items.FirstOrDefault(i => i.Tap != null && i.Context == item.Context) ?? item;
 			if (item.Tap == null)
 				return target + " does nothing when tapped";
 			item.Tap();
