@@ -735,11 +735,24 @@ namespace Android.StandIn
 			{
 				var rowIndex = r;
 				var cell = templated[r];
-				items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
+				var native = NativeCell(cell);
+				if (native != null)
+					// A cell drawn natively shows the texts of its native row; a tap clicks that row.
+					items.Add(new Item { Kind = "row", Text = string.Join(" ", Texts(native).Where(t => !Regex.IsMatch(t, @"^[\uE000-\uF8FF]+$"))), Tap = () => native.PerformClick() });
+				else
+					items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
 				// A row's context actions (a long press shows them) follow it.
 				foreach (var action in cell.ContextActions)
 					items.Add(new Item { Kind = "action", Text = action.Text, Tap = ((IMenuItemController)action).Activate });
 			}
+		}
+
+		static AView NativeCell(Cell cell)
+		{
+			if (cell is TextCell || cell is SwitchCell || cell is EntryCell || cell is ViewCell)
+				return null;
+			var renderer = Registrar.Registered.GetHandlerForObject<CellRenderer>(cell);
+			return renderer == null ? null : renderer.GetCell(cell, null, null, Android.App.Application.Context);
 		}
 
 		string CellText(Cell cell)
