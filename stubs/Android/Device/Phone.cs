@@ -1,8 +1,8 @@
 // Stand-in for the device's screen and touch: the phone runs an app on its own main thread (ActivityThread.Main),
 // does what the Android platform does for the page on screen (Appearing and Disappearing, the alert and action
 // sheet dialogs), shows that page as text (its title, then each visible label, button, entry, switch, tab,
-// toolbar item, list row and map pin, numbered) and takes commands: tap N|TEXT, type N TEXT, back, pause,
-// resume, push TITLE|HTML, location LAT LON, quit.
+// toolbar item, list row with its context actions, date field, web page with its links and map pin, numbered) and
+// takes commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML, location LAT LON, quit.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Metrics;
@@ -501,6 +501,13 @@ namespace Android.StandIn
 				});
 				return;
 			}
+			if (element is DatePicker)
+			{
+				// A date field shows its date; typing a date (e.g. 1980-03-07) picks it.
+				var picker = (DatePicker)element;
+				items.Add(new Item { Kind = "date", Text = picker.Date.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture), Type = value => picker.Date = DateTime.Parse(value, CultureInfo.InvariantCulture) });
+				return;
+			}
 			if (element is Switch)
 			{
 				var toggle = (Switch)element;
@@ -555,8 +562,24 @@ namespace Android.StandIn
 				var html = source as HtmlWebViewSource;
 				var url = source as UrlWebViewSource;
 				var shown = html != null ? Regex.Replace(WebUtility(html.Html ?? ""), @"\s+", " ").Trim() : url?.Url;
+				// A page of nothing but an embedded frame (a video) shows by the address it embeds.
+				if (string.IsNullOrEmpty(shown) && html != null)
+					shown = System.Net.WebUtility.HtmlDecode(Regex.Match(html.Html ?? "", @"<iframe[^>]*\ssrc=""([^""]*)""", RegexOptions.IgnoreCase).Groups[1].Value);
 				if (!string.IsNullOrEmpty(shown))
 					items.Add(new Item { Kind = "web", Text = shown });
+				// Its links: a tap asks the page (Navigating) and, unless it cancels, loads the link in place.
+				var webView = (WebView)element;
+				foreach (Match link in Regex.Matches(html?.Html ?? "", @"<a\s[^>]*href=""([^""]*)""[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+				{
+					var href = link.Groups[1].Value;
+					items.Add(new Item { Kind = "link", Text = WebUtility(link.Groups[2].Value).Trim(), Tap = () =>
+					{
+						var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, webView.Source, href);
+						((IWebViewController)webView).SendNavigating(navigating);
+						if (!navigating.Cancel)
+							webView.Source = href;
+					} });
+				}
 				return;
 			}
 			if (tap != null && !(element is Page))
@@ -570,17 +593,21 @@ namespace Android.StandIn
 					items.Add(new Item { Kind = "button", Text = name, Tap = tap });
 				else if ((name = Pictures(element).FirstOrDefault()) != null)
 					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
+				else if ((element.Parent as Layout)?.Children.OfType<WebView>().Any() == true)
+				{
+					// A blank touch surface over a web page (a video's picture) makes that page tappable.
+					var covered = items.LastOrDefault(i => i.Kind == "web" && i.Tap == null);
+					if (covered != null)
+						covered.Tap = tap;
+				}
 				return;
 			}
 			var children = ((IElementController)element).LogicalChildren.ToList();
-			if (children.Count == 0 && view != null)
+			if (children.Count == 0 && view != null && !(element is Layout))
 			{
-				// A view drawn natively (a segmented control) shows the buttons of its native view.
+				// A view its renderer draws as native buttons (a segmented control): each is a button.
 				foreach (var button in NativeButtons(Renderer(view)?.ViewGroup))
-				{
-					var clicked = button;
-					items.Add(new Item { Kind = "button", Text = button.Text, Tap = () => clicked.PerformClick() });
-				}
+					items.Add(new Item { Kind = "button", Text = button.Text, Tap = () => button.PerformClick() });
 				return;
 			}
 			foreach (var child in children)
@@ -590,7 +617,7 @@ namespace Android.StandIn
 		static IEnumerable<Android.Widget.Button> NativeButtons(AView view)
 		{
 			var button = view as Android.Widget.Button;
-			if (button != null)
+			if (button != null && button.HasClickListener)
 				yield return button;
 			var group = view as AViewGroup;
 			if (group != null)
@@ -714,6 +741,9 @@ namespace Android.StandIn
 					items.Add(new Item { Kind = "row", Text = string.Join(" ", Texts(native).Where(t => !Regex.IsMatch(t, @"^[\uE000-\uF8FF]+$"))), Tap = () => native.PerformClick() });
 				else
 					items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
+				// A row's context actions (a long press shows them) follow it.
+				foreach (var action in cell.ContextActions)
+					items.Add(new Item { Kind = "action", Text = action.Text, Tap = ((IMenuItemController)action).Activate });
 			}
 		}
 
