@@ -17,16 +17,16 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
         private FacilityItem[] _games;
         private string _eventAmountText;
         private bool _favourite;
-        private CancellableCommand _closeCommand;
-        private CancellableCommand _favouriteCommand;
-        private CancellableCommand _viewMapCommand;
-        private CancellableCommand _galleryCommand;
 
         public CasinoDetailsViewModel()
         {
             BackIcon = FontIcon.LeftArrow;
             ViewMapText = "View on map";
             GalleryText = "Gallery";
+            CloseCommand = Do(() => NavigationManager.Close(), true, false);
+            FavouriteCommand = Do(ToggleFavourite);
+            ViewMapCommand = Do(ViewMap);
+            GalleryCommand = Do(ShowGallery);
         }
 
         protected override string ReadyAnalyticsReport
@@ -37,6 +37,10 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
         public string BackIcon { get; private set; }
         public string ViewMapText { get; private set; }
         public string GalleryText { get; private set; }
+        public CancellableCommand CloseCommand { get; private set; }
+        public CancellableCommand FavouriteCommand { get; private set; }
+        public CancellableCommand ViewMapCommand { get; private set; }
+        public CancellableCommand GalleryCommand { get; private set; }
 
         public CasinoDetail CasinoDetails
         {
@@ -104,66 +108,15 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
             get { return CasinoDetails != null && CasinoDetails.GalleryPictures != null && CasinoDetails.GalleryPictures.Length > 0; }
         }
 
-        public CancellableCommand CloseCommand
-        {
-            get { return _closeCommand; }
-            set
-            {
-                if (_closeCommand == value) return;
-                _closeCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand FavouriteCommand
-        {
-            get { return _favouriteCommand; }
-            set
-            {
-                if (_favouriteCommand == value) return;
-                _favouriteCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand ViewMapCommand
-        {
-            get { return _viewMapCommand; }
-            set
-            {
-                if (_viewMapCommand == value) return;
-                _viewMapCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand GalleryCommand
-        {
-            get { return _galleryCommand; }
-            set
-            {
-                if (_galleryCommand == value) return;
-                _galleryCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
         public override async Task Initialize(object navigationParameter)
         {
             await base.Initialize(navigationParameter);
 
             CasinoDetails = NavigationParameter.CasinoDetails;
-            Facilities = (CasinoDetails.Facilities ?? new Dictionary<API.Contracts.Data.FacilityTypes, API.Contracts.Data.Facility>())
-                .Select(f => FacilityItem.FromFacility(f.Key, f.Value)).ToArray();
-            Games = (CasinoDetails.Games ?? new Dictionary<API.Contracts.Data.GameTypes, API.Contracts.Data.Game>())
-                .Select(g => FacilityItem.FromGame(g.Key, g.Value)).ToArray();
+            Facilities = CasinoDetails.Facilities?.Select(f => FacilityItem.FromFacility(f.Key, f.Value)).ToArray();
+            Games = CasinoDetails.Games?.Select(g => FacilityItem.FromGame(g.Key, g.Value)).ToArray();
             EventAmountText = string.Format(NavigationParameter.EventAmount == 1 ? "{0} event" : "{0} events", NavigationParameter.EventAmount);
-            Favourite = NavigationParameter.CurrentCasino != null && NavigationParameter.CurrentCasino.Favourite;
-
-            CloseCommand = Do(() => NavigationManager.Close(), true, false);
-            FavouriteCommand = Do(ToggleFavourite);
-            ViewMapCommand = Do(ViewMap);
-            GalleryCommand = Do(ShowGallery);
+            Favourite = NavigationParameter.CurrentCasino.Favourite;
         }
 
         public override void OnSubScribe()
