@@ -46,11 +46,11 @@ namespace Rank.Gardevex.Tests.Core
         [Fact]
         public async Task ValueComesFromTheCacheUntilItsPolicyExpires()
         {
-            var policy = new RelativeCachePolicy(TimeSpan.FromMilliseconds(300));
+            var policy = new RelativeCachePolicy(TimeSpan.FromSeconds(2));
 
             Assert.Equal("fresh 1", await _cache.Get("key", _ => Source(), policy));
             Assert.Equal("fresh 1", await _cache.Get("key", _ => Source(), policy));
-            await Task.Delay(400);
+            await Task.Delay(2500);
             Assert.Equal("fresh 2", await _cache.Get("key", _ => Source(), policy));
         }
 
