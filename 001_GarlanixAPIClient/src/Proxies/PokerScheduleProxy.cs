@@ -78,7 +78,7 @@ namespace Rank.API.Client.Proxies
         /// </summary>
         private string MapName(int clubId, ClubMapList mapList)
         {
-            var entry = mapList.clubMappingIds.SingleOrDefault(x => x.casinoClubNumber == clubId);
+            var entry = mapList.clubMappingIds?.SingleOrDefault(x => x.casinoClubNumber == clubId);
 
             return entry != null ? entry.clubName : string.Empty;
         }
@@ -89,7 +89,7 @@ namespace Rank.API.Client.Proxies
         /// </summary>
         private int MapID(int clubId, ClubMapList mapList)
         {
-            var entry = mapList.clubMappingIds.SingleOrDefault(x => x.casinoClubNumber == clubId);
+            var entry = mapList.clubMappingIds?.SingleOrDefault(x => x.casinoClubNumber == clubId);
 
             return entry != null ? entry.siteId : 0;
         }

@@ -36,6 +36,7 @@ namespace Rank.Gardevex.Application.Core.Services
         public string Version { get; set; }
         public int WebRequestTimeoutSeconds { get; set; }
         public string ForgottenCredentialsUrl { get; set; }
+        public string LivePokerUrl { get; set; }
 
         public IApplicationConfiguration Initialize()
         {

@@ -4,7 +4,6 @@ using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.WebPromotion;
-using HtmlAgilityPack;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker
 {

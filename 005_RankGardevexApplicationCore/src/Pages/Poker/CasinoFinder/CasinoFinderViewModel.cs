@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Rank.API.Contracts;
 using Rank.API.Extended.Contracts;
-using Rank.Gardevex.Application.Core.Assets;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls;
 using Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Model;
 using Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule;
-using Rank.Gardevex.Application.Core.Pages.GamingService;
 using Rank.Gardevex.Application.Core.Pages.WebPromotion;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Services;
@@ -17,7 +15,7 @@ using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.ViewModels;
 using Xamarin.Forms;
-using Xamarin.Insights;
+using Xamarin;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder
 {
@@ -619,7 +617,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder
             {
                 // The work runs through the view model of whichever page is current when the
                 // message arrives, not through this view model.
-                NavigationManager.CurrentPage.ViewModel.RunAsync(async () =>
+                Services.NavigationManager.CurrentPage.ViewModel.RunAsync(async () =>
                 {
                     try
                     {

@@ -4,11 +4,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls
     using System.Linq.Expressions;
     using Xamarin.Forms;
 
-    using Rank.Gardevex.Application.Core.Analytics.Poker;
     using Rank.Gardevex.Application.Core.Controls;
     using Model;
-    using Pages.Poker.Events;
-    using Pages.Poker.TournamentFinder.Controls;
     using Services;
     using Support;
     using Themes;

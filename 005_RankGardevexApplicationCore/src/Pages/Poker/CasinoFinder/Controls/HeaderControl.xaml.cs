@@ -2,7 +2,6 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls
 {
     using Xamarin.Forms;
 
-    using Rank.Gardevex.Application.Core.Analytics.Poker;
     using Rank.Gardevex.Application.Core.Controls;
     using Services;
     using Support;

@@ -258,8 +258,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Model
 	            // A high-resolution display gets the Normal images and any other display gets
 	            // Compressed.
 	            ImageResolutions expectedResolution = Theme.Current.HasHighResolutionDisplay
-	                ? ImageResolutions.Normal
-	                : ImageResolutions.Compressed;
+	                ? ImageResolutions.High
+	                : ImageResolutions.Low;
 	            // Returns null when no image has the wanted resolution. A relative Href is
 	            // resolved against MediaBaseUrl.
 	            MediaLink link = ListImageUrl.FirstOrDefault(u => u.Resolution == expectedResolution);

@@ -7,7 +7,6 @@ using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels;
 using Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Model;
-using Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Services;
 using Xamarin.Forms;
 using Rank.Gardevex.Application.Core.Themes;
 

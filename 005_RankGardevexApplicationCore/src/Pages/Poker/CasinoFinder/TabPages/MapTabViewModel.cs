@@ -180,7 +180,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
             // RunAsync is told to leave the busy indicator alone.
             IncreaseActivityIndicatorReference();
 
-            await RunAsync(LoadData, noImpactOnBusyIndicator: true);
+            await RunAsync(LoadData, false);
+            DecreaseActivityIndicatorReference();
 
             // The handler is attached only after LoadData has filled Root.AllCasinos, so search or
             // title changes are not handled before the list exists.
@@ -206,11 +207,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
                 foreach (Rank.API.Contracts.Data.Casino customer in casinos)
                 {
                     Task<Rank.API.Contracts.Data.CasinoDetails> details = BusinessService.GetCasinoDetails(customer.Id);
-                    Task.Delay(100);
+                    Task.Delay(100).Wait();
                     // A casino is dropped when its details have no Poker entry. Any exception from
                     // any casino's details ends the whole filter and falls to the catch, which
                     // shows every casino.
-                    if (!details.Result.Games.Keys.Contains(GameTypes.Poker))
+                    if (!details.Result.Games.Keys.Contains(GameTypes.PokerRoom))
                     {
                         customers.Remove(customer);
                     }
@@ -243,7 +244,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
             // be null and leads to the no-location message.
             if(GeolocatorService.IsGeolocationEnabled)
             {
-                GeoLocatorInfo = RunAsync(() => GeolocatorService.GetInfoAsync(5000, active: false)).Result;
+                GeoLocatorInfo = RunAsync(() => GeolocatorService.GetInfoAsync(5000)).Result;
             }
              
                 if (GeoLocatorInfo != null)

@@ -1,6 +1,5 @@
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Converters;
-using Rank.Gardevex.Application.Core.Resources;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls

@@ -1,7 +1,6 @@
 using Xamarin.Forms;
 
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Resources;
 using Rank.Gardevex.Application.Core.Support;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls

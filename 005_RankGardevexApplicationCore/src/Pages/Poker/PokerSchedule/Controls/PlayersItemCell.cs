@@ -1,5 +1,4 @@
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Extensions;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls

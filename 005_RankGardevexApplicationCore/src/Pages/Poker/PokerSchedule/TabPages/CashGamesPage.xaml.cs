@@ -4,7 +4,6 @@ using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.CashGames;
-using Rank.Gardevex.Application.Core.Resources;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Application.Core.Support;
 using Xamarin.Forms;
@@ -42,7 +41,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages
             // The header is sized to its own measured height, so the empty-state label and the
             // list, which position themselves relative to it, must be laid out after it.
             Header.FillX ().Height (Header.ActualHeight ());
-            EmptyCashGame.FillX (padding: 10).Height (60).Below (Header, padding: 10);
+            EmptyCashGame.FillX (padding: 10).Height (60).Below (Header, 10);
        
             // Needed so the group header's fixed Height of 50 and the item cells' own heights are
             // used instead of one uniform row height.

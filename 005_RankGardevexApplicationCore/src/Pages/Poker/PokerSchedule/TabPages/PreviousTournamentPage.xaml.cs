@@ -6,14 +6,9 @@ using System;
 using Rank.API.Contracts;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
 using Rank.API.Extended.Contracts;
-using Rank.Gardevex.Application.Core.Support.Navigation;
 using MetroLog;
 using Rank.Gardevex.Application.Core.ViewModels;
-using Rank.Gardevex.Application.Core.PubSub.Messages;
-using Rank.Gardevex.Application.Core.PubSub.Messages.Lifecycle;
-using Rank.Gardevex.Application.Core.PubSub.Messages.Poker.PokerSchedule.TabPages;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetails;
-using Rank.Gardevex.Application.Core.Resources;
 using System.Linq;
 
 using Xamarin.Forms;

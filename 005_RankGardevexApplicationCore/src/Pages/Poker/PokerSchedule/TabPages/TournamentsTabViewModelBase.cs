@@ -1,11 +1,8 @@
-using Rank.Gardevex.Application.Core.Resources;
 using Rank.Gardevex.Application.Core.ViewModels;
 using System;
 using System.Threading.Tasks;
-using Rank.Gardevex.Application.Core.ViewModels.RankAPI;
 using Rank.API.Contracts;
 using Rank.Gardevex.Application.Core.Support;
-using Rank.Gardevex.Application.Core.Support.Navigation;
 using Rank.API.Extended.Contracts;
 using MetroLog;
 

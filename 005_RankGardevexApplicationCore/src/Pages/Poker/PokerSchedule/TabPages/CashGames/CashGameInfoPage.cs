@@ -1,11 +1,6 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
-using Rank.Gardevex.Application.Core.Providers;
 using Rank.Gardevex.Application.Core.Support;
-using Rank.Gardevex.Application.Core.Support.Analytics;
-using Rank.Gardevex.Application.Core.Support.Data;
-using Rank.Gardevex.Application.Core.Pages.Container;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.DetailsPage;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
 using Rank.API.Client;
 using Rank.API.Contracts;

@@ -6,7 +6,6 @@ using Unity;
 using Rank.API;
 using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Extensions;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.CashGames.TabPages;
 using Rank.Gardevex.Application.Core.Pages.WebPromotion;

@@ -268,6 +268,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
         // If you need to do different things based on parameter, the parameter will be null if it's been navigated back to
         public override async Task Initialize(object navigationParameter)
         {
+            IncreaseActivityIndicatorReference();
             await base.Initialize(navigationParameter);
 
             // isCurrent is always the inverse of the parameter's isPrevious flag.
@@ -342,7 +343,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
         {
             IncreaseActivityIndicatorReference();
 
-            Tournament firstCheck = (from x in GetTournamentDetails().Result.data.listOfTournament
+            Tournament firstCheck = (from x in (await GetTournamentDetails()).data.listOfTournament
                                      select x).FirstOrDefault();
             
             // The fetched tournament is changed in place and the same instance is returned and

@@ -1,4 +1,3 @@
-using Rank.Gardevex.Application.Core.Navigation;
 using Rank.Gardevex.Application.Core.Support;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight

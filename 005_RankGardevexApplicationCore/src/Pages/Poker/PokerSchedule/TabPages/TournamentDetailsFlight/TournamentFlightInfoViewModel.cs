@@ -410,6 +410,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 
 		public override async Task Initialize(object navigationParameter)
 		{
+			this.IncreaseActivityIndicatorReference();
 			await base.Initialize(navigationParameter);
 			{
 				this.hasFlight = NavigationParameter.hasFlight;
@@ -444,8 +445,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 				// list from CurrentTournament.
 				this.TournamentPrizes = FormatPlacings(CurrentTournament);
 				this.PromotionButtonImage = "pushNotification.png";
-				this.PromotionsCommand = Do(() => NavigationManager.Show<WebPromotionInboxPage>(null), allowLaunchForMultipleNavigations: true, showActivityIndicator: true);
-				this.MainMenuCommand = Do(() => NavigationManager.Close(), allowLaunchForMultipleNavigations: true, showActivityIndicator: false);
+				this.PromotionsCommand = Do(() => NavigationManager.Show<WebPromotionInboxPage>(null), manageActivityIndicator: true);
+				this.MainMenuCommand = Do(() => NavigationManager.Close(), manageActivityIndicator: false);
 				this.CurrentTournamentEntrants = SortTournamentEntrants(allEntries);
 				// The count is stored on the shared navigation parameter as well as here.
 				NavigationParameter.currentTournamentEntrantsCount = CurrentTournamentEntrants.Count;
@@ -456,7 +457,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 					// shared list is changed, not a copy.
 					var allEntrants = new TournamentStage {dayNumber = null, flightName = "All", numberOfEntries = CurrentTournament.runners, entryStage = true, IsAllEntries = true};
 					var flightsWithAll = NavigationParameter.tournamentStage;
-					if (!flightsWithAll.Exists(flight => flight == allEntrants))
+					if (!flightsWithAll.Exists(flight => flight.IsAllEntries))
 					{
 						flightsWithAll.Add(allEntrants);
 					}
@@ -476,7 +477,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 				await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentDetailsPage>(this, NavigationParameter);
 				// The refresh command is assigned only once the tab exists, so it is not available
 				// during setup.
-				this.RefreshTournamentDetails = Do(() => this.TournamentDetailsRefresh(), allowLaunchForMultipleNavigations: true, showActivityIndicator: true);
+				this.RefreshTournamentDetails = Do(() => this.TournamentDetailsRefresh(), manageActivityIndicator: true);
 				this.DecreaseActivityIndicatorReference();
 			}
 		}
@@ -484,7 +485,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		public async void TournamentDetailsRefresh()
 		{
 			// Only the first tournament in the refreshed list is used.
-			var data = GetTournamentDetails().Result.data.listOfTournament.FirstOrDefault();
+			var data = (await GetTournamentDetails()).data.listOfTournament.FirstOrDefault();
 			var tournamentToDisplay = ConstructTournamentDate(data);
 			this.CurrentTournament = tournamentToDisplay;
 

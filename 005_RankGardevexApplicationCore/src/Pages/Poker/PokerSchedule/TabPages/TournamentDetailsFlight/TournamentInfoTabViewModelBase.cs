@@ -1,6 +1,5 @@
 using System;
 using System.Threading.Tasks;
-using Rank.Gardevex.Application.Core.Services.Poker;
 using Rank.Gardevex.Application.Core.ViewModels;
 using Newtonsoft.Json;
 

@@ -1,18 +1,11 @@
 using Xamarin.Forms;
 
 using Rank.Gardevex.Application.Core.Controls;
-using Rank.Gardevex.Application.Core.Resources;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.API.Extended.Contracts;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
-using Rank.Gardevex.Application.Core.PubSub.Messages;
-using Rank.Gardevex.Application.Core.PubSub.Messages.Lifecycle;
-using Rank.Gardevex.Application.Core.PubSub.Messages.Poker.PokerSchedule.TabPages;
-using HtmlAgilityPack;
-using Rank.Gardevex.Application.Core.Support.Navigation;
 using MetroLog;
-using Rank.Gardevex.Application.Core.Support.Analytics;
 using Rank.API.Contracts;
 using Rank.API.Client;
 

@@ -2,11 +2,9 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using Rank.Gardevex.Application.Core.Support;
-using Rank.Gardevex.Application.Core.Support.Analytics;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.API.Contracts;
-using Rank.Gardevex.Application.Core.Providers;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetails;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetails.TabPages;
 using Rank.API.Extended.Contracts;

@@ -1,14 +1,5 @@
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.GameFlight;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Results;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight.ClockPopup;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Themes;
-using Rank.Gardevex.Application.Core.ViewModels.Poker.PokerSchedule.GameFlight;
-using Rank.Gardevex.Application.Core.ViewModels.Poker.PokerSchedule.Results;
-using Rank.Gardevex.Application.Respositories.Support;
-using Rank.Gardevex.Application.ViewModels.Support;
-using Rank.Gardevex.DomainLogic;
-using Rank.Gardevex.Support;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight.TabPages

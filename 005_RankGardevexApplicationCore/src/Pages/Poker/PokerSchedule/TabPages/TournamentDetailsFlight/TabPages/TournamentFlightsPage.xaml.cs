@@ -80,7 +80,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
                     }
 
                     // The flight name shown is the formatted flight name with " Entries" appended.
-                    Task.Run(() => ViewModel.NavigationManager.Show<FlightEntrantPage>(new FlightEntrantPageParameter { currentFlightEntrants = entrants, currentTournament = navigationParameter.currentTournament, FlightName = flight.GetFlightNameFormat + " Entries"}));
+                    ViewModel.NavigationManager.Show<FlightEntrantPage>(new FlightEntrantPageParameter { currentFlightEntrants = entrants, currentTournament = navigationParameter.currentTournament, FlightName = flight.GetFlightNameFormat + " Entries"});
                 }
             };
             L.Below(L.FillY(L.FillX(FlightsListView), separatorLineGridHeading, bottom: 10), separatorLineGridHeading);

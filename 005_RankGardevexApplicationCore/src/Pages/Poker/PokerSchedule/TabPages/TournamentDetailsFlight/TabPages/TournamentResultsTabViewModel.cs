@@ -1,4 +1,3 @@
-using Rank.Gardevex.Application.Core.Navigation;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.API.Extended.Contracts;

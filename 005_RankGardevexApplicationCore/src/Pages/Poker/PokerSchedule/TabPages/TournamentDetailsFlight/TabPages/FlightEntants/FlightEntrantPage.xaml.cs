@@ -2,26 +2,14 @@ using MetroLog;
 using Unity;
 using Rank.API.Contracts;
 using Rank.API.Extended.Contracts;
-using Rank.Gardevex.Application.Core.Alerts;
-using Rank.Gardevex.Application.Core.MainMenus;
-using Rank.Gardevex.Application.Core.PageParameters;
-using Rank.Gardevex.Application.Core.Pages.Menu;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerCalllists;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls;
 using Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight;
-using Rank.Gardevex.Application.Core.Properties;
 using Rank.Gardevex.Application.Core.Themes;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerTables;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerTournaments;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerTDAssist;
-using Rank.Gardevex.Application.Core.Pages.Poker.PokerAccount;
 using Rank.Gardevex.Application.Core.Pages.Poker;
-using Rank.Gardevex.Application.Core.Pages.Poker.Favourites;
 using Rank.Gardevex.Application.Core.Pages.WebPromotion;
-using Rank.Gardevex.Application.Core.Pages.MyClub.MyClubMenu.ProgramsJourney;
 using Xamarin.Forms;
 
 namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.TournamentDetailsFlight.TabPages.FlightEntants
