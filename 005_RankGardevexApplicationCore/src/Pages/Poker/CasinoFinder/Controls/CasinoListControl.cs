@@ -21,7 +21,9 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls
 
             this.SetBinding(ItemsSourceProperty, new Binding("ListCasinos", BindingMode.OneWay));
 
-            ItemTemplate = new DataTemplate(typeof(NativeCasinoListCell));
+            // The native cell has no renderer for the poker casinos, so rows are the shared
+            // ListItemCell.
+            ItemTemplate = new DataTemplate(typeof(ListItemCell));
             RowHeight    = (int)MapTabPage.ListItemHeight;
         }
 
