@@ -1,8 +1,8 @@
 // Stand-in for the device's screen and touch: the phone runs an app on its own main thread (ActivityThread.Main),
 // does what the Android platform does for the page on screen (Appearing and Disappearing, the alert and action
 // sheet dialogs), shows that page as text (its title, then each visible label, button, entry, switch, tab,
-// toolbar item, list row and map pin, numbered) and takes commands: tap N|TEXT, type N TEXT, back, pause,
-// resume, push TITLE|HTML, location LAT LON, quit.
+// toolbar item, list row with its context actions, web page with its links and map pin, numbered) and takes
+// commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML, location LAT LON, quit.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Metrics;
@@ -375,6 +375,7 @@ namespace Android.StandIn
 			public string Text;
 			public Action Tap;
 			public Action<string> Type;
+			public object Context;
 		}
 
 		string Render()
@@ -473,7 +474,7 @@ namespace Android.StandIn
 				var label = (Label)element;
 				var text = Regex.Replace(label.Text ?? label.FormattedText?.ToString() ?? "", @"[\uE000-\uF8FF]+", Icon);
 				if (!string.IsNullOrEmpty(text) || tap != null)
-					items.Add(new Item { Kind = tap != null ? "button" : "label", Text = text, Tap = tap });
+					items.Add(new Item { Kind = tap != null ? "button" : "label", Text = text, Tap = tap, Context = label.BindingContext });
 				return;
 			}
 			if (element is Button)
@@ -511,13 +512,13 @@ namespace Android.StandIn
 				var image = (Image)element;
 				var name = FileName(image.Source);
 				if (tap != null && name != null)
-					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
+					items.Add(new Item { Kind = "image", Text = name, Tap = tap, Context = image.BindingContext });
 				else if (name == null && (tap = TouchOf(image)) != null)
 				{
 					// A touch surface over its siblings (a swipe area over a picture) goes by the picture it covers.
 					var covered = (image.Parent as Layout)?.Children.OfType<Image>().Select(i => FileName(i.Source)).FirstOrDefault(n => n != null);
 					if (covered != null)
-						items.Add(new Item { Kind = "image", Text = covered, Tap = tap });
+						items.Add(new Item { Kind = "image", Text = covered, Tap = tap, Context = image.BindingContext });
 				}
 				return;
 			}
@@ -556,6 +557,19 @@ namespace Android.StandIn
 				var shown = html != null ? Regex.Replace(WebUtility(html.Html ?? ""), @"\s+", " ").Trim() : url?.Url;
 				if (!string.IsNullOrEmpty(shown))
 					items.Add(new Item { Kind = "web", Text = shown });
+				// Its links: a tap asks the page (Navigating) and, unless it cancels, loads the link in place.
+				var webView = (WebView)element;
+				foreach (Match link in Regex.Matches(html?.Html ?? "", @"<a\s[^>]*href=""([^""]*)""[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+				{
+					var href = link.Groups[1].Value;
+					items.Add(new Item { Kind = "link", Text = WebUtility(link.Groups[2].Value).Trim(), Tap = () =>
+					{
+						var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, webView.Source, href);
+						((IWebViewController)webView).SendNavigating(navigating);
+						if (!navigating.Cancel)
+							webView.Source = href;
+					} });
+				}
 				return;
 			}
 			if (tap != null && !(element is Page))
@@ -685,6 +699,9 @@ namespace Android.StandIn
 				var rowIndex = r;
 				var cell = templated[r];
 				items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
+				// A row's context actions (a long press shows them) follow it.
+				foreach (var action in cell.ContextActions)
+					items.Add(new Item { Kind = "action", Text = action.Text, Tap = ((IMenuItemController)action).Activate });
 			}
 		}
 
@@ -771,6 +788,10 @@ namespace Android.StandIn
 			var item = Find(target);
 			if (item == null)
 				return "nothing on screen is " + target;
+			// A caption does what the picture or button of the same item (its binding context) does.
+			var page = ShownPages().LastOrDefault();
+			if (item.Tap == null && item.Context != null && item.Context != page?.BindingContext)
+				item = _items.FirstOrDefault(i => i.Tap != null && i.Context == item.Context) ?? item;
 			if (item.Tap == null)
 				return target + " does nothing when tapped";
 			item.Tap();
