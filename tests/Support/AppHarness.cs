@@ -86,6 +86,8 @@ namespace Rank.Gardevex.Tests.Support
         public void Dispose()
         {
             Phone.Dispose();
+            // The app's process ends with the phone, and its message subscribers with it.
+            typeof(Xamarin.Forms.MessagingCenter).GetMethod("ClearSubscribers", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             _server.DisposeAsync().AsTask().Wait();
             HttpClient.DefaultProxy = _proxy;
             WebRequest.DefaultWebProxy = _webRequestProxy;

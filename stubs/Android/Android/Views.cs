@@ -209,6 +209,13 @@ namespace Android.Views
 
 		public event EventHandler Click;
 
+		public bool PerformClick()
+		{
+			var click = Click;
+			click?.Invoke(this, EventArgs.Empty);
+			return click != null;
+		}
+
 		public event EventHandler<TouchEventArgs> Touch;
 
 		IOnTouchListener _touchListener;

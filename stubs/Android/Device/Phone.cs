@@ -585,8 +585,31 @@ namespace Android.StandIn
 					items.Add(new Item { Kind = "image", Text = name, Tap = tap });
 				return;
 			}
-			foreach (var child in ((IElementController)element).LogicalChildren.ToList())
+			var children = ((IElementController)element).LogicalChildren.ToList();
+			if (children.Count == 0 && view != null)
+			{
+				// A view drawn natively (a segmented control) shows the buttons of its native view.
+				foreach (var button in NativeButtons(Renderer(view)?.ViewGroup))
+				{
+					var clicked = button;
+					items.Add(new Item { Kind = "button", Text = button.Text, Tap = () => clicked.PerformClick() });
+				}
+				return;
+			}
+			foreach (var child in children)
 				Walk(child, items);
+		}
+
+		static IEnumerable<Android.Widget.Button> NativeButtons(AView view)
+		{
+			var button = view as Android.Widget.Button;
+			if (button != null)
+				yield return button;
+			var group = view as AViewGroup;
+			if (group != null)
+				for (var i = 0; i < group.ChildCount; i++)
+					foreach (var inner in NativeButtons(group.GetChildAt(i)))
+						yield return inner;
 		}
 
 		static IEnumerable<string> Pictures(Element element)
@@ -689,7 +712,7 @@ namespace Android.StandIn
 						var groupIndex = g;
 						var rowIndex = r;
 						var cell = group[r];
-						items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(groupIndex, rowIndex, cell) });
+						items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = TouchIn((cell as ViewCell)?.View) ?? (() => list.NotifyRowTapped(groupIndex, rowIndex, cell)) });
 					}
 				}
 				return;
@@ -698,7 +721,7 @@ namespace Android.StandIn
 			{
 				var rowIndex = r;
 				var cell = templated[r];
-				items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
+				items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = TouchIn((cell as ViewCell)?.View) ?? (() => list.NotifyRowTapped(rowIndex, cell)) });
 				// A row's context actions (a long press shows them) follow it.
 				foreach (var action in cell.ContextActions)
 					items.Add(new Item { Kind = "action", Text = action.Text, Tap = ((IMenuItemController)action).Activate });
@@ -766,6 +789,24 @@ namespace Android.StandIn
 				native.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(time, time, Android.Views.MotionEventActions.Down, 1, 1, 0));
 				native.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(time, time + 50, Android.Views.MotionEventActions.Up, 1, 1, 0));
 			};
+		}
+
+		/// <summary>
+		/// A touch on a row whose cell has a touch surface (a swipe area) lands on the topmost visible one, as a
+		/// finger would; null when it has none.
+		/// </summary>
+		static Action TouchIn(Element element)
+		{
+			var view = element as VisualElement;
+			if (view == null || !view.IsVisible)
+				return null;
+			foreach (var child in ((IElementController)element).LogicalChildren.Reverse())
+			{
+				var touch = TouchIn(child);
+				if (touch != null)
+					return touch;
+			}
+			return element is Image ? TouchOf(view) : null;
 		}
 
 		static AView Touchable(AView view)

@@ -63,6 +63,48 @@ namespace Xamarin.Forms
 			IsInitialized = true;
 		}
 
+		/// <summary>
+		/// The app's files folder (its home), where Xamarin.Forms keeps the images it has fetched.
+		/// </summary>
+		sealed class AppFiles : IIsolatedStorageFile
+		{
+			static string Full(string path)
+			{
+				return Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), path);
+			}
+
+			public Task CreateDirectoryAsync(string path)
+			{
+				Directory.CreateDirectory(Full(path));
+				return Task.CompletedTask;
+			}
+
+			public Task<bool> GetDirectoryExistsAsync(string path)
+			{
+				return Task.FromResult(Directory.Exists(Full(path)));
+			}
+
+			public Task<bool> GetFileExistsAsync(string path)
+			{
+				return Task.FromResult(File.Exists(Full(path)));
+			}
+
+			public Task<DateTimeOffset> GetLastWriteTimeAsync(string path)
+			{
+				return Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+			}
+
+			public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access)
+			{
+				return Task.FromResult<Stream>(File.Open(Full(path), mode, access));
+			}
+
+			public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share)
+			{
+				return Task.FromResult<Stream>(File.Open(Full(path), mode, access, share));
+			}
+		}
+
 		sealed class AndroidServices : IPlatformServices
 		{
 			static readonly HttpClient Http = new HttpClient();
@@ -160,7 +202,7 @@ namespace Xamarin.Forms
 
 			public IIsolatedStorageFile GetUserStoreForApplication()
 			{
-				return null;
+				return new AppFiles();
 			}
 
 			public void OpenUriAction(Uri uri)
