@@ -42,6 +42,19 @@ namespace Rank.Gardevex.Tests.Support
             HttpClient.DefaultProxy = route;
             WebRequest.DefaultWebProxy = route;
 
+            global::Android.App.ActivityThread.DataDirectory = Directory.CreateTempSubdirectory("gardevex-app-").FullName;
+            Start();
+        }
+
+        /// <summary>Turns the phone off and on again: the app starts anew with the data it kept.</summary>
+        public void Restart()
+        {
+            Phone.Dispose();
+            Start();
+        }
+
+        private void Start()
+        {
             // What an earlier start in this process left behind: the start page is built once, Donky keeps its
             // subscribers and messages.
             typeof(GardevexApplication).GetField("_isInitialised", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GardevexApplication.Current, false);
@@ -52,14 +65,13 @@ namespace Rank.Gardevex.Tests.Support
             var richMessages = typeof(DonkyRichLogic).GetField("Manager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             ((System.Collections.IList)richMessages.GetType().GetField("_messages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(richMessages)).Clear();
 
-            global::Android.App.ActivityThread.DataDirectory = Directory.CreateTempSubdirectory("gardevex-app-").FullName;
             Phone = Phone.Start(typeof(Rank.Gardevex.Application.Android.SplashScreen).Assembly);
         }
 
         /// <summary>The API replacement's root, e.g. http://127.0.0.1:PORT/.</summary>
         public string BaseUrl { get; }
 
-        public Phone Phone { get; }
+        public Phone Phone { get; private set; }
 
         /// <summary>The screen now, as the device prints it.</summary>
         public string Screen => Phone.Screen;

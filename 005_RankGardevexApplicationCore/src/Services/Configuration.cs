@@ -37,6 +37,7 @@ namespace Rank.Gardevex.Application.Core.Services
         public int WebRequestTimeoutSeconds { get; set; }
         public string ForgottenCredentialsUrl { get; set; }
         public string LivePokerUrl { get; set; }
+        public string RegistrationUrl { get; set; }
 
         public IApplicationConfiguration Initialize()
         {

@@ -209,13 +209,6 @@ namespace Android.Views
 
 		public event EventHandler Click;
 
-		public bool PerformClick()
-		{
-			var click = Click;
-			click?.Invoke(this, EventArgs.Empty);
-			return click != null;
-		}
-
 		public event EventHandler<TouchEventArgs> Touch;
 
 		IOnTouchListener _touchListener;
@@ -228,6 +221,23 @@ namespace Android.Views
 		internal bool HasTouchListener
 		{
 			get { return _touchListener != null; }
+		}
+
+		internal bool HasClickListener
+		{
+			get { return Click != null; }
+		}
+
+		/// <summary>
+		/// A click on this view, handed to its click listeners.
+		/// </summary>
+		public bool PerformClick()
+		{
+			var click = Click;
+			if (click == null)
+				return false;
+			click(this, EventArgs.Empty);
+			return true;
 		}
 
 		/// <summary>

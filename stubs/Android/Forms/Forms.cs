@@ -293,6 +293,14 @@ namespace Xamarin.Forms.Platform.Android
 		{
 			FormsApplication = application;
 			Application.SetCurrentApplication(application);
+			// As the platform makes a map's renderer once the map is among the app's pages: the renderer
+			// puts the markers on the native map and tells the map's owner that the map is ready.
+			application.DescendantAdded += (sender, e) =>
+			{
+				var map = e.Element as Maps.Map;
+				if (map != null && Platform.GetRenderer(map) == null)
+					Platform.SetRenderer(map, RendererFactory.GetRenderer(map));
+			};
 			application.SendStart();
 		}
 

@@ -327,6 +327,10 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
             PubSub.SubScribe<ViewCasinoDetailsMessage>(this, message =>
             {
                 ViewModelBase currentViewModel = Services.NavigationManager.CurrentPage.ViewModel;
+                // The poker finder takes this message too, carrying a casino Number; only the
+                // finder whose tab is showing answers it.
+                var currentTab = currentViewModel as FinderTabViewModelBase;
+                if (currentTab == null || currentTab.Root != this) return;
                 // The work runs through whichever page is showing when the message arrives, not
                 // necessarily this view model, so busy and error handling follow the visible page.
                 currentViewModel.RunAsync(async () =>
@@ -383,7 +387,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
 
             // Only media matching this device's display class is used, so each image appears once,
             // at the right resolution.
-            var imageResolution = PlatformSpecificProvider.HasHighResolutionDisplay ? Rank.API.Contracts.Data.ImageResolutions.RETINA : Rank.API.Contracts.Data.ImageResolutions.NONRETINA;
+            var imageResolution = PlatformSpecificProvider.HasHighResolutionDisplay ? Rank.API.Contracts.Data.ImageResolutions.High : Rank.API.Contracts.Data.ImageResolutions.Low;
 
             var casinoPromoImagePictures =
                 from i in mediaLinks.Where(i => i.Resolution == imageResolution)
@@ -396,12 +400,12 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
             // Only promotional images go into the gallery; an empty array results when there are
             // none.
             casino.GalleryPictures =
-                images.Where(i => i.ImageType == Rank.API.Contracts.Data.ImageTypes.PROMOTIONAL).Select(i => i.GalleryPictureInfo).ToArray();
+                images.Where(i => i.ImageType == Rank.API.Contracts.Data.ImageTypes.GalleryImage).Select(i => i.GalleryPictureInfo).ToArray();
 
             // The cover is the first plain image, or null when the media list has none at this
             // resolution.
             var coverBackground2 =
-                (from i in images where i.ImageType == Rank.API.Contracts.Data.ImageTypes.IMAGE select i.GalleryPictureInfo.Url).FirstOrDefault();
+                (from i in images where i.ImageType == Rank.API.Contracts.Data.ImageTypes.BackGroundImage select i.GalleryPictureInfo.Url).FirstOrDefault();
 
             casino.CoverBackground = coverBackground2;
             return casino;
