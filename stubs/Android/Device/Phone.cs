@@ -726,7 +726,7 @@ namespace Android.StandIn
 						var groupIndex = g;
 						var rowIndex = r;
 						var cell = group[r];
-						items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(groupIndex, rowIndex, cell) });
+						items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = TouchIn((cell as ViewCell)?.View) ?? (() => list.NotifyRowTapped(groupIndex, rowIndex, cell)) });
 					}
 				}
 				return;
@@ -740,7 +740,7 @@ namespace Android.StandIn
 					// A cell drawn natively shows the texts of its native row; a tap clicks that row.
 					items.Add(new Item { Kind = "row", Text = string.Join(" ", Texts(native).Where(t => !Regex.IsMatch(t, @"^[\uE000-\uF8FF]+$"))), Tap = () => native.PerformClick() });
 				else
-					items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = () => list.NotifyRowTapped(rowIndex, cell) });
+					items.Add(new Item { Kind = "row", Text = CellText(cell), Tap = TouchIn((cell as ViewCell)?.View) ?? (() => list.NotifyRowTapped(rowIndex, cell)) });
 				// A row's context actions (a long press shows them) follow it.
 				foreach (var action in cell.ContextActions)
 					items.Add(new Item { Kind = "action", Text = action.Text, Tap = ((IMenuItemController)action).Activate });
@@ -816,6 +816,24 @@ namespace Android.StandIn
 				native.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(time, time, Android.Views.MotionEventActions.Down, 1, 1, 0));
 				native.DispatchTouchEvent(Android.Views.MotionEvent.Obtain(time, time + 50, Android.Views.MotionEventActions.Up, 1, 1, 0));
 			};
+		}
+
+		/// <summary>
+		/// A touch on a row whose cell has a touch surface (a swipe area) lands on the topmost visible one, as a
+		/// finger would; null when it has none.
+		/// </summary>
+		static Action TouchIn(Element element)
+		{
+			var view = element as VisualElement;
+			if (view == null || !view.IsVisible)
+				return null;
+			foreach (var child in ((IElementController)element).LogicalChildren.Reverse())
+			{
+				var touch = TouchIn(child);
+				if (touch != null)
+					return touch;
+			}
+			return element is Image ? TouchOf(view) : null;
 		}
 
 		static AView Touchable(AView view)

@@ -22,14 +22,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
         private FacilityItem[] _games;
         private string _eventAmountText;
         private bool _favourite;
-        private CancellableCommand _closeCommand;
-        private CancellableCommand _favouriteCommand;
-        private CancellableCommand _viewMapCommand;
-        private CancellableCommand _galleryCommand;
         private List<Packages> _packages;
-        private CancellableCommand _packagesCommand;
-        private CancellableCommand _facebookCommand;
-        private CancellableCommand _twitterCommand;
 
         public CasinoDetailsViewModel()
         {
@@ -37,6 +30,13 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
             ViewMapText = "View on map";
             GalleryText = "Gallery";
             PackagesText = "Experience Packages";
+            CloseCommand = Do(() => NavigationManager.Close(), true, false);
+            FavouriteCommand = Do(ToggleFavourite);
+            ViewMapCommand = Do(ViewMap);
+            GalleryCommand = Do(ShowGallery);
+            PackagesCommand = Do(ShowPackages);
+            FacebookCommand = Do(() => ShowSocialNetwork(SocialNetwork.Facebook, CasinoDetails.SocialNetworkLinks.FacebookUrl));
+            TwitterCommand = Do(() => ShowSocialNetwork(SocialNetwork.Twitter, CasinoDetails.SocialNetworkLinks.TwitterUrl));
         }
 
         protected override string ReadyAnalyticsReport
@@ -48,6 +48,13 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
         public string ViewMapText { get; private set; }
         public string GalleryText { get; private set; }
         public string PackagesText { get; private set; }
+        public CancellableCommand CloseCommand { get; private set; }
+        public CancellableCommand FavouriteCommand { get; private set; }
+        public CancellableCommand ViewMapCommand { get; private set; }
+        public CancellableCommand GalleryCommand { get; private set; }
+        public CancellableCommand PackagesCommand { get; private set; }
+        public CancellableCommand FacebookCommand { get; private set; }
+        public CancellableCommand TwitterCommand { get; private set; }
 
         public CasinoDetail CasinoDetails
         {
@@ -147,102 +154,15 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
             get { return CasinoDetails != null && CasinoDetails.GalleryPictures != null && CasinoDetails.GalleryPictures.Length > 0; }
         }
 
-        public CancellableCommand CloseCommand
-        {
-            get { return _closeCommand; }
-            set
-            {
-                if (_closeCommand == value) return;
-                _closeCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand FavouriteCommand
-        {
-            get { return _favouriteCommand; }
-            set
-            {
-                if (_favouriteCommand == value) return;
-                _favouriteCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand ViewMapCommand
-        {
-            get { return _viewMapCommand; }
-            set
-            {
-                if (_viewMapCommand == value) return;
-                _viewMapCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand GalleryCommand
-        {
-            get { return _galleryCommand; }
-            set
-            {
-                if (_galleryCommand == value) return;
-                _galleryCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand PackagesCommand
-        {
-            get { return _packagesCommand; }
-            set
-            {
-                if (_packagesCommand == value) return;
-                _packagesCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand FacebookCommand
-        {
-            get { return _facebookCommand; }
-            set
-            {
-                if (_facebookCommand == value) return;
-                _facebookCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
-        public CancellableCommand TwitterCommand
-        {
-            get { return _twitterCommand; }
-            set
-            {
-                if (_twitterCommand == value) return;
-                _twitterCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
         public override async Task Initialize(object navigationParameter)
         {
             await base.Initialize(navigationParameter);
 
             CasinoDetails = NavigationParameter.CasinoDetails;
-            Facilities = (CasinoDetails.Facilities ?? new Dictionary<API.Contracts.Data.FacilityTypes, API.Contracts.Data.Facility>())
-                .Select(f => FacilityItem.FromFacility(f.Key, f.Value)).ToArray();
-            Games = (CasinoDetails.Games ?? new Dictionary<API.Contracts.Data.GameTypes, API.Contracts.Data.Game>())
-                .Select(g => FacilityItem.FromGame(g.Key, g.Value)).ToArray();
+            Facilities = CasinoDetails.Facilities?.Select(f => FacilityItem.FromFacility(f.Key, f.Value)).ToArray();
+            Games = CasinoDetails.Games?.Select(g => FacilityItem.FromGame(g.Key, g.Value)).ToArray();
             EventAmountText = string.Format(NavigationParameter.EventAmount == 1 ? "{0} event" : "{0} events", NavigationParameter.EventAmount);
-            Favourite = NavigationParameter.CurrentCasino != null && NavigationParameter.CurrentCasino.Favourite;
-
-            CloseCommand = Do(() => NavigationManager.Close(), true, false);
-            FavouriteCommand = Do(ToggleFavourite);
-            ViewMapCommand = Do(ViewMap);
-            GalleryCommand = Do(ShowGallery);
-            PackagesCommand = Do(ShowPackages);
-            FacebookCommand = Do(() => ShowSocialNetwork(SocialNetwork.Facebook, CasinoDetails.SocialNetworkLinks.FacebookUrl));
-            TwitterCommand = Do(() => ShowSocialNetwork(SocialNetwork.Twitter, CasinoDetails.SocialNetworkLinks.TwitterUrl));
+            Favourite = NavigationParameter.CurrentCasino.Favourite;
 
             Packages = BusinessService.GetPackageListFromObject(await BusinessService.GetPackagesForAllClubs(), CasinoDetails.Number);
         }
