@@ -20,11 +20,11 @@ namespace Rank.Gardevex.Application.Core.Pages.SocialNetworking
         private string _socialUrl;
         private string _loginUrl;
         private string _verifyAuthenticationUrl;
-        private CancellableCommand _closeCommand;
 
         public SocialNetworkingViewModel()
         {
             CloseIcon = FontIcon.LeftArrow;
+            CloseCommand = Do(() => NavigationManager.Close(), true, false);
         }
 
         protected override string ReadyAnalyticsReport
@@ -33,6 +33,7 @@ namespace Rank.Gardevex.Application.Core.Pages.SocialNetworking
         }
 
         public string CloseIcon { get; private set; }
+        public CancellableCommand CloseCommand { get; private set; }
 
         public string Title
         {
@@ -78,17 +79,6 @@ namespace Rank.Gardevex.Application.Core.Pages.SocialNetworking
             }
         }
 
-        public CancellableCommand CloseCommand
-        {
-            get { return _closeCommand; }
-            set
-            {
-                if (_closeCommand == value) return;
-                _closeCommand = value;
-                RaisePropertyChanged();
-            }
-        }
-
         public override async Task Initialize(object navigationParameter)
         {
             await base.Initialize(navigationParameter);
@@ -98,8 +88,6 @@ namespace Rank.Gardevex.Application.Core.Pages.SocialNetworking
             VerifyAuthenticationUrl = NavigationParameter.DoneUrl.AbsoluteUri;
             LoginUrl = string.Format(NavigationParameter.SocialNetwork == SocialNetwork.Twitter ? TwitterLoginUrl : FacebookLoginUrl,
                 Uri.EscapeDataString(NavigationParameter.DoneUrl.AbsoluteUri));
-
-            CloseCommand = Do(() => NavigationManager.Close(), true, false);
         }
     }
 }
