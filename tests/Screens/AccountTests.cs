@@ -19,7 +19,7 @@ namespace Rank.Gardevex.Tests.Screens
     {
         private static AppHarness Start()
         {
-            var app = new AppHarness(AppHarness.DataWith(data => data["Update"]["Android"] = null));
+            var app = AppHarness.WithoutUpdate();
             app.WaitFor("button LOGIN");
             app.Run("tap LOGIN");
             return app;

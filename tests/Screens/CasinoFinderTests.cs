@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages;
@@ -19,7 +18,7 @@ namespace Rank.Gardevex.Tests.Screens
     {
         private static AppHarness StartNearLeeds()
         {
-            var app = new AppHarness(AppHarness.DataWith(data => data["Update"]["Android"] = null));
+            var app = AppHarness.WithoutUpdate();
             app.Run("location 53.80 -1.54");
             app.Run("tap CASINOS");
             app.WaitFor("button 178.3 mi");
@@ -68,19 +67,9 @@ namespace Rank.Gardevex.Tests.Screens
             app.Run("tap " + Number(app.Screen, "pin 102"));
             Assert.EndsWith("1 button Casino details\n2 button Directions with Google Maps\n3 button Cancel", app.Run("tap Gardevex Bristol"));
 
-            var log = new StringWriter();
-            var error = Console.Error;
-            Console.SetError(TextWriter.Synchronized(log));
-            try
-            {
-                app.Run("tap Directions with Google Maps");
-            }
-            finally
-            {
-                Console.SetError(error);
-            }
+            var log = AppHarness.Logged(() => app.Run("tap Directions with Google Maps"));
 
-            Assert.Contains("START android.intent.action.VIEW http://maps.google.com/maps?saddr=53.8,-1.54&daddr=51.4508,-2.5985", log.ToString());
+            Assert.Contains("START android.intent.action.VIEW http://maps.google.com/maps?saddr=53.8,-1.54&daddr=51.4508,-2.5985", log);
         }
 
         [Fact]

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using Rank.Gardevex.Application.Core;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Tests.Support;
@@ -13,26 +12,7 @@ namespace Rank.Gardevex.Tests.Screens
     {
         private static AppHarness Start()
         {
-            return new AppHarness(AppHarness.DataWith(data => data["Update"]["Android"] = null));
-        }
-
-        /// <summary>
-        /// What the device logs (the analytics hits, the apps it starts) while action runs.
-        /// </summary>
-        private static string Logged(Action action)
-        {
-            var original = Console.Error;
-            var log = new StringWriter();
-            Console.SetError(TextWriter.Synchronized(log));
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetError(original);
-            }
-            return log.ToString();
+            return AppHarness.WithoutUpdate();
         }
 
         private sealed class NoNetwork : IConnectivityProvider
@@ -89,7 +69,7 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.Contains("label Filmed at Gardevex Leeds.", video);
 
             string screen = null;
-            var log = Logged(() => screen = app.Run("tap 5"));
+            var log = AppHarness.Logged(() => screen = app.Run("tap 5"));
 
             Assert.StartsWith("== VideoPage ==", screen);
             Assert.Contains("VideoPage.Take a tour: &t=screenview", log);
@@ -124,7 +104,7 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.Contains("button About us\n", about);
             Assert.EndsWith("label Version " + ApplicationSettings.Version, about.TrimEnd());
 
-            var log = Logged(() => app.Run("tap gamcare.png"));
+            var log = AppHarness.Logged(() => app.Run("tap gamcare.png"));
 
             Assert.Contains("I/ActivityManager: START android.intent.action.VIEW http://www.gamcare.org.uk/ (another app)", log);
         }

@@ -13,7 +13,7 @@ namespace Rank.Gardevex.Tests.Screens
         [Fact]
         public void LeedsShowsItsPackagesAndAPackagesTextOpens()
         {
-            using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
+            using var app = AppHarness.WithoutUpdate();
             OpenDetails(app, "Gardevex Leeds");
 
             var packages = app.Run("tap Experience Packages");
@@ -32,7 +32,7 @@ namespace Rank.Gardevex.Tests.Screens
         [Fact]
         public void BristolHasNoPackagesAndNoTwitterLink()
         {
-            using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
+            using var app = AppHarness.WithoutUpdate();
             var details = OpenDetails(app, "Gardevex Bristol");
 
             Assert.Contains("button Facebook", details);
@@ -43,7 +43,7 @@ namespace Rank.Gardevex.Tests.Screens
         [Fact]
         public void FacebookLinkOpensTheSocialPageWithTheCasinosPage()
         {
-            using var app = new AppHarness(AppHarness.DataWith(d => d["Update"]["Android"] = null));
+            using var app = AppHarness.WithoutUpdate();
             OpenDetails(app, "Gardevex Leeds");
 
             var login = app.Run("tap Facebook");

@@ -11,7 +11,7 @@ namespace Rank.Gardevex.Tests.Screens
 
         private static AppHarness Start()
         {
-            var app = new AppHarness(AppHarness.DataWith(data => data["Update"]["Android"] = null));
+            var app = AppHarness.WithoutUpdate();
             app.Run("tap card.png");
             return app;
         }
@@ -50,7 +50,7 @@ namespace Rank.Gardevex.Tests.Screens
         [Fact]
         public void HowItWorksFaqsAndTermsListTheirItems()
         {
-            using var app = new AppHarness(AppHarness.DataWith(data => data["Update"]["Android"] = null));
+            using var app = AppHarness.WithoutUpdate();
 
             var screen = app.Run("tap card.png");
 

@@ -10,11 +10,7 @@ namespace Rank.Gardevex.Tests.Screens
     {
         private static AppHarness Start(System.Action<JsonObject> change = null)
         {
-            var app = new AppHarness(AppHarness.DataWith(data =>
-            {
-                data["Update"]["Android"] = null;
-                change?.Invoke(data);
-            }));
+            var app = AppHarness.WithoutUpdate(change);
             app.WaitFor("POKER SCHEDULE");
             return app;
         }

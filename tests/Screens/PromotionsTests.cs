@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Donky.Core;
@@ -19,26 +18,7 @@ namespace Rank.Gardevex.Tests.Screens
 
         private static AppHarness Start()
         {
-            return new AppHarness(AppHarness.DataWith(data => data["Update"]["Android"] = null));
-        }
-
-        /// <summary>
-        /// What the device logs (its notifications, the apps it starts) while action runs.
-        /// </summary>
-        private static string Logged(Action action)
-        {
-            var original = Console.Error;
-            var log = new StringWriter();
-            Console.SetError(TextWriter.Synchronized(log));
-            try
-            {
-                action();
-            }
-            finally
-            {
-                Console.SetError(original);
-            }
-            return log.ToString();
+            return AppHarness.WithoutUpdate();
         }
 
         [Fact]
@@ -59,7 +39,7 @@ namespace Rank.Gardevex.Tests.Screens
             using var app = Start();
             app.Run("pause");
 
-            var log = Logged(() => app.Run(Promotion));
+            var log = AppHarness.Logged(() => app.Run(Promotion));
 
             Assert.Contains("I/NotificationManager: notify 1: Tonight - Tonight", log);
             Assert.StartsWith("== WebPromotionPage ==", app.Run("resume"));
@@ -74,7 +54,7 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.EndsWith("[alert] Gardevex\nDoors open at 7\n1 button OK", app.Phone.WaitForIdle());
             app.Run("tap OK");
             app.Run("pause");
-            var log = Logged(() =>
+            var log = AppHarness.Logged(() =>
             {
                 DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = "Gardevex", Body = "Last orders" });
                 app.Phone.WaitForIdle();
@@ -105,7 +85,7 @@ namespace Rank.Gardevex.Tests.Screens
             app.Run("push Tonight|<p><a href=\"https://club.example/offer\">Book now</a></p>");
 
             string screen = null;
-            var log = Logged(() => screen = app.Run("tap Book now"));
+            var log = AppHarness.Logged(() => screen = app.Run("tap Book now"));
 
             Assert.Contains("I/ActivityManager: START android.intent.action.VIEW https://club.example/offer (another app)", log);
             Assert.StartsWith("== WebPromotionPage ==\n1 web Book now", screen);

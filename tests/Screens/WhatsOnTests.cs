@@ -14,11 +14,7 @@ namespace Rank.Gardevex.Tests.Screens
     {
         private static AppHarness WhatsOn(System.Action<JsonObject> change = null)
         {
-            var app = new AppHarness(AppHarness.DataWith(data =>
-            {
-                data["Update"]["Android"] = null;
-                change?.Invoke(data);
-            }));
+            var app = AppHarness.WithoutUpdate(change);
             app.WaitFor("== MainMenuPage");
             app.Run("location 53.80 -1.54");
             app.Run("tap globe.png");

@@ -86,6 +86,37 @@ namespace Rank.Gardevex.Tests.Support
         /// <summary>
         /// A copy of the API replacement's data file with change made to it, for a test's own data.
         /// </summary>
+        /// <summary>
+        /// An app whose data offers no update, so no prompt stands before the main menu.
+        /// </summary>
+        public static AppHarness WithoutUpdate(Action<JsonObject> change = null)
+        {
+            return new AppHarness(DataWith(data =>
+            {
+                data["Update"]["Android"] = null;
+                change?.Invoke(data);
+            }));
+        }
+
+        /// <summary>
+        /// What the device logs (its notifications, analytics hits, the apps it starts) while action runs.
+        /// </summary>
+        public static string Logged(Action action)
+        {
+            var original = Console.Error;
+            var log = new StringWriter();
+            Console.SetError(TextWriter.Synchronized(log));
+            try
+            {
+                action();
+            }
+            finally
+            {
+                Console.SetError(original);
+            }
+            return log.ToString();
+        }
+
         public static string DataWith(Action<JsonObject> change)
         {
             var data = JsonNode.Parse(File.ReadAllText(RankApiServer.DefaultDataPath)).AsObject();
