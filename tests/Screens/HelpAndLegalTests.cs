@@ -105,8 +105,11 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.EndsWith("label Version " + ApplicationSettings.Version, about.TrimEnd());
 
             var log = AppHarness.Logged(() => app.Run("tap gamcare.png"));
+            var linkLog = AppHarness.Logged(() => app.Run("tap GamCare"));
 
             Assert.Contains("I/ActivityManager: START android.intent.action.VIEW http://www.gamcare.org.uk/ (another app)", log);
+            // The footer's link goes through its web view's client to the footer's UrlLoadingCommand.
+            Assert.Contains("I/ActivityManager: START android.intent.action.VIEW http://www.gamcare.org.uk/ (another app)", linkLog);
         }
     }
 }

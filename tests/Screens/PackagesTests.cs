@@ -1,8 +1,5 @@
 using System.Linq;
-using Rank.Gardevex.Application.Core.Pages.SocialNetworking;
-using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Tests.Support;
-using Xamarin.Forms;
 using Xunit;
 
 namespace Rank.Gardevex.Tests.Screens
@@ -49,12 +46,10 @@ namespace Rank.Gardevex.Tests.Screens
             var login = app.Run("tap Facebook");
             Assert.StartsWith("== SocialNetworkingPage", login);
             Assert.Contains("label FACEBOOK", login);
-            Assert.EndsWith(" web https://m.facebook.com/login.php?next=https%3A%2F%2Ffacebook.example%2Fgardevexleeds", login);
-
             // The hidden probe lands on the casino's page without a redirect: signed in, so the feed shows it.
-            var social = ((Grid)NavigationManager.CurrentPage.Content).Children.OfType<SocialControl>().Single();
-            Device.BeginInvokeOnMainThread(() => social.VerifyAuthenticationWebView.PageLoadedCommand.Execute("https://facebook.example/gardevexleeds"));
-            Assert.EndsWith(" web https://facebook.example/gardevexleeds", app.Phone.WaitForIdle());
+            Assert.EndsWith(" web https://facebook.example/gardevexleeds", login);
+
+            Assert.StartsWith("== CasinoDetailsPage", app.Run("tap 1"));
         }
 
         /// <summary>

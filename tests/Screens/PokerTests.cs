@@ -161,6 +161,7 @@ namespace Rank.Gardevex.Tests.Screens
             var page = app.Run("tap LIVE POKER");
             Assert.StartsWith("== PokerPage ==\n1 web http://127.0.0.1:5080/poker/live", page);
             Assert.Contains("label LIVE POKER", page);
+            Assert.DoesNotContain("Loading", page);
         }
     }
 }

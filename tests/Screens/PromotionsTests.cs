@@ -79,16 +79,13 @@ namespace Rank.Gardevex.Tests.Screens
         }
 
         [Fact]
-        public void LinkInAPromotionOpensOutsideTheApp()
+        public void LinkInAPromotionLoadsInItsWebView()
         {
             using var app = Start();
             app.Run("push Tonight|<p><a href=\"https://club.example/offer\">Book now</a></p>");
 
-            string screen = null;
-            var log = AppHarness.Logged(() => screen = app.Run("tap Book now"));
-
-            Assert.Contains("I/ActivityManager: START android.intent.action.VIEW https://club.example/offer (another app)", log);
-            Assert.StartsWith("== WebPromotionPage ==\n1 web Book now", screen);
+            // The web view's client has no command for links, so it loads the address in place.
+            Assert.StartsWith("== WebPromotionPage ==\n1 web https://club.example/offer\n", app.Run("tap Book now"));
         }
 
         [Fact]

@@ -1,7 +1,9 @@
-// Stand-in for Mono.Android's Android.Webkit: the web view, its settings and clients, and the cookie managers;
-// no page is loaded.
+// Stand-in for Mono.Android's Android.Webkit: the web view, its settings and clients, and the cookie managers.
+// No page is fetched or drawn: the web view keeps the address (or the HTML) it loads and reports each load to its
+// client on the main looper, as a page that finishes (or fails) does.
 using Android.Content;
 using Android.Graphics;
+using Android.OS;
 using Android.Views;
 
 namespace Android.Webkit
@@ -14,12 +16,45 @@ namespace Android.Webkit
 
 		public WebSettings Settings { get; } = new WebSettings();
 
+		public WebViewClient WebViewClient { get; private set; }
+
+		public string Url { get; private set; }
+
+		/// <summary>
+		/// The HTML loaded with LoadDataWithBaseURL, null for a page loaded by its address.
+		/// </summary>
+		internal string Data { get; private set; }
+
+		/// <summary>
+		/// A javascript: address runs in the page on screen and loads no page.
+		/// </summary>
 		public void LoadUrl(string url)
 		{
+			if (url != null && url.StartsWith("javascript:"))
+				return;
+			Data = null;
+			Load(url);
+		}
+
+		public void LoadDataWithBaseURL(string baseUrl, string data, string mimeType, string encoding, string historyUrl)
+		{
+			Data = data;
+			Load(baseUrl ?? "about:blank");
+		}
+
+		void Load(string url)
+		{
+			Url = url;
+			new Handler(Looper.MainLooper).Post(() =>
+			{
+				WebViewClient?.OnPageStarted(this, url, null);
+				WebViewClient?.OnPageFinished(this, url);
+			});
 		}
 
 		public void SetWebViewClient(WebViewClient client)
 		{
+			WebViewClient = client;
 		}
 
 		public void SetWebChromeClient(WebChromeClient client)

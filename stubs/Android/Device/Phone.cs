@@ -367,6 +367,22 @@ namespace Android.StandIn
 			foreach (var page in shown)
 				if (_shown.Add(page))
 					page.SendAppearing();
+			foreach (var webView in shown.SelectMany(WebViews).ToList())
+				Renderer(webView);
+		}
+
+		/// <summary>
+		/// The web views of a page, hidden ones too: the platform makes a renderer for each view of a page on screen.
+		/// </summary>
+		static IEnumerable<WebView> WebViews(Element element)
+		{
+			foreach (var child in ((IElementController)element).LogicalChildren.Where(c => !(c is Page)))
+			{
+				if (child is WebView)
+					yield return (WebView)child;
+				foreach (var inner in WebViews(child))
+					yield return inner;
+			}
 		}
 
 		sealed class Item
@@ -558,28 +574,27 @@ namespace Android.StandIn
 			}
 			if (element is WebView)
 			{
-				var source = ((WebView)element).Source;
-				var html = source as HtmlWebViewSource;
-				var url = source as UrlWebViewSource;
-				var shown = html != null ? Regex.Replace(WebUtility(html.Html ?? ""), @"\s+", " ").Trim() : url?.Url;
+				// The page its native view has loaded: an HTML page by its text, any other by its address.
+				var webView = (WebView)element;
+				var native = Native<Android.Webkit.WebView>(Renderer(webView)?.ViewGroup);
+				var html = native != null ? native.Data : (webView.Source as HtmlWebViewSource)?.Html;
+				var shown = html != null ? Regex.Replace(WebUtility(html), @"\s+", " ").Trim() : native != null ? native.Url : (webView.Source as UrlWebViewSource)?.Url;
 				// A page of nothing but an embedded frame (a video) shows by the address it embeds.
 				if (string.IsNullOrEmpty(shown) && html != null)
-					shown = System.Net.WebUtility.HtmlDecode(Regex.Match(html.Html ?? "", @"<iframe[^>]*\ssrc=""([^""]*)""", RegexOptions.IgnoreCase).Groups[1].Value);
+					shown = System.Net.WebUtility.HtmlDecode(Regex.Match(html, @"<iframe[^>]*\ssrc=""([^""]*)""", RegexOptions.IgnoreCase).Groups[1].Value);
 				if (!string.IsNullOrEmpty(shown))
 					items.Add(new Item { Kind = "web", Text = shown });
-				// Its links: a tap asks the page (Navigating) and, unless it cancels, loads the link in place.
-				var webView = (WebView)element;
-				foreach (Match link in Regex.Matches(html?.Html ?? "", @"<a\s[^>]*href=""([^""]*)""[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
-				{
-					var href = link.Groups[1].Value;
-					items.Add(new Item { Kind = "link", Text = WebUtility(link.Groups[2].Value).Trim(), Tap = () =>
+				// Its links: a tap asks the native view's client and, unless that takes the address, loads it in place.
+				if (native != null)
+					foreach (Match link in Regex.Matches(html ?? "", @"<a\s[^>]*href=""([^""]*)""[^>]*>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
 					{
-						var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, webView.Source, href);
-						((IWebViewController)webView).SendNavigating(navigating);
-						if (!navigating.Cancel)
-							webView.Source = href;
-					} });
-				}
+						var href = link.Groups[1].Value;
+						items.Add(new Item { Kind = "link", Text = WebUtility(link.Groups[2].Value).Trim(), Tap = () =>
+						{
+							if (native.WebViewClient?.ShouldOverrideUrlLoading(native, href) != true)
+								native.LoadUrl(href);
+						} });
+					}
 				return;
 			}
 			if (tap != null && !(element is Page))

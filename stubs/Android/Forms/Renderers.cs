@@ -237,11 +237,38 @@ namespace Xamarin.Forms.Platform.Android
 		}
 	}
 
-	public class WebViewRenderer : ViewRenderer<WebView, global::Android.Webkit.WebView>
+	/// <summary>
+	/// Loads its element's Source into the native web view when it is made and when Source changes: an address
+	/// by LoadUrl, HTML as the page's content.
+	/// </summary>
+	public class WebViewRenderer : ViewRenderer<WebView, global::Android.Webkit.WebView>, IWebViewDelegate
 	{
 		protected override global::Android.Webkit.WebView CreateNativeControl()
 		{
 			return new global::Android.Webkit.WebView(Context);
+		}
+
+		protected override void OnElementChanged(ElementChangedEventArgs<WebView> e)
+		{
+			base.OnElementChanged(e);
+			e.NewElement?.Source?.Load(this);
+		}
+
+		protected override void OnElementPropertyChanged(object sender, PropertyChangedEventArgs e)
+		{
+			base.OnElementPropertyChanged(sender, e);
+			if (e.PropertyName == WebView.SourceProperty.PropertyName)
+				Element.Source?.Load(this);
+		}
+
+		public void LoadHtml(string html, string baseUrl)
+		{
+			Control.LoadDataWithBaseURL(baseUrl ?? "file:///android_asset/", html, "text/html", "UTF-8", null);
+		}
+
+		public void LoadUrl(string url)
+		{
+			Control.LoadUrl(url);
 		}
 	}
 
