@@ -106,6 +106,7 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.StartsWith("== FlightEntrantPage ==\n1 label 1A Entries", entrants);
             Assert.Contains("row L. OKAFOR 1 3 30000\n10 row M. BYRNE 1 7 30000", entrants);
             Assert.DoesNotContain("NOVAK", entrants);
+            Assert.StartsWith("== TournamentFlightsPage", app.Run("tap Back"));
         }
 
         [Fact]
@@ -162,6 +163,9 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.StartsWith("== PokerPage ==\n1 web http://127.0.0.1:5080/poker/live", page);
             Assert.Contains("label LIVE POKER", page);
             Assert.DoesNotContain("Loading", page);
+            Assert.StartsWith("== WebPromotionInboxPage", app.Run("tap pushNotification.png"));
+            app.Run("back");
+            Assert.StartsWith("== PokerAppsPage", app.Run("tap Back"));
         }
     }
 }

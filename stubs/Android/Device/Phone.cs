@@ -538,8 +538,9 @@ namespace Android.StandIn
 					items.Add(new Item { Kind = "image", Text = name, Tap = tap, Context = image.BindingContext });
 				else if (name == null && (tap = TouchOf(image)) != null)
 				{
-					// A touch surface over its siblings (a swipe area over a picture) goes by the picture it covers.
-					var covered = (image.Parent as Layout)?.Children.OfType<Image>().Select(i => FileName(i.Source)).FirstOrDefault(n => n != null);
+					// A touch surface over its siblings (a swipe area over a picture, or over a layout that holds one) goes
+					// by the picture it covers.
+					var covered = (image.Parent as Layout)?.Children.SelectMany(Pictures).FirstOrDefault();
 					if (covered != null)
 						items.Add(new Item { Kind = "image", Text = covered, Tap = tap, Context = image.BindingContext });
 				}
@@ -799,18 +800,19 @@ namespace Android.StandIn
 		}
 
 		/// <summary>
-		/// What a tap on view does through its tap gesture, if it has one that anything listens to.
+		/// What a tap on view does through its tap gestures, if it has one that anything listens to: each
+		/// single-tap recognizer runs, in order, as the platform runs them.
 		/// </summary>
 		static Action TapOf(View view)
 		{
-			foreach (var gesture in view.GestureRecognizers.OfType<TapGestureRecognizer>())
+			var gestures = view.GestureRecognizers.OfType<TapGestureRecognizer>().Where(g => g.NumberOfTapsRequired == 1).ToList();
+			if (!gestures.Any(g => g.Command != null || TappedField?.GetValue(g) != null))
+				return null;
+			return () =>
 			{
-				if (gesture.Command == null && TappedField?.GetValue(gesture) == null)
-					continue;
-				var recognizer = gesture;
-				return () => recognizer.SendTapped(view);
-			}
-			return null;
+				foreach (var gesture in gestures)
+					gesture.SendTapped(view);
+			};
 		}
 
 		/// <summary>
