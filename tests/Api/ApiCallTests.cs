@@ -88,7 +88,7 @@ namespace Rank.Gardevex.Tests.Api
             var playpoints = (await info.GetPlaypointsInfo()).Result.GeneralItems;
 
             Assert.IsType<LongTextItem>(help[InfoItems.FirstVisit][0]);
-            Assert.Equal("media/video/tour.mp4", Assert.IsType<VideoItem>(help[InfoItems.FirstVisit][1]).VideoData.VideoUrl);
+            Assert.Equal("https://www.youtube.com/embed/gdvxTour26a", Assert.IsType<VideoItem>(help[InfoItems.FirstVisit][1]).VideoData.VideoUrl);
             Assert.IsType<ShortTextItem>(Assert.IsType<ContainerItem>(help[InfoItems.TopFaqs][0]).Items[0]);
             Assert.Equal(new[] { InfoItems.About, InfoItems.Legal }, legal.Keys);
             Assert.Equal(new[] { InfoItems.HowItWorks, InfoItems.PlaypointsFaq, InfoItems.TermsAnsConditions }, playpoints.Keys);

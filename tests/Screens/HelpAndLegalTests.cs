@@ -3,6 +3,7 @@ using Rank.Gardevex.Application.Core;
 using Rank.Gardevex.Application.Core.Services;
 using Rank.Gardevex.Tests.Support;
 using Unity;
+using Xamarin.Forms;
 using Xunit;
 
 namespace Rank.Gardevex.Tests.Screens
@@ -65,13 +66,14 @@ namespace Rank.Gardevex.Tests.Screens
             using var app = Start();
             app.Run("tap ring.png");
             var video = app.Run("tap Take a tour");
-            Assert.Contains("label A short walk round the club.\n5 web media/video/tour.mp4", video);
+            Assert.Contains("label A short walk round the club.\n5 web https://www.youtube.com/embed/gdvxTour26a?", video);
             Assert.Contains("label Filmed at Gardevex Leeds.", video);
 
             string screen = null;
             var log = AppHarness.Logged(() => screen = app.Run("tap 5"));
 
             Assert.StartsWith("== VideoPage ==", screen);
+            Assert.Contains("videoId: 'gdvxTour26a'", ((HtmlWebViewSource)NavigationManager.CurrentPage.FindByName<WebView>("VideoWebView").Source).Html);
             Assert.Contains("VideoPage.Take a tour: &t=screenview", log);
             Assert.StartsWith("== FirstVisitTabPage ==", app.Run("tap 1"));
         }
