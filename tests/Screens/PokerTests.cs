@@ -84,7 +84,7 @@ namespace Rank.Gardevex.Tests.Screens
             var details = app.Run("tap 7");
             Assert.StartsWith("== TournamentDetailsPage ==", details);
             Assert.Contains("label November Deepstack", details);
-            Assert.Contains("label Guarantee\n12 label £1000", details);
+            Assert.Contains("label Game\n10 label NL Hold'em Deepstack £50 + £5\n11 label Guarantee\n12 label £1000", details);
 
             Assert.Contains("row R. PATEL 2 5 0", app.Run("tap ENTRIES"));
 
@@ -97,7 +97,7 @@ namespace Rank.Gardevex.Tests.Screens
         {
             using var app = Start();
             Schedule(app);
-            app.Run("tap 8");
+            Assert.Contains("label Game\n10 label NL Hold'em Main Event £150 + £9\n", app.Run("tap 8"));
 
             var flights = app.Run("tap FLIGHTS");
             Assert.Contains("row 1A 2 Entries Open\n11 row 1B 1 Entries Open\n12 row  2 0 Entries Closed\n13 row All 3 Entries Open", flights);
