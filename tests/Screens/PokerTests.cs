@@ -86,10 +86,10 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.Contains("label November Deepstack", details);
             Assert.Contains("label Game\n10 label NL Hold'em Deepstack £50 + £5\n11 label Guarantee\n12 label £1000", details);
 
-            Assert.Contains("row R. PATEL 2 5 0", app.Run("tap ENTRIES"));
+            Assert.Contains("row C. HUGHES 2 1 60000\n13 row R. PATEL 2 5 0\n14 row T. WALKER 2 8 0", app.Run("tap ENTRIES"));
 
             var results = app.Run("tap RESULTS");
-            Assert.Contains("row 1st £600 1st\n9 row 2nd £400 2nd\n10 label Total Prizes: £1000", results);
+            Assert.Contains("row 1st £600 C. Hughes\n9 row 2nd £400 R. Patel\n10 label Total Prizes: £1000", results);
         }
 
         [Fact]
