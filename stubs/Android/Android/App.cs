@@ -45,10 +45,13 @@ namespace Android.App
 	/// <summary>
 	/// An activity. ActivityThread makes it from the intent that starts it and calls its lifecycle methods in
 	/// Android's order: OnCreate, OnStart, OnResume; OnPause, OnStop when another activity comes over it;
-	/// OnDestroy when it leaves the back stack.
+	/// OnDestroy when it leaves the back stack. Each step runs once: a paused activity is not paused again.
 	/// </summary>
 	public class Activity : ContextWrapper
 	{
+		bool _started;
+		bool _resumed;
+
 		public Intent Intent { get; internal set; }
 
 		public ScreenOrientation RequestedOrientation { get; set; }
@@ -106,23 +109,36 @@ namespace Android.App
 		internal void PerformCreate(Bundle savedInstanceState)
 		{
 			OnCreate(savedInstanceState);
-			OnStart();
-			OnResume();
+			PerformRestart();
 		}
 
 		internal void PerformPause()
 		{
+			if (!_resumed)
+				return;
+			_resumed = false;
 			OnPause();
 		}
 
 		internal void PerformRestart()
 		{
-			OnStart();
-			OnResume();
+			if (!_started)
+			{
+				_started = true;
+				OnStart();
+			}
+			if (!_resumed)
+			{
+				_resumed = true;
+				OnResume();
+			}
 		}
 
 		internal void PerformStop()
 		{
+			if (!_started)
+				return;
+			_started = false;
 			OnSaveInstanceState(new Bundle());
 			OnStop();
 		}
