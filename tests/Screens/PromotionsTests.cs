@@ -46,6 +46,22 @@ namespace Rank.Gardevex.Tests.Screens
         }
 
         [Fact]
+        public void OpeningAPromotionsNotificationRunsTheLaunchPathAgainAndClearsIt()
+        {
+            using var app = Start();
+            app.Run("pause");
+            app.Run(Promotion);
+            Assert.StartsWith("[notifications]\n1 notification Tonight - Tonight\n", app.Run("notifications"));
+
+            string screen = null;
+            var log = AppHarness.Logged(() => screen = app.Run("open 1"));
+
+            Assert.Contains("I/AppsFlyer: launch tracked", log);
+            Assert.StartsWith("== WebPromotionPage ==\n1 web Free chips", screen);
+            Assert.StartsWith("[notifications] none\n", app.Run("notifications"));
+        }
+
+        [Fact]
         public void SimplePushAlertsWhileOpenAndNotifiesWhilePaused()
         {
             using var app = Start();

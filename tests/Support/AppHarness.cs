@@ -56,7 +56,7 @@ namespace Rank.Gardevex.Tests.Support
         private void Start()
         {
             // What an earlier start in this process left behind: the start page is built once, Donky keeps its
-            // subscribers and messages.
+            // subscribers and messages, the shade its notifications.
             typeof(GardevexApplication).GetField("_isInitialised", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(GardevexApplication.Current, false);
             GardevexApplication.Current.StartupPage = null;
             NavigationManager.RequestedMasterPage = null;
@@ -64,6 +64,8 @@ namespace Rank.Gardevex.Tests.Support
             ((System.Collections.IDictionary)typeof(DonkyCore).GetField("_subscribers", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(DonkyCore.Instance)).Clear();
             var richMessages = typeof(DonkyRichLogic).GetField("Manager", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
             ((System.Collections.IList)richMessages.GetType().GetField("_messages", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(richMessages)).Clear();
+            var shade = new global::Android.Content.Context().GetSystemService(global::Android.Content.Context.NotificationService);
+            ((System.Collections.IList)shade.GetType().GetField("_notifications", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(shade)).Clear();
 
             Phone = Phone.Start(typeof(Rank.Gardevex.Application.Android.SplashScreen).Assembly);
         }
@@ -77,7 +79,8 @@ namespace Rank.Gardevex.Tests.Support
         public string Screen => Phone.Screen;
 
         /// <summary>Runs a device command (tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML,
-        /// location LAT LON) and returns the screen once it has settled.</summary>
+        /// notifications, open N|TITLE, location LAT LON) and returns the
+        /// screen once it has settled.</summary>
         public string Run(string command) => Phone.Run(command);
 
         /// <summary>Waits (up to 15 s) until the settled screen contains text, and returns it.</summary>

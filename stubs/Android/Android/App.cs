@@ -1,7 +1,8 @@
 // Stand-in for Mono.Android's Android.App: activities and their lifecycle (run by ActivityThread), the
-// [Activity] attribute that declares them, the application context, dialogs and local notifications.
+// [Activity] attribute that declares them, the application context, dialogs, local notifications and the shade that opens them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
@@ -201,6 +202,14 @@ namespace Android.App
 		{
 			return new PendingIntent(context, intent);
 		}
+
+		/// <summary>
+		/// Does what it stands for: starts its activity from the context it was made in.
+		/// </summary>
+		internal void Send()
+		{
+			Context.StartActivity(Intent);
+		}
 	}
 
 	public class Notification : Java.Lang.Object
@@ -217,17 +226,38 @@ namespace Android.App
 	}
 
 	/// <summary>
-	/// The device's notification shade: the notifications posted, by id.
+	/// The device's notification shade: the notifications posted, by id, the latest first. Opening one sends its
+	/// content intent and, when it cancels itself, takes it off the shade.
 	/// </summary>
 	public class NotificationManager : Java.Lang.Object
 	{
-		readonly Dictionary<int, Notification> _notifications = new Dictionary<int, Notification>();
+		readonly List<KeyValuePair<int, Notification>> _notifications = new List<KeyValuePair<int, Notification>>();
 
 		public void Notify(int id, Notification notification)
 		{
 			lock (_notifications)
-				_notifications[id] = notification;
+			{
+				_notifications.RemoveAll(n => n.Key == id);
+				_notifications.Insert(0, new KeyValuePair<int, Notification>(id, notification));
+			}
 			Android.Util.Log.Info("NotificationManager", "notify " + id + ": " + notification.ContentTitle + " - " + notification.ContentText);
+		}
+
+		internal IReadOnlyList<Notification> Posted
+		{
+			get
+			{
+				lock (_notifications)
+					return _notifications.Select(n => n.Value).ToArray();
+			}
+		}
+
+		internal void Open(Notification notification)
+		{
+			if (notification.AutoCancel)
+				lock (_notifications)
+					_notifications.RemoveAll(n => n.Value == notification);
+			notification.ContentIntent?.Send();
 		}
 	}
 }

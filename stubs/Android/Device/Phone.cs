@@ -2,7 +2,8 @@
 // does what the Android platform does for the page on screen (Appearing and Disappearing, the alert and action
 // sheet dialogs), shows that page as text (its title, then each visible label, button, entry, switch, tab,
 // toolbar item, list row with its context actions, date field, web page with its links and map pin, numbered) and
-// takes commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML, location LAT LON, quit.
+// takes commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML,
+// notifications, open N|TITLE, location LAT LON, quit.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Metrics;
@@ -298,6 +299,10 @@ namespace Android.StandIn
 					var title = parts[0].Trim();
 					return DonkyNetwork.Deliver(new RichMessage { SenderDisplayName = title, Description = title, Body = parts.Length > 1 ? parts[1] : "" })
 						? null : "nothing takes the message: the app has not started Donky's rich messaging";
+				case "notifications":
+					return OnMain(Notifications);
+				case "open":
+					return OnMain(() => OpenNotification(rest));
 				case "location":
 					var at = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					double lat, lon;
@@ -312,6 +317,41 @@ namespace Android.StandIn
 				default:
 					return "unknown command: " + command;
 			}
+		}
+
+		static NotificationManager Shade
+		{
+			get { return (NotificationManager)Android.App.Application.Context.GetSystemService(Context.NotificationService); }
+		}
+
+		/// <summary>
+		/// The notification shade pulled down: each notification posted, the latest first, numbered.
+		/// </summary>
+		string Notifications()
+		{
+			var posted = Shade.Posted;
+			if (posted.Count == 0)
+				return "[notifications] none";
+			var text = new StringBuilder("[notifications]");
+			for (var i = 0; i < posted.Count; i++)
+				text.AppendLine().Append(i + 1).Append(" notification ").Append(posted[i].ContentTitle).Append(" - ").Append(posted[i].ContentText);
+			return text.ToString();
+		}
+
+		/// <summary>
+		/// A tap on notification N of the shade, or the one with that title.
+		/// </summary>
+		string OpenNotification(string target)
+		{
+			var posted = Shade.Posted;
+			int number;
+			var notification = int.TryParse(target, out number)
+				? (number >= 1 && number <= posted.Count ? posted[number - 1] : null)
+				: posted.FirstOrDefault(n => string.Equals(n.ContentTitle, target, StringComparison.OrdinalIgnoreCase));
+			if (notification == null)
+				return "no notification is " + target;
+			Shade.Open(notification);
+			return null;
 		}
 
 		static Activity Top
