@@ -1,5 +1,6 @@
 // Stands in for the Donky network's side of the SDK: what the network sends to this device. The
-// device stand-in's `push` command hands a rich message in here, as the network would.
+// device stand-in's `push` and `simplepush` commands hand a rich or a simple message in here, as the
+// network would.
 using System;
 using System.Collections.Generic;
 using Donky.Messaging.Push.Logic;

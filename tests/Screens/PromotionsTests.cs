@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Donky.Core;
 using Donky.Core.Notifications;
-using Donky.Messaging.Push.Logic;
 using Donky.Messaging.Rich.Logic;
 using Rank.Gardevex.Application.Core;
 using Rank.Gardevex.Tests.Support;
@@ -66,15 +65,10 @@ namespace Rank.Gardevex.Tests.Screens
         {
             using var app = Start();
 
-            DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = "Gardevex", Body = "Doors open at 7" });
-            Assert.EndsWith("[alert] Gardevex\nDoors open at 7\n1 button OK", app.Phone.WaitForIdle());
+            Assert.EndsWith("[alert] Gardevex\nDoors open at 7\n1 button OK", app.Run("simplepush Gardevex|Doors open at 7"));
             app.Run("tap OK");
             app.Run("pause");
-            var log = AppHarness.Logged(() =>
-            {
-                DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = "Gardevex", Body = "Last orders" });
-                app.Phone.WaitForIdle();
-            });
+            var log = AppHarness.Logged(() => app.Run("simplepush Gardevex|Last orders"));
 
             Assert.Contains("I/NotificationManager: notify 1: Gardevex - Last orders", log);
         }

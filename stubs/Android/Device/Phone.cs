@@ -2,7 +2,7 @@
 // does what the Android platform does for the page on screen (Appearing and Disappearing, the alert and action
 // sheet dialogs), shows that page as text (its title, then each visible label, button, entry, switch, tab,
 // toolbar item, list row with its context actions, date field, web page with its links and map pin, numbered) and
-// takes commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML,
+// takes commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML, simplepush TITLE|TEXT,
 // notifications, open N|TITLE, location LAT LON, quit.
 using System;
 using System.Collections.Generic;
@@ -18,6 +18,7 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Donky.Core.Notifications;
+using Donky.Messaging.Push.Logic;
 using Donky.Messaging.Rich.Logic;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -299,6 +300,10 @@ namespace Android.StandIn
 					var title = parts[0].Trim();
 					return DonkyNetwork.Deliver(new RichMessage { SenderDisplayName = title, Description = title, Body = parts.Length > 1 ? parts[1] : "" })
 						? null : "nothing takes the message: the app has not started Donky's rich messaging";
+				case "simplepush":
+					var push = rest.Split(new[] { '|' }, 2);
+					return DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = push[0].Trim(), Body = push.Length > 1 ? push[1] : "" })
+						? null : "nothing takes the message: the app has not started Donky's push";
 				case "notifications":
 					return OnMain(Notifications);
 				case "open":
