@@ -123,5 +123,26 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.StartsWith("== CasinoGalleryEnlargedPage ==", app.Run("tap 1"));
             Assert.Equal("http://127.0.0.1:5080/media/leeds/poker-room.jpg", ((CasinoGalleryEnlargedViewModel)NavigationManager.CurrentPage.ViewModel).CurrentPicture.Url);
         }
+
+        [Fact]
+        public void WithFacebookAndTwitterInstalledTheGallerySharesThroughTheirApps()
+        {
+            using var app = StartNearLeeds();
+            app.Run("install com.facebook.katana");
+            app.Run("install com.twitter.android");
+            app.Run("tap List");
+            app.Run("tap " + Number(app.Screen, "row Gardevex Leeds 12 Wharf Street, LS2 7EQ 0.3 mi"));
+            app.Run("tap Gallery");
+
+            app.Run("tap 3");
+            var facebook = AppHarness.Logged(() => app.Run("tap Facebook"));
+            app.Run("tap 3");
+            Assert.Contains("[alert] Twitter\nYou need to be logged into your Twitter account", app.Run("tap Twitter"));
+            var twitter = AppHarness.Logged(() => app.Run("tap YES"));
+
+            Assert.Contains("I/FacebookDialog: share http://127.0.0.1:5080/media/leeds/poker-room.jpg\n", facebook);
+            Assert.Contains("I/ActivityManager: START android.intent.action.SEND android.intent.extra.TEXT= (com.twitter.android)\n", twitter);
+            Assert.StartsWith("== CasinoGalleryPage ==\n1 image", app.Screen);
+        }
     }
 }

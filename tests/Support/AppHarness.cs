@@ -79,7 +79,7 @@ namespace Rank.Gardevex.Tests.Support
         public string Screen => Phone.Screen;
 
         /// <summary>Runs a device command (tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML,
-        /// simplepush TITLE|TEXT, notifications, open N|TITLE, location LAT LON) and returns the
+        /// simplepush TITLE|TEXT, notifications, open N|TITLE, install PACKAGE, location LAT LON) and returns the
         /// screen once it has settled.</summary>
         public string Run(string command) => Phone.Run(command);
 

@@ -104,8 +104,11 @@ namespace Android.App
 				: Package.App.GetType(intent.Component.ClassName);
 			if (type == null)
 			{
-				// Another app on the device (the browser, a maps or share app) takes it.
-				Log.Info("ActivityManager", "START " + intent.Action + " " + intent.Data + " (another app)");
+				// Another app on the device (the browser, a maps or share app) takes it; one aimed at an installed
+				// app is that app's start, with what the intent hands it.
+				var other = intent.Component != null && Package.PackageManager.IsInstalled(intent.Component.PackageName) ? intent.Component.PackageName : "another app";
+				var extras = string.Concat(intent.Extras.Select(e => " " + e.Key + "=" + e.Value));
+				Log.Info("ActivityManager", "START " + intent.Action + (intent.Data == null ? "" : " " + intent.Data) + extras + " (" + other + ")");
 				return;
 			}
 

@@ -1,5 +1,5 @@
 // Stand-in for Mono.Android's Android.Content, .Content.PM and .Content.Res: contexts, intents, the package
-// manager of a device where only this app is installed, and the app's resources (the drawables and ids of the
+// manager of a device with this app and the others it installs, and the app's resources (the drawables and ids of the
 // Resource class its build generates, the files under Resources/ beside the app, and the one system dimension
 // the app reads).
 using System;
@@ -108,18 +108,30 @@ namespace Android.Content
 
 		public ComponentName Component { get; private set; }
 
+		internal string Type { get; private set; }
+
+		/// <summary>
+		/// The extras put in, in order.
+		/// </summary>
+		internal List<KeyValuePair<string, object>> Extras { get; } = new List<KeyValuePair<string, object>>();
+
 		public Intent PutExtra(string name, string value)
 		{
+			Extras.RemoveAll(e => e.Key == name);
+			Extras.Add(new KeyValuePair<string, object>(name, value));
 			return this;
 		}
 
 		public Intent PutExtra(string name, IParcelable value)
 		{
+			Extras.RemoveAll(e => e.Key == name);
+			Extras.Add(new KeyValuePair<string, object>(name, value));
 			return this;
 		}
 
 		public Intent SetType(string type)
 		{
+			Type = type;
 			return this;
 		}
 
@@ -206,15 +218,34 @@ namespace Android.Content.PM
 	}
 
 	/// <summary>
-	/// The device's installed packages: this app alone. No activity of it takes an implicit intent.
+	/// The device's installed packages: this app, whose activities take no implicit intent, and the apps the
+	/// device installs (Install), each with a share activity, PACKAGE.ShareActivity, that takes sent text.
 	/// </summary>
 	public class PackageManager : Java.Lang.Object
 	{
 		readonly PackageInfo _package;
+		readonly List<string> _installed = new List<string>();
 
 		internal PackageManager(PackageInfo package)
 		{
 			_package = package;
+		}
+
+		internal void Install(string packageName)
+		{
+			lock (_installed)
+			{
+				if (IsInstalled(packageName))
+					return;
+				_installed.Add(packageName);
+			}
+			Log.Info("PackageManager", "installed " + packageName);
+		}
+
+		internal bool IsInstalled(string packageName)
+		{
+			lock (_installed)
+				return packageName == _package.PackageName || _installed.Contains(packageName);
 		}
 
 		public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
@@ -225,14 +256,17 @@ namespace Android.Content.PM
 
 		public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags)
 		{
-			if (packageName != _package.PackageName)
+			if (!IsInstalled(packageName))
 				throw new NameNotFoundException(packageName);
 			return new ApplicationInfo { PackageName = packageName };
 		}
 
 		public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
 		{
-			return new List<ResolveInfo>();
+			if (intent.Action != Intent.ActionSend || intent.Type == null || !intent.Type.StartsWith("text/"))
+				return new List<ResolveInfo>();
+			lock (_installed)
+				return _installed.Select(p => new ResolveInfo { ActivityInfo = new ActivityInfo { Name = p + ".ShareActivity", ApplicationInfo = new ApplicationInfo { PackageName = p } } }).ToList();
 		}
 
 		public class NameNotFoundException : AndroidException

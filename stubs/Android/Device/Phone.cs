@@ -3,7 +3,7 @@
 // sheet dialogs), shows that page as text (its title, then each visible label, button, entry, switch, tab,
 // toolbar item, list row with its context actions, date field, web page with its links and map pin, numbered) and
 // takes commands: tap N|TEXT, type N TEXT, back, pause, resume, push TITLE|HTML, simplepush TITLE|TEXT,
-// notifications, open N|TITLE, location LAT LON, quit.
+// notifications, open N|TITLE, install PACKAGE, location LAT LON, quit.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Metrics;
@@ -308,6 +308,14 @@ namespace Android.StandIn
 					return OnMain(Notifications);
 				case "open":
 					return OnMain(() => OpenNotification(rest));
+				case "install":
+					if (rest.Length == 0)
+						return "usage: install PACKAGE";
+					return OnMain<string>(() =>
+					{
+						Android.App.Application.Context.PackageManager.Install(rest);
+						return null;
+					});
 				case "location":
 					var at = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
 					double lat, lon;

@@ -1,5 +1,6 @@
 // Stand-in for the Facebook Android SDK 3.x binding (Xamarin.Facebook, .Model, .Widget): sessions, the activity
-// lifecycle helper and the share dialog. The stand-in device has no Facebook app, so the app never opens them.
+// lifecycle helper and the share dialog, which the app opens once the device has the Facebook app installed;
+// presented, it writes what it shares to the log.
 using Android.App;
 using Android.Content;
 using Android.OS;
@@ -99,12 +100,18 @@ namespace Xamarin.Facebook.Widget
 {
 	public class FacebookDialog : Java.Lang.Object
 	{
-		FacebookDialog()
+		readonly string _link;
+		readonly string _picture;
+
+		FacebookDialog(string link, string picture)
 		{
+			_link = link;
+			_picture = picture;
 		}
 
 		public PendingCall Present()
 		{
+			Android.Util.Log.Info("FacebookDialog", "share " + _link + (_picture == null ? "" : " picture " + _picture));
 			return new PendingCall();
 		}
 
@@ -121,23 +128,28 @@ namespace Xamarin.Facebook.Widget
 
 		public class ShareDialogBuilder : Java.Lang.Object
 		{
+			string _link;
+			string _picture;
+
 			public ShareDialogBuilder(Activity activity)
 			{
 			}
 
 			public ShareDialogBuilder SetLink(string link)
 			{
+				_link = link;
 				return this;
 			}
 
 			public ShareDialogBuilder SetPicture(string picture)
 			{
+				_picture = picture;
 				return this;
 			}
 
 			public FacebookDialog Build()
 			{
-				return new FacebookDialog();
+				return new FacebookDialog(_link, _picture);
 			}
 		}
 	}
