@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Donky.Core;
 using Donky.Core.Notifications;
-using Donky.Messaging.Push.Logic;
 using Donky.Messaging.Rich.Logic;
 using Rank.Gardevex.Application.Core;
 using Rank.Gardevex.Tests.Support;
@@ -46,19 +45,30 @@ namespace Rank.Gardevex.Tests.Screens
         }
 
         [Fact]
+        public void OpeningAPromotionsNotificationRunsTheLaunchPathAgainAndClearsIt()
+        {
+            using var app = Start();
+            app.Run("pause");
+            app.Run(Promotion);
+            Assert.StartsWith("[notifications]\n1 notification Tonight - Tonight\n", app.Run("notifications"));
+
+            string screen = null;
+            var log = AppHarness.Logged(() => screen = app.Run("open 1"));
+
+            Assert.Contains("I/AppsFlyer: launch tracked", log);
+            Assert.StartsWith("== WebPromotionPage ==\n1 web Free chips", screen);
+            Assert.StartsWith("[notifications] none\n", app.Run("notifications"));
+        }
+
+        [Fact]
         public void SimplePushAlertsWhileOpenAndNotifiesWhilePaused()
         {
             using var app = Start();
 
-            DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = "Gardevex", Body = "Doors open at 7" });
-            Assert.EndsWith("[alert] Gardevex\nDoors open at 7\n1 button OK", app.Phone.WaitForIdle());
+            Assert.EndsWith("[alert] Gardevex\nDoors open at 7\n1 button OK", app.Run("simplepush Gardevex|Doors open at 7"));
             app.Run("tap OK");
             app.Run("pause");
-            var log = AppHarness.Logged(() =>
-            {
-                DonkyNetwork.Deliver(new SimplePushMessage { SenderDisplayName = "Gardevex", Body = "Last orders" });
-                app.Phone.WaitForIdle();
-            });
+            var log = AppHarness.Logged(() => app.Run("simplepush Gardevex|Last orders"));
 
             Assert.Contains("I/NotificationManager: notify 1: Gardevex - Last orders", log);
         }

@@ -1,7 +1,8 @@
 // Stand-in for Mono.Android's Android.App: activities and their lifecycle (run by ActivityThread), the
-// [Activity] attribute that declares them, the application context, dialogs and local notifications.
+// [Activity] attribute that declares them, the application context, dialogs, local notifications and the shade that opens them.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
@@ -45,10 +46,13 @@ namespace Android.App
 	/// <summary>
 	/// An activity. ActivityThread makes it from the intent that starts it and calls its lifecycle methods in
 	/// Android's order: OnCreate, OnStart, OnResume; OnPause, OnStop when another activity comes over it;
-	/// OnDestroy when it leaves the back stack.
+	/// OnDestroy when it leaves the back stack. Each step runs once: a paused activity is not paused again.
 	/// </summary>
 	public class Activity : ContextWrapper
 	{
+		bool _started;
+		bool _resumed;
+
 		public Intent Intent { get; internal set; }
 
 		public ScreenOrientation RequestedOrientation { get; set; }
@@ -106,23 +110,36 @@ namespace Android.App
 		internal void PerformCreate(Bundle savedInstanceState)
 		{
 			OnCreate(savedInstanceState);
-			OnStart();
-			OnResume();
+			PerformRestart();
 		}
 
 		internal void PerformPause()
 		{
+			if (!_resumed)
+				return;
+			_resumed = false;
 			OnPause();
 		}
 
 		internal void PerformRestart()
 		{
-			OnStart();
-			OnResume();
+			if (!_started)
+			{
+				_started = true;
+				OnStart();
+			}
+			if (!_resumed)
+			{
+				_resumed = true;
+				OnResume();
+			}
 		}
 
 		internal void PerformStop()
 		{
+			if (!_started)
+				return;
+			_started = false;
 			OnSaveInstanceState(new Bundle());
 			OnStop();
 		}
@@ -185,6 +202,14 @@ namespace Android.App
 		{
 			return new PendingIntent(context, intent);
 		}
+
+		/// <summary>
+		/// Does what it stands for: starts its activity from the context it was made in.
+		/// </summary>
+		internal void Send()
+		{
+			Context.StartActivity(Intent);
+		}
 	}
 
 	public class Notification : Java.Lang.Object
@@ -201,17 +226,38 @@ namespace Android.App
 	}
 
 	/// <summary>
-	/// The device's notification shade: the notifications posted, by id.
+	/// The device's notification shade: the notifications posted, by id, the latest first. Opening one sends its
+	/// content intent and, when it cancels itself, takes it off the shade.
 	/// </summary>
 	public class NotificationManager : Java.Lang.Object
 	{
-		readonly Dictionary<int, Notification> _notifications = new Dictionary<int, Notification>();
+		readonly List<KeyValuePair<int, Notification>> _notifications = new List<KeyValuePair<int, Notification>>();
 
 		public void Notify(int id, Notification notification)
 		{
 			lock (_notifications)
-				_notifications[id] = notification;
+			{
+				_notifications.RemoveAll(n => n.Key == id);
+				_notifications.Insert(0, new KeyValuePair<int, Notification>(id, notification));
+			}
 			Android.Util.Log.Info("NotificationManager", "notify " + id + ": " + notification.ContentTitle + " - " + notification.ContentText);
+		}
+
+		internal IReadOnlyList<Notification> Posted
+		{
+			get
+			{
+				lock (_notifications)
+					return _notifications.Select(n => n.Value).ToArray();
+			}
+		}
+
+		internal void Open(Notification notification)
+		{
+			if (notification.AutoCancel)
+				lock (_notifications)
+					_notifications.RemoveAll(n => n.Value == notification);
+			notification.ContentIntent?.Send();
 		}
 	}
 }
