@@ -87,9 +87,6 @@ namespace Rank.Gardevex.Tests.Support
         public string WaitFor(string text) => Phone.WaitFor(s => s.Contains(text));
 
         /// <summary>
-        /// A copy of the API replacement's data file with change made to it, for a test's own data.
-        /// </summary>
-        /// <summary>
         /// An app whose data offers no update, so no prompt stands before the main menu.
         /// </summary>
         public static AppHarness WithoutUpdate(Action<JsonObject> change = null)
@@ -120,6 +117,9 @@ namespace Rank.Gardevex.Tests.Support
             return log.ToString();
         }
 
+        /// <summary>
+        /// A copy of the API replacement's data file with change made to it, for a test's own data.
+        /// </summary>
         public static string DataWith(Action<JsonObject> change)
         {
             var data = JsonNode.Parse(File.ReadAllText(RankApiServer.DefaultDataPath)).AsObject();
