@@ -30,16 +30,18 @@ namespace Rank.API.Client.Proxies
 
         public Task<MembershipNumber> GetMembershipNumber(AuthToken token, string cardNo, string dateOfBirth)
         {
-            // Headers are shared per instance, so parallel calls with different tokens can
-            // overwrite each other's Authorization value.
-            headers.SetPostTokenHeaders(token);
-            return CallAuthApi<MembershipNumber>(Routes.GetMembershipNumber(cardNo,dateOfBirth), ApiSettings.BaseResAddress, null, null, headers.GetPostTokenHeaders());
+            // Headers are built per call, so parallel calls with different tokens keep their
+            // own Authorization value.
+            OAuthHeaders callHeaders = new OAuthHeaders();
+            callHeaders.SetPostTokenHeaders(token);
+            return CallAuthApi<MembershipNumber>(Routes.GetMembershipNumber(cardNo,dateOfBirth), ApiSettings.BaseResAddress, null, null, callHeaders.GetPostTokenHeaders());
         }
 
         public Task<PlaypointBalance> GetPlaypointBalance(AuthToken token, string membershipNumber)
         {
-            headers.SetPostTokenHeaders(token);
-            return CallAuthApi<PlaypointBalance>(Routes.GetPlaypointBalance(membershipNumber), ApiSettings.BaseResAddress, null, null, headers.GetPostTokenHeaders());
+            OAuthHeaders callHeaders = new OAuthHeaders();
+            callHeaders.SetPostTokenHeaders(token);
+            return CallAuthApi<PlaypointBalance>(Routes.GetPlaypointBalance(membershipNumber), ApiSettings.BaseResAddress, null, null, callHeaders.GetPostTokenHeaders());
         }
     }
 }
