@@ -127,8 +127,8 @@ namespace Rank.API.Client.Security
                 _activeFederationAddress,
                 DateTime.UtcNow.ToString(@"yyyy'-'MM'-'ddTHH':'mm':'ss'.'fff'Z'"),
                 DateTime.UtcNow.AddMinutes(15).ToString(@"yyyy'-'MM'-'ddTHH':'mm':'ss'.'fff'Z'"),
-                userName,
-                password,
+                WebUtility.HtmlEncode(userName),
+                WebUtility.HtmlEncode(password),
                 _acsNamespace);
            
             return samlSignInRequest;
