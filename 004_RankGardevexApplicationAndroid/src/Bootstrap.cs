@@ -420,8 +420,8 @@ namespace Rank.Gardevex.Application.Android
             string path = string.Format(_imageTempPath, casinoName);
             var webClient = new WebClient();
             var imageBytes = webClient.DownloadDataTaskAsync(imgUrl).Result;
-            // OpenOrCreate does not truncate, so an existing longer file keeps its trailing bytes.
-            var fileStream = new FileStream(path, FileMode.OpenOrCreate);
+            // Create truncates an existing file, so no trailing bytes from an older image remain.
+            var fileStream = new FileStream(path, FileMode.Create);
             fileStream.Write(imageBytes, 0, imageBytes.Length);
             fileStream.Close();
 
