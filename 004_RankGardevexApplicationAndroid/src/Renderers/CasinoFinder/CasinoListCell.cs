@@ -184,10 +184,11 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
                             // Result rethrows if loading failed; the empty catch then leaves the
                             // row with no photo.
                             Bitmap bitmap = x.Result;
-                            // The bitmap is applied only if the captured casino's index is still
-                            // within the visible range, so a late result does not land on a row
-                            // that has moved off screen.
-                            if (_list.FirstVisiblePosition <= casino.Index &&
+                            // The bitmap is applied only if the row still shows the captured casino
+                            // and its index is within the visible range, so a late result does not
+                            // land on a row that has been rebound or has moved off screen.
+                            if (ReferenceEquals(Casino, casino) &&
+                                _list.FirstVisiblePosition <= casino.Index &&
                                 casino.Index <= _list.LastVisiblePosition)
                             {
                                 _image.SetImageBitmap(bitmap);
