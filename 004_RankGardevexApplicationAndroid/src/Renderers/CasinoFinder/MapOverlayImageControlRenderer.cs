@@ -46,6 +46,11 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			// subscribe to dispose request to make sure no reference leak
 			this.SubscribeElement(e.NewElement);
 
+			if (e.NewElement != null)
+			{
+				SetBitmap();
+			}
+
 			base.OnElementChanged (e);
 		}
 
