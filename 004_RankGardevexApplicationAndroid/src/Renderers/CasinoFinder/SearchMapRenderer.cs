@@ -99,6 +99,8 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			}
 			MapView.Dispose();
 
+			base.Dispose(disposing);
+
 			
 		}
 
