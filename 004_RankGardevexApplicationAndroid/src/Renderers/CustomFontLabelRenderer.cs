@@ -83,7 +83,7 @@ namespace Rank.Gardevex.Application.Android.Renderers {
                 int h = Control.GetHeight(Theme.Current.ConvertDpToPixels(rect.Width));
 
                 // Stops at the first word that overflows; later shorter words are not tried.
-                if (rect.Height < h) {
+                if (Theme.Current.ConvertDpToPixels(rect.Height) < h) {
                     break;
                 }
 
@@ -95,6 +95,8 @@ namespace Rank.Gardevex.Application.Android.Renderers {
             // because words are rejoined with single spaces.
             if (text2.Length < text.Length) {
                 remainder.Text = text.Substring(text2.Length);
+            } else {
+                remainder.Text = string.Empty;
             }
         }
 
@@ -134,7 +136,7 @@ namespace Rank.Gardevex.Application.Android.Renderers {
 
             Rectangle rect = (Rectangle)element.GetValue(LayoutControl.RectProperty);
             int h = Control.GetHeight(Theme.Current.ConvertDpToPixels(rect.Width));
-            rect.Height = h;
+            rect.Height = Theme.Current.ConvertPixelsToDp(h);
 
             element.Set(rect);
             // Signals listeners that the label now has its final measured size.
@@ -154,13 +156,12 @@ namespace Rank.Gardevex.Application.Android.Renderers {
             string text = Element.Text;
 
             var rect = Element.Rect();
-            int w = Control.GetWidth((int)rect.Height);
-            while (width < w) {
-                // Drops two characters per pass; text shorter than two characters makes Substring
-                // throw if it is still too wide.
-                text = text.Substring(0, text.Length - 2);
+            int w = Control.GetWidth(Theme.Current.ConvertDpToPixels(rect.Height));
+            while (Theme.Current.ConvertDpToPixels(width) < w && text.Length > 0) {
+                // Drops two characters per pass, stopping once no characters remain.
+                text = text.Substring(0, Math.Max(0, text.Length - 2));
                 Control.Text = (text + "...");
-                w = Control.GetWidth((int)rect.Height);
+                w = Control.GetWidth(Theme.Current.ConvertDpToPixels(rect.Height));
             }
 
             Element.Text = Control.Text;
