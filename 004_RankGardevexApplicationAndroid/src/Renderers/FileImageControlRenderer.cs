@@ -23,11 +23,12 @@ namespace Rank.Gardevex.Application.Android.Renderers {
         /// </summary>
         /// <param name="e"> A <see cref="T:Xamarin.Forms.Platform.Android.ElementChangedEventArgs`1" /> object that contains the event value. </param>
         protected override void OnElementChanged(ElementChangedEventArgs<FileImageControl> e) {
-            // Native view and its first image are set only for the first element.
+            // Native view is created only for the first element; image and aspect follow each new element.
             if (e.OldElement == null) {
                 var image = new global::Android.Widget.ImageView(Context);
                 SetNativeControl(image);
-
+            }
+            if (e.NewElement != null) {
                 SetBitmap();
                 SetScale();
             }
