@@ -42,9 +42,8 @@ namespace Rank.Gardevex.Application.Core.Caching.Retention
                 this.SelectMany(p => p.Value).FirstOrDefault(i => i.DataSourceKeys.Contains(retentionDataSourceKey));
 
             // Falls back to the built-in defaults for keys the loaded policy does not list. If
-            // Default also lacks the key, the recursive call rebuilds Default and recurses again,
-            // never returning null.
-            return item ?? Default.GetByDataSourceKey(retentionDataSourceKey);
+            // Default also lacks the key, null is returned.
+            return item ?? Default.SelectMany(p => p.Value).FirstOrDefault(i => i.DataSourceKeys.Contains(retentionDataSourceKey));
         }
 
         /// <summary>

@@ -162,7 +162,7 @@ namespace Rank.Gardevex.Application.Core.Caching.Retention
             Func<T> fallBack = null,
             string cacheKey = null, bool acceptExpired = true) where T : class
         {
-            // Never null: an unknown key resolves through the built-in defaults.
+            // An unknown key resolves through the built-in defaults.
             var policyItem = CurrentPolicy.GetByDataSourceKey(retentionDataSourceKey);
             var cachePolicy = policyItem.ToCachePolicy();
 
