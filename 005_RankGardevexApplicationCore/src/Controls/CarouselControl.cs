@@ -22,6 +22,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
         private CancellationTokenSource _cts = null;
         private bool _isInternalUpdate = false;
         private bool _allowLooping = false;
+        private bool _hiddenWhenEmpty = false;
 
         #endregion
 
@@ -67,11 +68,21 @@ namespace Rank.Gardevex.Application.Core.Controls {
             // A null source is treated as empty. An empty list hides the control.
             var models = newValue == null ? Enumerable.Empty<TModel>().ToArray() : newValue.ToArray();
             if ((newValue == null) || (models.Length == 0))
+            {
                 control.IsVisible = false;
+                control._hiddenWhenEmpty = true;
+            }
+            else if (control._hiddenWhenEmpty)
+            {
+                control.IsVisible = true;
+                control._hiddenWhenEmpty = false;
+            }
             // A single item disables looping so it cannot wrap onto itself. Setting SelectedItem
             // below triggers Render whenever the first item differs from the current selection.
             control._allowLooping = models.Length != 1;
-            control.SelectedItem = models.FirstOrDefault();
+            var first = models.FirstOrDefault();
+            if (Equals(control.SelectedItem, first)) control.Render();
+            else control.SelectedItem = first;
         }
 
         #region Extended Properties
@@ -219,7 +230,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
             // command only once, 1000 ms after the last one.
             _cts?.Cancel();
             _cts = new CancellationTokenSource(); // token cancellation is to catch the clickyclick
-            await Task.Delay(1000, _cts.Token).ContinueWith(t =>
+            await Task.Delay(1000, _cts.Token).ContinueWith(t => Device.BeginInvokeOnMainThread(() =>
             {
                 // ContinueWith also runs when the delay is cancelled, so cancellation is checked
                 // here and does not throw out of the await.
@@ -234,7 +245,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
                 if (SelectionEasedCommand != null)
                     if (SelectionEasedCommand.CanExecute(SelectedItem))
                         SelectionEasedCommand.Execute(SelectedItem);
-            });
+            }));
         }
 
         private void Swiped(object sender, SwipeCommandArgument e) => ShiftInternal(e);
@@ -337,7 +348,8 @@ namespace Rank.Gardevex.Application.Core.Controls {
                 {
                     var oldIndex = casinos.IndexOf(SelectedItem);
                     _isInternalUpdate = true;
-                    SelectedItem = casinos[GetNextItemIndex(oldIndex)];
+                    if (IsLooping || (oldIndex < casinos.Count - 1))
+                        SelectedItem = casinos[GetNextItemIndex(oldIndex)];
                     _isInternalUpdate = false;
 
                     // A view for the model after the last cached one is appended, unless the end
@@ -400,7 +412,8 @@ namespace Rank.Gardevex.Application.Core.Controls {
                 {
                     var oldIndex = casinos.IndexOf(SelectedItem);
                     _isInternalUpdate = true;
-                    SelectedItem = casinos[GetPreviousItemIndex(oldIndex)];
+                    if (IsLooping || (0 < oldIndex))
+                        SelectedItem = casinos[GetPreviousItemIndex(oldIndex)];
                     _isInternalUpdate = false;
 
                     // Mirror of ShiftLeft: a view for the model before the first cached one is
