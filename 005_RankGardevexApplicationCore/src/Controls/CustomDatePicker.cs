@@ -25,7 +25,7 @@ namespace Rank.Gardevex.Application.Core.Controls
 			// Null is not copied, so clearing NullableDate leaves Date as it was.
 			if (item != null && newValue.HasValue)
 			{
-				item.Date = newValue.Value;
+				((DatePicker)item).Date = newValue.Value;
 			}
 		}
 
