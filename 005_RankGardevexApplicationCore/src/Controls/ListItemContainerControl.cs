@@ -79,9 +79,8 @@ namespace Rank.Gardevex.Application.Core.Controls
             {
                 return;
             }
-            // newValue is enumerated without a null check, so Items should be set to an empty
-            // sequence rather than null.
-            foreach (object item in newValue)
+            // A null newValue is treated as an empty sequence.
+            foreach (object item in newValue ?? Enumerable.Empty<object>())
             {
                 LayoutControl itemControl = control.ItemTemplateFactory(control.Level, item);
 
