@@ -143,6 +143,12 @@ namespace Rank.Gardevex.Application.Core.Controls
 				// valid picture once one has been shown.
 				_currentPictureIndex = i;
 
+				if ((int)GetValue(CurrentPictureIndexProperty) != i)
+				{
+					SetValue(CurrentPictureIndexProperty, i);
+					return;
+				}
+
 				var picture = Pictures[_currentPictureIndex];
 
 				GaleryImage.Source = picture.Url;
