@@ -116,8 +116,8 @@ namespace Rank.Gardevex.Application.Core.Controls
 
                         var index = container.Children.IndexOf(this);
 
-                        // The condition index < i counts only the rows after this one. With child
-                        // heights 40, 60, 50 and this row at index 1, this gives 50, and the total
+                        // The condition i < index counts only the rows before this one. With child
+                        // heights 40, 60, 50 and this row at index 1, this gives 40, and the total
                         // is 150.
                         var heightBefore = 0.0;
                         var totalHeight = 0.0;
@@ -125,7 +125,7 @@ namespace Rank.Gardevex.Application.Core.Controls
                         {
                             var child = container.Children[i];
 
-                            if (index < i)
+                            if (i < index)
                             {
                                 heightBefore += child.Rect().Height;
                             }
