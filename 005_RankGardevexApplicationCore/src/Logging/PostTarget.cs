@@ -68,6 +68,7 @@ namespace Rank.Gardevex.Application.Core.Logging
                     catch (Exception ex)
                     {
                         tcs.SetException(ex);
+                        return;
                     }
                     // The response completes the same TaskCompletionSource, so the returned task
                     // finishes only once the server answers or the request fails.
