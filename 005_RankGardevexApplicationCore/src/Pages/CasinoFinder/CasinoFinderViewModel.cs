@@ -353,7 +353,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
                         var details = await LoadCasinoDetails(currentCasino.Id);
                         // Only the number of events is passed on; the event list itself is not
                         // handed to the details page.
-                        Rank.API.Contracts.Data.Event[] events = BusinessService.GetCasinoEvents(details.Number).Result;
+                        Rank.API.Contracts.Data.Event[] events = await BusinessService.GetCasinoEvents(details.Number);
 
                         await
                             NavigationManager.Show<CasinoDetailsPage>(
