@@ -445,23 +445,26 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
                     {
                         _searchCancellationToken.Cancel();
                     }
-                    _searchCancellationToken = new CancellationTokenSource();
+                    var searchCancellation = new CancellationTokenSource();
+                    _searchCancellationToken = searchCancellation;
                     // Debounce: each SearchText change cancels the previous pending delay, so
                     // FilterCasinos runs only once typing has paused for a second.
-                    Task.Delay(1000, _searchCancellationToken.Token).ContinueWith(t =>
+                    Task.Delay(1000, searchCancellation.Token).ContinueWith(t =>
                     {
-                        // The field is re-read here and may already hold a newer source than the
-                        // one this delay was started with. A cancelled or faulted delay never
-                        // filters.
-                        if (t.Exception != null || t.IsCanceled || _searchCancellationToken.IsCancellationRequested)
+                        // Checks the source this delay was started with. A cancelled or faulted
+                        // delay never filters.
+                        if (t.Exception != null || t.IsCanceled || searchCancellation.IsCancellationRequested)
                         {
                             return;
                         }
                         FilterCasinos();
                         // Cleared after filtering so the next keystroke has no stale source to
                         // cancel.
-                        _searchCancellationToken = null;
-                    });
+                        if (_searchCancellationToken == searchCancellation)
+                        {
+                            _searchCancellationToken = null;
+                        }
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
                 }
             };
 

@@ -293,20 +293,24 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
                     _searchCancellationToken.Cancel();
                 }
 
-                _searchCancellationToken = new CancellationTokenSource();
+                var searchCancellation = new CancellationTokenSource();
+                _searchCancellationToken = searchCancellation;
 
-                Task.Delay(1000, _searchCancellationToken.Token).ContinueWith ((Task t) =>
+                Task.Delay(1000, searchCancellation.Token).ContinueWith ((Task t) =>
                     {
-                        // The extra check on the shared source lets a continuation that has
-                        // already started still skip when a newer change has replaced and
-                        // cancelled the source.
-                        if (t.Exception == null && !t.IsCanceled && !_searchCancellationToken.IsCancellationRequested)
+                        // The extra check on the source this delay was started with lets a
+                        // continuation that has already started still skip when a newer change
+                        // has cancelled it.
+                        if (t.Exception == null && !t.IsCanceled && !searchCancellation.IsCancellationRequested)
                         {
                             FilterCasinos();
                             // Cleared so the next text change has no completed source to cancel.
-                            _searchCancellationToken = null;
+                            if (_searchCancellationToken == searchCancellation)
+                            {
+                                _searchCancellationToken = null;
+                            }
                         }
-                    });
+                    }, TaskScheduler.FromCurrentSynchronizationContext());
             }
         }
 
