@@ -3,7 +3,7 @@ using Rank.Gardevex.Application.Core.Support;
 namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.SimpleText
 {
     [ViewModelType(typeof(SimpleTextViewModel))]
-    public partial class SimpleTextPage : PageBase
+    public partial class SimpleTextPage
     {
         public SimpleTextPage(SimpleTextParameter navigationParameter)
         {
