@@ -45,8 +45,6 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.Video
 		    VideoWebView.Source = RenderUrlCore(navigationParameter.Url, navigationParameter.Orientation);
             // Pausing on disappearing and on suspend stops audio playing off screen.
             Disappearing += PauseVideo;
-            GardevexApplication.Current.PlatformSpecificProvider.AppSuspended += PauseVideo;
-            GardevexApplication.Current.PlatformSpecificProvider.AppResumed += ResumeVideo;
         }
 
         private void PauseVideo(object sender, EventArgs args)
@@ -72,6 +70,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.Video
             // Subscribed only while visible and removed in OnDisappearing, so rotation is never
             // handled off screen.
             GardevexApplication.Current.PlatformSpecificProvider.DeviceOrientationChanged += OnOrientationChanged;
+            GardevexApplication.Current.PlatformSpecificProvider.AppSuspended += PauseVideo;
+            GardevexApplication.Current.PlatformSpecificProvider.AppResumed += ResumeVideo;
         }
 
         protected override void OnDisappearing()
@@ -85,6 +85,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.Video
             // Leaving the page returns the app to portrait.
             GardevexApplication.Current.PlatformSpecificProvider.RaiseScreenOrientationRequested(Orientation.Portrait);
             GardevexApplication.Current.PlatformSpecificProvider.DeviceOrientationChanged -= OnOrientationChanged;
+            GardevexApplication.Current.PlatformSpecificProvider.AppSuspended -= PauseVideo;
+            GardevexApplication.Current.PlatformSpecificProvider.AppResumed -= ResumeVideo;
         }
 
         private void OnOrientationChanged(object sender, Orientation orientation)
