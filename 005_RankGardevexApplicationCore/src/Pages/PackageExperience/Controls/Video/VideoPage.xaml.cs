@@ -1,3 +1,4 @@
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using System.Text.RegularExpressions;
@@ -52,8 +53,6 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Video
             // Pauses whenever the page is hidden or the app is suspended; only resume from the app
             // brings playback back.
             this.Disappearing += this.PauseVideo;
-	        GardevexApplication.Current.PlatformSpecificProvider.AppSuspended += this.PauseVideo;
-            GardevexApplication.Current.PlatformSpecificProvider.AppResumed += this.ResumeVideo;
         }
 
         private void PauseVideo(object sender, System.EventArgs args)
@@ -92,6 +91,8 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Video
             // Subscribed here and removed in OnDisappearing so rotations are followed only while
             // the page is shown.
             GardevexApplication.Current.PlatformSpecificProvider.DeviceOrientationChanged += this.OnOrientationChanged;
+            GardevexApplication.Current.PlatformSpecificProvider.AppSuspended += this.PauseVideo;
+            GardevexApplication.Current.PlatformSpecificProvider.AppResumed += this.ResumeVideo;
         }
 
         /// <summary>
@@ -110,6 +111,8 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Video
             // Restores portrait for the pages shown after this one.
             GardevexApplication.Current.PlatformSpecificProvider.RaiseScreenOrientationRequested(Orientation.Portrait);
             GardevexApplication.Current.PlatformSpecificProvider.DeviceOrientationChanged -= this.OnOrientationChanged;
+            GardevexApplication.Current.PlatformSpecificProvider.AppSuspended -= this.PauseVideo;
+            GardevexApplication.Current.PlatformSpecificProvider.AppResumed -= this.ResumeVideo;
         }
 
         /// <summary>
@@ -152,8 +155,8 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Video
 
             // Fills the template's size and id placeholders; any placeholder not present is left
             // as it is.
-            var handShakeHtml = this._infoVideoTemplate.Replace("{WIDTH}", videoWidth.ToString());
-            handShakeHtml = handShakeHtml.Replace("{HEIGHT}", videoHeight.ToString());
+            var handShakeHtml = this._infoVideoTemplate.Replace("{WIDTH}", videoWidth.ToString(CultureInfo.InvariantCulture));
+            handShakeHtml = handShakeHtml.Replace("{HEIGHT}", videoHeight.ToString(CultureInfo.InvariantCulture));
             handShakeHtml = handShakeHtml.Replace("{VIDEOID}", videoId);
             return new HtmlWebViewSource { Html = handShakeHtml };
         }
@@ -184,7 +187,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Video
 
         private void AdjustVideoSize(double width, double height)
         {
-            this.VideoWebView.ExecuteJavascript = "javascript:updateIframe(" + width + "," + height + ")";
+            this.VideoWebView.ExecuteJavascript = "javascript:updateIframe(" + width.ToString(CultureInfo.InvariantCulture) + "," + height.ToString(CultureInfo.InvariantCulture) + ")";
         }
 
         private static double StatusBarHeight
