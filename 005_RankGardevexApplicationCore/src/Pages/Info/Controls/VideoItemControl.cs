@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Rank.Gardevex.Application.Core.Controls;
@@ -189,8 +190,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
         {
             // The template's {WIDTH}, {HEIGHT} and {URL} placeholders are filled from the sizes
             // computed in the constructor. For example, a screen width of 320 gives {WIDTH} = 300.
-            var videoHtml = _infoVideoTemplate.Replace("{WIDTH}", _videoWidth.ToString());
-            videoHtml = videoHtml.Replace("{HEIGHT}", _videoHeight.ToString());
+            var videoHtml = _infoVideoTemplate.Replace("{WIDTH}", _videoWidth.ToString(CultureInfo.InvariantCulture));
+            videoHtml = videoHtml.Replace("{HEIGHT}", _videoHeight.ToString(CultureInfo.InvariantCulture));
 
             videoHtml = videoHtml.Replace("{URL}", url + "?modestbranding=1&amp;title=;showinfo=0;controls=0;fs=0");
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using Rank.Gardevex.Application.Core.Models;
@@ -268,12 +269,12 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
 
         /// <summary>
         /// Fills the embedded HTML template by plain text replacement of the {WIDTH}, {HEIGHT} and
-        /// {URL} placeholders; doubles are formatted with the current culture.
+        /// {URL} placeholders; doubles are formatted with the invariant culture.
         /// </summary>
         protected virtual WebViewSource RenderUrlCore(string url)
         {
-            var render = _infoVideoTemplate.Replace("{WIDTH}", _videoWidth.ToString());
-            render = render.Replace("{HEIGHT}", _videoHeight.ToString());
+            var render = _infoVideoTemplate.Replace("{WIDTH}", _videoWidth.ToString(CultureInfo.InvariantCulture));
+            render = render.Replace("{HEIGHT}", _videoHeight.ToString(CultureInfo.InvariantCulture));
 
             render = render.Replace("{URL}", url + "?modestbranding=1&amp;title=;showinfo=0;controls=0;fs=0");
             return new HtmlWebViewSource {Html = render};

@@ -2,6 +2,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.Controls
 {
     using Rank.Gardevex.Application.Core.Controls;
     using Support;
+    using System.Globalization;
     using System.IO;
     using System.Reflection;
     using Themes;
@@ -96,7 +97,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.Controls
             // Despite its name, this value is the full page width less 20. The embedded page's
             // {WIDTH} placeholder and the web view's own width both use it.
             double halfWidth = (Theme.Current.PageSize.Width - 20);
-            string formattedText = htmlText.Replace("{WIDTH}", halfWidth.ToString());
+            string formattedText = htmlText.Replace("{WIDTH}", halfWidth.ToString(CultureInfo.InvariantCulture));
 
             // Links tapped in the legal text go through the same handler as taps on the logos.
             this.BottomText.UrlLoadingCommand = new CancellableCommand<string>(this.RaiseRequestOpenExternalUrl);
