@@ -571,7 +571,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder
                 SetSearchDone();
             }, true, true);
 
-            SearchCommand = Do(() =>
+            ToggleListCommand = Do(() =>
             {
                 Searching = !Searching;
 
@@ -641,11 +641,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder
                                 Device.OnPlatform(() =>
                                 {
                                     NavigationManager.Show<PokerTournamentsPageiOS>(
-                                        new PokerTournamentsPageParameter(tournamentList.data.listOfTournament, ClubName, cashGameList.data.listOfCashGame));
+                                        new PokerTournamentsPageParameter(tournamentList.data.listOfTournament, ClubName, cashGameList.data?.listOfCashGame));
                                 }, () =>
                                 {
                                     NavigationManager.Show<PokerTournamentsPage>(
-                                        new PokerTournamentsPageParameter(tournamentList.data.listOfTournament, ClubName, cashGameList.data.listOfCashGame));
+                                        new PokerTournamentsPageParameter(tournamentList.data.listOfTournament, ClubName, cashGameList.data?.listOfCashGame));
                                 });
                             }
                             else
