@@ -99,7 +99,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 		public override void OnAppear()
 		{
 			base.OnAppear();
-			this.ReloadFavouriteCasinos().ContinueWith(t => RecalculateList());
+			this.ReloadFavouriteCasinos().ContinueWith(t => Device.BeginInvokeOnMainThread(RecalculateList));
 
 			this.ReloadFavouriteCasinos().ContinueWith(t => FilterCasinos());
 		}
@@ -112,7 +112,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 			base.OnTabSelected();
 			// The segmented control does not write the segment picked back, so the tab shown sets it.
 			this.Root.SelectedSegmentIndex = this.TabIndex;
-			this.ReloadFavouriteCasinos().ContinueWith(t => RecalculateList());
+			this.ReloadFavouriteCasinos().ContinueWith(t => Device.BeginInvokeOnMainThread(RecalculateList));
 			this.ReloadFavouriteCasinos().ContinueWith(t => FilterCasinos());
 		}
 

@@ -71,7 +71,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
             // The list is recalculated only after the favourites have been reloaded from cache.
             ReloadFavouriteCasinos().ContinueWith(t =>
             {
-                RecalculateList();
+                Device.BeginInvokeOnMainThread(RecalculateList);
             });
         }
 
@@ -81,7 +81,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
 
             ReloadFavouriteCasinos().ContinueWith(t =>
             {
-                RecalculateList();
+                Device.BeginInvokeOnMainThread(RecalculateList);
             });
         }
 
