@@ -52,6 +52,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages
                 var tournament = (Tournament)e.SelectedItem;
                 if (tournament != null)
                 {
+                    TournamentListView.SelectedItem = null;
                     if (tournament.listOfTournamentStage.Count <= 1)
                     {
                         // Device.OnPlatform runs only the matching action, so platforms other than
