@@ -157,6 +157,7 @@ namespace Rank.Gardevex.Application.Core.Pages.WebPromotion
 		{
 			// Delete requests arrive through MessagingCenter as the RichMessage itself, so Remove
 			// relies on the same instance being in Messages.
+			MessagingCenter.Unsubscribe<RichMessage>(this, "DeletePromotion");
 			MessagingCenter.Subscribe<RichMessage>(this, "DeletePromotion", async (message) => {
 				if(message == null)
 					return;
