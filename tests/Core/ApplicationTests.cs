@@ -63,6 +63,7 @@ namespace Rank.Gardevex.Tests.Core
         {
             public double DesiredAccuracy { get; set; }
             public bool IsGeolocationAvailable => false;
+            public bool IsGeolocationEnabled => false;
             public void StartListening(int minTime, double minDistance, bool includeHeading) { }
             public void StopListening() { }
             public Task<GeoLocatorInfo> GetPositionAsync(int timeout, CancellationToken cancelToken, bool includeHeading) => Task.FromResult<GeoLocatorInfo>(null);

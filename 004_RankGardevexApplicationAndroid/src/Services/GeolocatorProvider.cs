@@ -24,6 +24,11 @@ namespace Rank.Gardevex.Application.Android.Services
             get { return _geolocator.IsGeolocationAvailable; }
         }
 
+        public bool IsGeolocationEnabled
+        {
+            get { return _geolocator.IsGeolocationEnabled; }
+        }
+
         public void StartListening(int minTime, double minDistance, bool includeHeading)
         {
             _geolocator.StartListening(minTime, minDistance, includeHeading);

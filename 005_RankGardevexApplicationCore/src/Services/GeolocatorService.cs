@@ -30,7 +30,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
         public bool IsGeolocationEnabled
         {
-            get { return GeolocatorProvider.IsGeolocationAvailable; }
+            get { return GeolocatorProvider.IsGeolocationEnabled; }
         }
 
         public bool IsGeolocationAvailable

@@ -13,6 +13,8 @@ namespace Rank.Gardevex.Application.Core.Services
 
         bool IsGeolocationAvailable { get; }
 
+        bool IsGeolocationEnabled { get; }
+
         void StartListening(int minTime, double minDistance, bool includeHeading);
 
         void StopListening();

@@ -59,6 +59,11 @@ namespace Xamarin.Geolocation
 
 		public bool IsGeolocationAvailable
 		{
+			get { return true; }
+		}
+
+		public bool IsGeolocationEnabled
+		{
 			get { return _manager.IsProviderEnabled(LocationManager.GpsProvider); }
 		}
 
