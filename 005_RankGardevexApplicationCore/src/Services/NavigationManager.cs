@@ -54,13 +54,15 @@ namespace Rank.Gardevex.Application.Core.Services
                 var page = p as IPage;
                 if (page == null)
                 {
-                    throw new Exception("Tab page is not IPage.");
+                    tcs.SetException(new Exception("Tab page is not IPage."));
+                    return Task.FromResult(p);
                 }
 
                 var model = page.ViewModel as ITabViewModel<TMasterViewModel>;
                 if (model == null)
                 {
-                    throw new Exception("Tab page view model is not ITabViewModel.");
+                    tcs.SetException(new Exception("Tab page view model is not ITabViewModel."));
+                    return Task.FromResult(p);
                 }
                 // The tab view model is linked to its master before the page joins the tab
                 // collection.
@@ -68,7 +70,8 @@ namespace Rank.Gardevex.Application.Core.Services
 
                 if (CurrentMasterPage == null)
                 {
-                    throw new Exception("Current page is not a tabbed page.");
+                    tcs.SetException(new Exception("Current page is not a tabbed page."));
+                    return Task.FromResult(p);
                 }
 
                 CurrentMasterPage.Children.Add(p);
@@ -328,7 +331,7 @@ namespace Rank.Gardevex.Application.Core.Services
             return Navigate<TPage>((p, tcs) => Navigator.PopModalAsync().ContinueWith(t =>
             {
                 tcs.SetResult(p);
-                ReleasePage(p);
+                ReleasePage(t.Result);
             })
                 .ContinueWith(t => RaiseNavigationFinished(NavigationTypes.CloseDialog)), navigationParameter);
         }
