@@ -1,6 +1,7 @@
 using Rank.Gardevex.Application.Core.Models;
 using Xamarin.Forms.Maps;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace Rank.Gardevex.Application.Core.Support
 {
@@ -39,9 +40,9 @@ namespace Rank.Gardevex.Application.Core.Support
             var routeOption = RouteOptionCodes.ContainsKey (options.RouteOptions) ? RouteOptionCodes [options.RouteOptions] : RouteOptionCodes [RouteOptions.Drive];
 
             // Only six placeholders are used, so TargetName is passed but never appears in the
-            // link. Coordinates are formatted with the current culture, which may write a comma as
-            // the decimal separator.
-            var url = string.Format (BaseUrl + "?saddr={0},{1}&daddr={2},{3}&t={4}&dirflg={5}" ,
+            // link. Coordinates are formatted with the invariant culture, which always writes a
+            // dot as the decimal separator.
+            var url = string.Format (CultureInfo.InvariantCulture, BaseUrl + "?saddr={0},{1}&daddr={2},{3}&t={4}&dirflg={5}" ,
                 options.FromPosition.Latitude,
                 options.FromPosition.Longitude,
                 options.ToPosition.Latitude,
