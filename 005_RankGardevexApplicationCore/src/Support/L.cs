@@ -233,9 +233,11 @@ namespace Rank.Gardevex.Application.Core.Support
 
 		public static View AbovePrev(this View v, double margin = 0)
 		{
-			// Unlike BelowPrev, no fallback exists when there is no previous sibling, so a null
-			// sibling throws.
-			return v.Above(v.PrevSibling(), margin);
+			// Like BelowPrev, falls back to the top when there is no previous sibling.
+			var prev = v.PrevSibling();
+			if (prev == null)
+				return v.Top (0);
+			return v.Above(prev, margin);
 		}
 
 		public static View AboveNext(this View v, double margin = 0)
