@@ -146,11 +146,11 @@ namespace Rank.Gardevex.Tests.Api
         {
             var customers = new CustomerProxy(SignIn());
 
-            await customers.ChangePassword("Changed2027");
+            await customers.ChangePassword("Changed&2027");
             try
             {
                 Assert.Throws<WebException>(() => SignIn());
-                new ActiveFederationProvider().Login(UserName, "Changed2027");
+                new ActiveFederationProvider().Login(UserName, "Changed&2027");
             }
             finally
             {

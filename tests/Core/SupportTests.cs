@@ -40,6 +40,10 @@ namespace Rank.Gardevex.Tests.Core
             };
 
             Assert.Equal("http://maps.google.com/maps?saddr=53.8,-1.55&daddr=51.45,-2.59&t=k&dirflg=w", options.BuildGoogleUri());
+
+            // A culture that writes a decimal comma gives the same link.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal("http://maps.google.com/maps?saddr=53.8,-1.55&daddr=51.45,-2.59&t=k&dirflg=w", options.BuildGoogleUri());
         }
 
         [Fact]

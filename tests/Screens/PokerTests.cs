@@ -90,6 +90,9 @@ namespace Rank.Gardevex.Tests.Screens
 
             var results = app.Run("tap RESULTS");
             Assert.Contains("row 1st £600 C. Hughes\n9 row 2nd £400 R. Patel\n10 label Total Prizes: £1000", results);
+
+            app.Run("back");
+            Assert.StartsWith("== TournamentDetailsPage ==", app.Run("tap 7"));
         }
 
         [Fact]
