@@ -19,10 +19,10 @@ namespace Rank.API.Client
             // The Basic credential is the Base64 form of client id, colon, client secret, in
             // UTF-8.
             byte[] plainTextByteArray = System.Text.Encoding.UTF8.GetBytes(_clientId + ":" + _clientSecret);
-            string token = Convert.ToBase64String(plainTextByteArray);
+            string encodedCredentials = Convert.ToBase64String(plainTextByteArray);
             // The format puts "Basic" and its own trailing space before the format's space, so the
             // header value contains two spaces before the encoded credential.
-            string value = string.Format("{0} {1}", "Basic ", token);
+            string value = string.Format("{0} {1}", "Basic ", encodedCredentials);
             tokenHeaders[AUTHORIZATION_KEY] = value;
         }
 

@@ -33,12 +33,12 @@ namespace Rank.API.Extended.Contracts
 
             EndDate = StartDate.AddMilliseconds(epochTime);
 
-            string DayOfWeek = EndDate.DayOfWeek.ToString();
+            string dayName = EndDate.DayOfWeek.ToString();
             Date = EndDate.Day;
 
             EndDate = EndDate.ToLocalTime();
 
-            FormatDayOfWeek(DayOfWeek);
+            FormatDayOfWeek(dayName);
         }
 
         /// <summary>
@@ -46,10 +46,10 @@ namespace Rank.API.Extended.Contracts
         /// </summary>
         private void FormatDayOfWeek(string day)
         {
-            char[] DayOfWeek = day.ToCharArray();
+            char[] dayLetters = day.ToCharArray();
             StringBuilder sb = new StringBuilder();
             
-            sb.Append(DayOfWeek, 0, 3);
+            sb.Append(dayLetters, 0, 3);
             
             Day = sb.ToString();
         }

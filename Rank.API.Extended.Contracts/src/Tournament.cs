@@ -152,14 +152,14 @@ namespace Rank.API.Extended.Contracts
         {
             get
             {
-                string status = "CLOSED";
+                string statusText = "CLOSED";
 
                 if (!completed)
                 {
-                    status = "OPEN";
+                    statusText = "OPEN";
                 }
 
-                return string.Format("{0} - {1}", "Current Status", status);
+                return string.Format("{0} - {1}", "Current Status", statusText);
             }
             private set
             {
@@ -377,12 +377,12 @@ namespace Rank.API.Extended.Contracts
         /// </summary>
         public bool IsPrevious()
         {
-            bool previousRace = false;
+            bool isPrevious = false;
 
             if (status == 5)
-                previousRace = true;
+                isPrevious = true;
 
-            return previousRace;
+            return isPrevious;
         }
     }
 }

@@ -63,8 +63,8 @@ namespace Rank.Gardevex.Application.Android
         {
             // Shared images go in the public Downloads folder so the Twitter app can read them
             // through a file Uri.
-            var picturesPath = Path.Combine(global::Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, global::Android.OS.Environment.DirectoryDownloads);
-            _imageTempPath = Path.Combine(picturesPath, TwitterShareImageFilename);
+            var downloadsPath = Path.Combine(global::Android.OS.Environment.ExternalStorageDirectory.AbsolutePath, global::Android.OS.Environment.DirectoryDownloads);
+            _imageTempPath = Path.Combine(downloadsPath, TwitterShareImageFilename);
             _callback = new FacebookCallbackHandler(this);
         }
 

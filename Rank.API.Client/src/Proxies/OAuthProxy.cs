@@ -21,11 +21,11 @@ namespace Rank.API.Client.Proxies
             OAuthParameters parameters = new OAuthParameters();
             // Token requests use the Basic client header, while later calls use the token's own
             // type and value.
-            Task<AuthToken> authToken = CallAuthApi<AuthToken>(Routes.GetOAuthToken, ApiSettings.BaseOAuthTokenUrl, parameters, null, headers.GetTokenHeaders());
+            Task<AuthToken> tokenTask = CallAuthApi<AuthToken>(Routes.GetOAuthToken, ApiSettings.BaseOAuthTokenUrl, parameters, null, headers.GetTokenHeaders());
             // Reading Result blocks until the token call completes and throws if it failed; the
             // headers then hold the new token for later calls.
-            headers.SetPostTokenHeaders(authToken.Result);
-            return authToken;
+            headers.SetPostTokenHeaders(tokenTask.Result);
+            return tokenTask;
         }
 
         public Task<MembershipNumber> GetMembershipNumber(AuthToken token, string cardNo, string dateOfBirth)

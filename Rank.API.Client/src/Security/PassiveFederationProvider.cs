@@ -38,8 +38,8 @@ namespace Rank.API.Client.Security
             Regex binarySecurityTokenTag = new Regex(string.Format(@"<[^:]*:?{0}[ ]?[^>]*>(.*?)</[^:]*:?{0}>", "BinarySecurityToken"));
             // If no BinarySecurityToken element is found, the group value is empty and decoding
             // yields an empty token value.
-            var match1 = binarySecurityTokenTag.Match(passiveFederationResponse);
-            var securityToken = match1.Groups[1].Value;
+            var securityTokenMatch = binarySecurityTokenTag.Match(passiveFederationResponse);
+            var securityToken = securityTokenMatch.Groups[1].Value;
 
             // "Decode" the RequestSecurityTokenResponse
             byte[] buffer = Convert.FromBase64String(securityToken);

@@ -9,12 +9,12 @@ namespace Rank.API.Contracts.Transfer
 
     public class Request<T> : Request
     {
-        private T _result;
+        private T _data;
 
-        public Request(T result)
+        public Request(T data)
         {
             // This goes through the Data setter, and a null argument is stored as is.
-            Data = result;
+            Data = data;
         }
 
         /// <summary>
@@ -22,8 +22,8 @@ namespace Rank.API.Contracts.Transfer
         /// </summary>
         public T Data
         {
-            get => _result;
-            set => _result = value;
+            get => _data;
+            set => _data = value;
         }
     }
 }

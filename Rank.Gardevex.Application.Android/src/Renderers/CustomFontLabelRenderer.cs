@@ -72,7 +72,7 @@ namespace Rank.Gardevex.Application.Android.Renderers {
             }
 
             var additiveText = new StringBuilder();
-            var text2 = new StringBuilder();
+            var keptText = new StringBuilder();
 
             foreach (var word in text.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)) {
                 additiveText.AppendFormat("{0} ", word);
@@ -87,14 +87,14 @@ namespace Rank.Gardevex.Application.Android.Renderers {
                     break;
                 }
 
-                text2.AppendFormat("{0} ", word);
+                keptText.AppendFormat("{0} ", word);
             }
-            Element.Text = text2.ToString();
+            Element.Text = keptText.ToString();
 
             // Substring relies on the kept text being a prefix of the normalised text, which holds
             // because words are rejoined with single spaces.
-            if (text2.Length < text.Length) {
-                remainder.Text = text.Substring(text2.Length);
+            if (keptText.Length < text.Length) {
+                remainder.Text = text.Substring(keptText.Length);
             } else {
                 remainder.Text = string.Empty;
             }

@@ -2,7 +2,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
 {
 	using global::Android.Util;
     using global::Xamarin.Forms.Platform.Android;
-    using Xamarin = global::Xamarin.Forms.ProgressBar;
+    using XamarinProgressBar = global::Xamarin.Forms.ProgressBar;
     /// <summary>
     /// Standard progress bar renderer. After base setup, it subscribes through ObjectDisposer and
     /// passes the element and control to AutomationRenderer.
@@ -13,7 +13,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
         {
         }
 
-		protected override void OnElementChanged(ElementChangedEventArgs<Xamarin> e)
+		protected override void OnElementChanged(ElementChangedEventArgs<XamarinProgressBar> e)
         {
             base.OnElementChanged(e);
 			ObjectDisposer.SubscribeElement(this, e.NewElement);

@@ -2,7 +2,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
 {
 	using global::Android.Util;
     using global::Xamarin.Forms.Platform.Android;
-    using Xamarin = global::Xamarin.Forms.SearchBar;
+    using XamarinSearchBar = global::Xamarin.Forms.SearchBar;
     /// <summary>
     /// Standard search bar renderer. After base setup, it subscribes through ObjectDisposer and
     /// passes the element and control to AutomationRenderer.
@@ -13,7 +13,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
         {
         }
 
-		protected override void OnElementChanged(ElementChangedEventArgs<Xamarin> e)
+		protected override void OnElementChanged(ElementChangedEventArgs<XamarinSearchBar> e)
         {
             base.OnElementChanged(e);
             ObjectDisposer.SubscribeElement(this, e.NewElement);

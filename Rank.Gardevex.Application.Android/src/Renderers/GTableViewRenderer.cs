@@ -2,7 +2,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
 {
 	using global::Android.Util;
     using global::Xamarin.Forms.Platform.Android;
-    using Xamarin = global::Xamarin.Forms.TableView;
+    using XamarinTableView = global::Xamarin.Forms.TableView;
     /// <summary>
     /// Standard table view renderer. After base setup, it subscribes through ObjectDisposer and
     /// passes the element and control to AutomationRenderer.
@@ -13,7 +13,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
         {
         }
 
-		protected override void OnElementChanged(ElementChangedEventArgs<Xamarin> e)
+		protected override void OnElementChanged(ElementChangedEventArgs<XamarinTableView> e)
         {
             base.OnElementChanged(e);
             ObjectDisposer.SubscribeElement(this, e.NewElement);

@@ -154,11 +154,11 @@ namespace Rank.Gardevex.Application.Android.Renderers
 
                 // Every button gets the same weight, so widths are equal. With 4 segments, each
                 // gets 25 of 100.
-                var params1 = new LayoutParams(LayoutParams.MatchParent,
+                var buttonLayoutParams = new LayoutParams(LayoutParams.MatchParent,
                     LayoutParams.MatchParent, 100f/ numberOfSegments);
 
                 btnSegment.SetBackgroundResource(Resource.Drawable.control_background);
-                btnSegment.LayoutParameters = params1;
+                btnSegment.LayoutParameters = buttonLayoutParams;
             }
         }
 

@@ -63,19 +63,19 @@ namespace Rank.Gardevex.Application.Android.Renderers
 			if (view == null)
 				return;
 
-            var r = PlatformGetRendererMethod.Invoke(null, new object[] { view }) as IVisualElementRenderer;
+            var renderer = PlatformGetRendererMethod.Invoke(null, new object[] { view }) as IVisualElementRenderer;
 		    // A page not yet rendered has no renderer attached; one is created and stored on the
 		    // page so later switches reuse it.
-		    if (r == null)
+		    if (renderer == null)
 		    {
-		        var nr = RendererFactory.GetRenderer(view);
+		        var newRenderer = RendererFactory.GetRenderer(view);
                 var setter = Platform.GetMethod("SetRenderer");
-		        setter.Invoke(null, new object[] {view, nr});
+		        setter.Invoke(null, new object[] {view, newRenderer});
 
-		        r = PlatformGetRendererMethod.Invoke(null, new object[] {view}) as IVisualElementRenderer;
+		        renderer = PlatformGetRendererMethod.Invoke(null, new object[] {view}) as IVisualElementRenderer;
 		    }
             
-		    AddView(r.ViewGroup);
+		    AddView(renderer.ViewGroup);
         }
 	}
 }

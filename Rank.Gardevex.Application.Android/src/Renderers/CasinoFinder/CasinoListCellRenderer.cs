@@ -37,17 +37,17 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			// CasinoListCell; otherwise a new cell is built.
 			var reusableView = convertView as CasinoListCell;	
 			// Null is passed on when the parent is not a ListView.
-			var reusableListView = parent as global::Android.Widget.ListView;
+			var listView = parent as global::Android.Widget.ListView;
 			// BindingContext must be a Casino, or the direct cast throws.
-			var selectedCasino = (Casino)item.BindingContext;
+			var casino = (Casino)item.BindingContext;
 
 			if (reusableView != null)
 			{
-				reusableView.Update(selectedCasino);
+				reusableView.Update(casino);
 			}
 			else
 			{
-				reusableView = new CasinoListCell(selectedCasino, reusableListView);
+				reusableView = new CasinoListCell(casino, listView);
 			}
 			
 			return reusableView;

@@ -31,10 +31,10 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			{
 				// NewElement must be a GalleryControl. The cast gives null otherwise, and the
 				// swipe delegates would then fail when they fire.
-				var gestureListener = new OnSwipeTouchListener((e.NewElement as Core.Controls.GalleryControl), Context);
+				var swipeTouchListener = new OnSwipeTouchListener((e.NewElement as Core.Controls.GalleryControl), Context);
 
 				//set on swipe touch listener
-				Control.SetOnTouchListener(gestureListener);
+				Control.SetOnTouchListener(swipeTouchListener);
 			}
 				
 			ObjectDisposer.SubscribeElement(this, e.NewElement);

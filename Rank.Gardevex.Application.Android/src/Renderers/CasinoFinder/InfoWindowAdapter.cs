@@ -65,10 +65,10 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			// w is the background width scaled to height h using the image's width-to-height
 			// ratio.
 			var w = bmpWidth / bmpHeight * h;
-			var x = tv.GetWidth(Theme.Current.ConvertDpToPixels(30));
+			var textWidth = tv.GetWidth(Theme.Current.ConvertDpToPixels(30));
 
 			tv.LayoutParameters = new ViewGroup.LayoutParams(
-				Math.Max(Theme.Current.ConvertDpToPixels((double)x), w-40) + 1,
+				Math.Max(Theme.Current.ConvertDpToPixels((double)textWidth), w-40) + 1,
 				Theme.Current.ConvertDpToPixels(30));
 
 			fl.LayoutParameters = new ViewGroup.LayoutParams(
@@ -94,23 +94,23 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			// width; slices 2 and 4 each stretch by half of extraPixels, so the middle slice stays
 			// centred. With a width of 100 and extraPixels of 40, each slice is 20 wide, and they
 			// are drawn at 0-20, 20-40, 40-60, 60-80 and 80-100; the end result is 140 wide.
-			var thirdBmpWidth = bmpWidth / 5;
+			var sliceWidth = bmpWidth / 5;
 			var newbmp = Bitmap.CreateBitmap (bmpWidth + extraPixels, bmpHeight, Bitmap.Config.Argb4444);
 			var canvas = new Canvas(newbmp);
 
-			canvas.DrawBitmap (bmp, new Rect (0,0, thirdBmpWidth, bmpHeight), new Rect (0,0,thirdBmpWidth, bmpHeight), null);
+			canvas.DrawBitmap (bmp, new Rect (0,0, sliceWidth, bmpHeight), new Rect (0,0,sliceWidth, bmpHeight), null);
 			canvas.DrawBitmap (bmp, 
-				new Rect (thirdBmpWidth, 0, thirdBmpWidth * 2, bmpHeight),
-				new Rect (thirdBmpWidth, 0, thirdBmpWidth * 2 + extraPixels / 2, bmpHeight), null);
+				new Rect (sliceWidth, 0, sliceWidth * 2, bmpHeight),
+				new Rect (sliceWidth, 0, sliceWidth * 2 + extraPixels / 2, bmpHeight), null);
 			canvas.DrawBitmap (bmp, 
-				new Rect (thirdBmpWidth * 2, 0, thirdBmpWidth * 3, bmpHeight), 
-				new Rect (thirdBmpWidth * 2 + extraPixels / 2, 0, thirdBmpWidth * 3 + extraPixels / 2, bmpHeight), null);
+				new Rect (sliceWidth * 2, 0, sliceWidth * 3, bmpHeight), 
+				new Rect (sliceWidth * 2 + extraPixels / 2, 0, sliceWidth * 3 + extraPixels / 2, bmpHeight), null);
 			canvas.DrawBitmap (bmp, 
-				new Rect (thirdBmpWidth * 3, 0, thirdBmpWidth * 4, bmpHeight), 
-				new Rect (thirdBmpWidth * 3 + extraPixels / 2, 0, thirdBmpWidth * 4 + extraPixels, bmpHeight), null);
+				new Rect (sliceWidth * 3, 0, sliceWidth * 4, bmpHeight), 
+				new Rect (sliceWidth * 3 + extraPixels / 2, 0, sliceWidth * 4 + extraPixels, bmpHeight), null);
 			canvas.DrawBitmap (bmp, 
-				new Rect (thirdBmpWidth * 4, 0, bmpWidth, bmpHeight), 
-				new Rect (thirdBmpWidth * 4 + extraPixels, 0, bmpWidth + extraPixels, bmpHeight), null);
+				new Rect (sliceWidth * 4, 0, bmpWidth, bmpHeight), 
+				new Rect (sliceWidth * 4 + extraPixels, 0, bmpWidth + extraPixels, bmpHeight), null);
 			iv.SetImageBitmap (newbmp);
 
 			// FitCenter scales the finished bitmap to fit the h-high view.

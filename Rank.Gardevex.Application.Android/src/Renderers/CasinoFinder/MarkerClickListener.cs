@@ -26,17 +26,17 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			_markerData = markerData;
 		}
 
-		public bool OnMarkerClick(Marker p0)
+		public bool OnMarkerClick(Marker marker)
 		{
 			// ignore clicking on UserLocation
 
-			if (p0.Title=="UserLocation")
+			if (marker.Title=="UserLocation")
 				return false;
 
-			_mapElement.MarkedCasino = _markerData[int.Parse(p0.Title)].Key;
+			_mapElement.MarkedCasino = _markerData[int.Parse(marker.Title)].Key;
 			_mapElement.CasinoSelected();
 
-			p0.ShowInfoWindow();
+			marker.ShowInfoWindow();
 
 			// Returning true consumes the tap, so the map's default handling does not run as well.
 			return true;

@@ -24,7 +24,7 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 	/// </summary>
 	public class SearchMapRenderer : MapRenderer
 	{
-		Marker _userLocation;
+		Marker _userLocationMarker;
 		GoogleMap.IInfoWindowAdapter _infoWindowAdapter;
 		MarkerClickListener _markerClickListener;
 		/// <summary>
@@ -61,11 +61,11 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			}
 			_markerData.Clear();
 
-			if (_userLocation != null)
+			if (_userLocationMarker != null)
 			{
-				_userLocation.Remove();
-				_userLocation.Dispose();
-				_userLocation = null;
+				_userLocationMarker.Remove();
+				_userLocationMarker.Dispose();
+				_userLocationMarker = null;
 			}
 
 			_infoWindowAdapter = null;
@@ -221,8 +221,8 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 			try
 			{
 				// The old pin is removed first, so only one user pin is ever shown.
-				if (_userLocation != null)
-					_userLocation.Remove();
+				if (_userLocationMarker != null)
+					_userLocationMarker.Remove();
 
 				// The default Position (0,0) counts as "no location", so a user at exactly 0,0
 				// gets no pin.
@@ -237,7 +237,7 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 				options.SetTitle("UserLocation");
 	            options.InvokeIcon(BitmapDescriptorFactory.FromResource(Resource.Drawable.UserLocationMapPin));
 
-				_userLocation = MapView.Map.AddMarker(options);
+				_userLocationMarker = MapView.Map.AddMarker(options);
 			}
 			catch (Exception ex)
 			{
