@@ -61,8 +61,7 @@ namespace Rank.API.Extended.Contracts
 
         private string FormatMonth(int month)
         {
-            DateTimeFormatInfo dateTimeFormat = new DateTimeFormatInfo();
-            return dateTimeFormat.GetMonthName(month);
+            return new DateTimeFormatInfo().GetMonthName(month);
         }
 
         /// <summary>

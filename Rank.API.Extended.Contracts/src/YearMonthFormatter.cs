@@ -63,9 +63,7 @@ namespace Rank.API.Extended.Contracts
             // Characters 4 and 5 hold the month, e.g. "03".
             sb.Append(charArray, 4, 2);
 
-            string monthText = sb.ToString();
-
-            FormatMonth(monthText);
+            FormatMonth(sb.ToString());
         }
 
         private void FormatMonth(string monthText)

@@ -96,20 +96,17 @@ namespace Rank.API.Client.Proxies
 
         private TournamentsParameters GetTournamentsParameters(string siteId)
         {
-            TournamentsParameters parameters = new TournamentsParameters(siteId);
-            return parameters;
+            return new TournamentsParameters(siteId);
         }
 
         private TournamentEntryParameters GetTournamentEntryParameters(string siteId, string tournamentId)
         {
-            TournamentEntryParameters parameters = new TournamentEntryParameters(siteId, tournamentId);
-            return parameters;
+            return new TournamentEntryParameters(siteId, tournamentId);
         }
 
         private TournamentFlightEntryParameters GetTournamentFlightEntryParameters(string siteId, string tournamentId, string stageId)
         {
-            TournamentFlightEntryParameters parameters = new TournamentFlightEntryParameters(siteId, tournamentId, stageId);
-            return parameters;
+            return new TournamentFlightEntryParameters(siteId, tournamentId, stageId);
         }
     }
 }

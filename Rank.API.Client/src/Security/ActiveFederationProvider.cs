@@ -45,8 +45,7 @@ namespace Rank.API.Client.Security
         public Task<Token> GetToken(string userName, string password, bool encrypted)
         {
             var tokenSaml = this.GetSamlToken(userName, password, encrypted).Result;
-            var loginTask = this.GetAccessToken(tokenSaml);
-            return loginTask;
+            return this.GetAccessToken(tokenSaml);
         }
 
         public void Login(string userName, string password)
@@ -95,12 +94,11 @@ namespace Rank.API.Client.Security
 
         private string GetAccessTokenRequest(string xmlSamlToken)
         {          
-            var requestData = string.Format(CultureInfo.InvariantCulture,
+            return string.Format(CultureInfo.InvariantCulture,
                 "grant_type={0}&assertion={1}&scope={2}",
                 Uri.EscapeDataString("urn:oasis:names:tc:SAML:2.0:assertion"),
                 Uri.EscapeDataString(xmlSamlToken),
                 Uri.EscapeDataString(_scope));
-            return requestData;
         }
 
         private string GetAccessTokenSegment(string accessToken, string segment)
@@ -120,7 +118,7 @@ namespace Rank.API.Client.Security
             }
 
             // Load the SAML request and insert the user values.
-            string samlSignInRequest = string.Format(
+            return string.Format(
                 CultureInfo.InvariantCulture,
                 this.SamlSignInRequestFormat,
                 Guid.NewGuid().ToString(),
@@ -130,8 +128,6 @@ namespace Rank.API.Client.Security
                 WebUtility.HtmlEncode(userName),
                 WebUtility.HtmlEncode(password),
                 _acsNamespace);
-           
-            return samlSignInRequest;
         }
     }
 }

@@ -125,8 +125,6 @@ namespace Rank.Gardevex.Application.Android.Renderers
 
                 btnSegment.Click += delegate(object sender, EventArgs e)
                 {
-                    var segment1 = segment;
-
                     ActionSynchronizer.Current.Sync(async delegate
                     {
                         var tappedElement = (global::Android.Widget.Button) sender;
@@ -136,7 +134,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
                         {
                             _selectedIndex = tappedIndex;
                             OnSegmentSelectionChanged(tappedIndex);
-                            segment1.Action();
+                            segment.Action();
                             // Keeps the synchronised task running for 200 ms after the action
                             // returns.
                             await Task.Delay(200);
@@ -227,9 +225,8 @@ namespace Rank.Gardevex.Application.Android.Renderers
                     btnSegment.SetBackgroundResource(Resource.Drawable.control_background);
                 }
 
-                var params1 = new LayoutParams(LayoutParams.MatchParent,
+                btnSegment.LayoutParameters = new LayoutParams(LayoutParams.MatchParent,
                         LayoutParams.MatchParent, 100f / (numberOfSegments - 1));
-                btnSegment.LayoutParameters = params1;
             }
         }
     }

@@ -82,26 +82,22 @@ namespace Rank.Gardevex.Application.Android.Renderers.CasinoFinder
 
 	    protected virtual void OnSwipeBottom()
 	    {
-	        var handler = SwipeBottom;
-	        handler?.Invoke(this, EventArgs.Empty);
+	        SwipeBottom?.Invoke(this, EventArgs.Empty);
 	    }
 
 	    protected virtual void OnSwipeLeft()
 	    {
-	        var handler = SwipeLeft;
-	        handler?.Invoke(this, EventArgs.Empty);
+	        SwipeLeft?.Invoke(this, EventArgs.Empty);
 	    }
 
 	    protected virtual void OnSwipeRight()
 	    {
-	        var handler = SwipeRight;
-	        handler?.Invoke(this, EventArgs.Empty);
+	        SwipeRight?.Invoke(this, EventArgs.Empty);
 	    }
 
 	    protected virtual void OnSwipeTop()
 	    {
-	        var handler = SwipeTop;
-	        handler?.Invoke(this, EventArgs.Empty);
+	        SwipeTop?.Invoke(this, EventArgs.Empty);
 	    }
 
 	    /// <summary>
