@@ -32,7 +32,7 @@ namespace Rank.Gardevex.Application.Android.Renderers
 			// bare WebView ignores.
 			Control.SetWebChromeClient(new WebChromeClient());
 
-			#pragma warning disable CS0618 // some WebSettings members set below are obsolete: smooth transition, light touch, plugins, app cache, form data, access from file URLs
+			#pragma warning disable CS0618 // some WebSettings members set below are obsolete
 
 			Control.Settings.JavaScriptEnabled = true;
 			Control.Settings.AllowContentAccess = true;
