@@ -163,19 +163,19 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
             var indexOfCurrentItem = container.Children.IndexOf(this);
             var rect = L.Rect(this);
             var expandingHeight = rect.Height;
-            double viewablesHeightsBefore = 0;
-            double viewablesHeightsAfter = 0;
+            double heightAbove = 0;
+            double totalHeight = 0;
             
-            // Before sums the rows ahead of this one. After sums every row, including this one.
+            // heightAbove sums the rows ahead of this one. totalHeight sums every row, including this one.
             foreach (var view in container.Children)
             {
                 if (indexOfCurrentItem > container.Children.IndexOf(view))
                 {
-                    viewablesHeightsBefore += L.Rect(view).Height;
+                    heightAbove += L.Rect(view).Height;
                 }
-                viewablesHeightsAfter += L.Rect(view).Height;
+                totalHeight += L.Rect(view).Height;
             }
-            _pubsub.Publish(new InfoControlExpandFinishedMessage(expandingHeight, viewablesHeightsBefore, viewablesHeightsAfter, _opened));
+            _pubsub.Publish(new InfoControlExpandFinishedMessage(expandingHeight, heightAbove, totalHeight, _opened));
         }
 
         public async Task SetOpened(bool shouldBeOpened)

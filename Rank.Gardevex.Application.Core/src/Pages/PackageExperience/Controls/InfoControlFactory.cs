@@ -48,14 +48,14 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
             // becomes an expandable row whose content comes from GetInfoContentControl.
             if (infoItem is LongTextItem)
             {
-                var lt = infoItem as LongTextItem;
+                var longTextItem = infoItem as LongTextItem;
                 returnControl = new ActionListItemControl(level) {
-                    Text = lt.Title,
+                    Text = longTextItem.Title,
                     Command = new Command(() =>
                         {
-                            // Captures lt, so the title and content are read when the row is
+                            // Captures longTextItem, so the title and content are read when the row is
                             // tapped, not when it is built.
-                            NavigationManager.Current.Show<SimpleTextPage>( new SimpleTextParameter() { Title = lt.Title, Body = lt.Content });
+                            NavigationManager.Current.Show<SimpleTextPage>( new SimpleTextParameter() { Title = longTextItem.Title, Body = longTextItem.Content });
                         })
                 };
             }

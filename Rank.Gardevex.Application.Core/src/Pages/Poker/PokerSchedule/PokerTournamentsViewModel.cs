@@ -103,7 +103,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
         /// This public property holds every previous tournament group, not only the ones shown;
         /// PreviousTournaments holds the shown subset.
         /// </summary>
-        public ObservableCollection<TournamentGroup> _previousTournaments
+        public ObservableCollection<TournamentGroup> AllPreviousTournamentGroups
         {
             get
             {
@@ -116,7 +116,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
                     return;
                 }
                 _previousTournamentGroups = value;
-                RaisePropertyChanged(() => _previousTournaments);
+                RaisePropertyChanged(() => AllPreviousTournamentGroups);
             }
         }
 
@@ -320,8 +320,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
 
         private void LoadTournaments()
         {
-            // _previousTournaments is only set in Initialize, so a load before that does nothing.
-            if (_previousTournaments == null)
+            // AllPreviousTournamentGroups is only set in Initialize, so a load before that does nothing.
+            if (AllPreviousTournamentGroups == null)
             {
                 return;
             }
@@ -329,7 +329,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
             // Pages in one group at a time: each call appends the next month group from the full
             // sorted list. Example: with 5 groups held and 2 shown, Skip(2).Take(1) adds the
             // third; once all 5 are shown it adds nothing.
-            IEnumerable<TournamentGroup> newTournamentGroup = _previousTournaments.Skip(PreviousTournaments.Count).Take(1);
+            IEnumerable<TournamentGroup> newTournamentGroup = AllPreviousTournamentGroups.Skip(PreviousTournaments.Count).Take(1);
             foreach (TournamentGroup tournamentGroup in newTournamentGroup)
             {
                 PreviousTournaments.Add(tournamentGroup);
@@ -367,7 +367,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
             // Previous tournaments go into the backing list only; PreviousTournaments gets them
             // one group at a time through LoadTournaments, called once below and then by
             // LoadTournamentsCommand.
-            _previousTournaments = ConstructTournamentGroupWithDate(previousTournaments, true);
+            AllPreviousTournamentGroups = ConstructTournamentGroupWithDate(previousTournaments, true);
             CurrentTournaments = ConstructTournamentGroupWithDate(currentTournaments, false);
             CashGames = ConstructCashGameGroupWithDate(cashGames);
 
@@ -425,7 +425,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
                     Text = "Cash Games",
                     Action = async () =>
                     {
-                        await CashTournament();
+                        await ShowCashGamesTab();
                     }
                 }
             };
@@ -444,14 +444,14 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
             // Sorting by table number before grouping keeps each site's games in table order,
             // because GroupBy keeps the source order inside each group. Sites appear in the order
             // their lowest-numbered table is met.
-            var groupByTableNoOrderedByTableNo = 
+            var cashGamesBySite = 
                 cashgames
                     .OrderBy(cashgame => cashgame.tableNumber)
                     .GroupBy(cashgame => cashgame.siteId, cashgame => cashgame);
 
-            var collectionGrooup0 = new List<CashGameGroup>();
+            var cashGameGroups = new List<CashGameGroup>();
 
-            foreach (var groupedItem in groupByTableNoOrderedByTableNo)
+            foreach (var groupedItem in cashGamesBySite)
             {
                 // Every site group gets the same header text; the site id is used only as the
                 // grouping key.
@@ -460,10 +460,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
                 {
                     collection.Add(item);   
                 }
-                collectionGrooup0.Add(collection);
+                cashGameGroups.Add(collection);
             }
 
-            return new ObservableCollection<CashGameGroup>(collectionGrooup0);
+            return new ObservableCollection<CashGameGroup>(cashGameGroups);
         }
 
         private ObservableCollection<TournamentGroup> ConstructTournamentGroupWithDate(ObservableCollection<Tournament> tournaments, bool isDescending)
@@ -536,7 +536,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
             IsLoading = false;
         }
 
-        private async Task CashTournament()
+        private async Task ShowCashGamesTab()
         {
             // Same single-add guard as the previous tab. Here IsLoading is raised only after the
             // tab is added, so the first add shows no loading state.

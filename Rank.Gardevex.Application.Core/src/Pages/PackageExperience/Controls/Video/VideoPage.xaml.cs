@@ -155,10 +155,10 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Video
 
             // Fills the template's size and id placeholders; any placeholder not present is left
             // as it is.
-            var handShakeHtml = this._infoVideoTemplate.Replace("{WIDTH}", videoWidth.ToString(CultureInfo.InvariantCulture));
-            handShakeHtml = handShakeHtml.Replace("{HEIGHT}", videoHeight.ToString(CultureInfo.InvariantCulture));
-            handShakeHtml = handShakeHtml.Replace("{VIDEOID}", videoId);
-            return new HtmlWebViewSource { Html = handShakeHtml };
+            var playerHtml = this._infoVideoTemplate.Replace("{WIDTH}", videoWidth.ToString(CultureInfo.InvariantCulture));
+            playerHtml = playerHtml.Replace("{HEIGHT}", videoHeight.ToString(CultureInfo.InvariantCulture));
+            playerHtml = playerHtml.Replace("{VIDEOID}", videoId);
+            return new HtmlWebViewSource { Html = playerHtml };
         }
 
         /// <summary>

@@ -84,10 +84,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls
             addressLabel.SetBinding<Casino>(Label.TextProperty, c => c.DisplayAddress, BindingMode.OneWay);
             _contentPanel.Children.Add(addressLabel);
 
-            var tappableContentView = new SwipeControl();
-            tappableContentView.SetBinding<Casino>(SwipeControl.SwipeCommandProperty, c => c.FavouriteSwipeCommand);
-            tappableContentView.SetBinding<Casino>(SwipeControl.TapCommandProperty, c => c.ViewCasinoDetailsCommand);
-            _contentPanel.Children.Add(tappableContentView);
+            var contentSwipeControl = new SwipeControl();
+            contentSwipeControl.SetBinding<Casino>(SwipeControl.SwipeCommandProperty, c => c.FavouriteSwipeCommand);
+            contentSwipeControl.SetBinding<Casino>(SwipeControl.TapCommandProperty, c => c.ViewCasinoDetailsCommand);
+            _contentPanel.Children.Add(contentSwipeControl);
 
             var locateButton = new MapLocateButton
                                {
@@ -99,10 +99,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls
 
             // Added last so that, while UnFavouriting is true, it covers the whole row and takes
             // taps for undo before anything below does.
-            var promoNumberButtonContainer = new TappableContentView();
-            promoNumberButtonContainer.SetBinding<Casino>(IsVisibleProperty, c => c.UnFavouriting);
-            promoNumberButtonContainer.SetBinding<Casino>(TappableContentView.CommandProperty, c => c.UndoDeletionCommand);
-            Children.Add(promoNumberButtonContainer);
+            var undoDeletionOverlay = new TappableContentView();
+            undoDeletionOverlay.SetBinding<Casino>(IsVisibleProperty, c => c.UnFavouriting);
+            undoDeletionOverlay.SetBinding<Casino>(TappableContentView.CommandProperty, c => c.UndoDeletionCommand);
+            Children.Add(undoDeletionOverlay);
 
             var undoDeletionLabel = new CustomFontLabel
                                     {
@@ -112,7 +112,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls
                                         Text = "Undo Deletion",
                                         BackgroundColor = Theme.Current.PageBackgroundColor
                                     };
-            promoNumberButtonContainer.Content = undoDeletionLabel;
+            undoDeletionOverlay.Content = undoDeletionLabel;
 
             // Every child is sized from the fixed MapTabPage item size rather than the measured
             // bounds, so rows don't depend on layout passes.
@@ -132,10 +132,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.Controls
             // For example, a height of 100 gives 65 and 25.
             L.Left(L.Top(L.Size(nameLabel, width * 0.7, height * 0.7 - 5), 5), 5);
             L.Left(L.Below(L.Size(addressLabel, width * 0.7, height * 0.3 - 5), nameLabel), 5);
-            L.Size(tappableContentView, width, height);
+            L.Size(contentSwipeControl, width, height);
             // Pinned 5 from the right edge and 25 from the bottom of the row.
             L.Bottom(L.Right(locateButton, 5, width), 25, height);
-            L.Size(promoNumberButtonContainer, width, height);
+            L.Size(undoDeletionOverlay, width, height);
         }
 
         public bool UnFavouriteOpen

@@ -286,7 +286,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
 		protected void RecalculateList()
 		{
 			var rows = ListCasinos.Count;
-		    var size = 0d;
+		    var screenWidth = 0d;
 
             // "No casinos found" shows only for a non-empty search with no rows. "No favourites"
             // shows only when that message is hidden and segment 2 is empty.
@@ -295,11 +295,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
 
             if (Theme != null)
             {
-                size = Theme.ScreenSize.Width;
+                screenWidth = Theme.ScreenSize.Width;
             }
 		    
 			// With no theme the width is 0. For example, 5 rows of 202.5 give a height of 1012.5.
-			ListSize = new Size(size, (rows) * ListRowHeight);
+			ListSize = new Size(screenWidth, (rows) * ListRowHeight);
 		}
 
 		bool _noSearchCasinosVisible;

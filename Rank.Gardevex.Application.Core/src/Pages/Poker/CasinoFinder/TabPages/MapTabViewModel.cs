@@ -198,26 +198,26 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
             Rank.API.Contracts.Data.Casino[] casinos = task.Result;
             // Removals go to this copy while the loop walks the original array, so the iteration
             // is never changed under it.
-            System.Collections.Generic.List<Rank.API.Contracts.Data.Casino> customers = System.Linq.Enumerable.ToList<Rank.API.Contracts.Data.Casino>(casinos);
+            System.Collections.Generic.List<Rank.API.Contracts.Data.Casino> pokerCasinos = System.Linq.Enumerable.ToList<Rank.API.Contracts.Data.Casino>(casinos);
             IOrderedEnumerable<Casino> resultAll;
             
             // Filter for casinos containing more than just poker rooms
             try
             {
-                foreach (Rank.API.Contracts.Data.Casino customer in casinos)
+                foreach (Rank.API.Contracts.Data.Casino apiCasino in casinos)
                 {
-                    Task<Rank.API.Contracts.Data.CasinoDetails> details = BusinessService.GetCasinoDetails(customer.Id);
+                    Task<Rank.API.Contracts.Data.CasinoDetails> details = BusinessService.GetCasinoDetails(apiCasino.Id);
                     Task.Delay(100).Wait();
                     // A casino is dropped when its details have no Poker entry. Any exception from
                     // any casino's details ends the whole filter and falls to the catch, which
                     // shows every casino.
                     if (!details.Result.Games.Keys.Contains(GameTypes.PokerRoom))
                     {
-                        customers.Remove(customer);
+                        pokerCasinos.Remove(apiCasino);
                     }
                 }
             
-                var resultPoker = customers.Select(c => Casino.FromCasino(PubSub, CacheService, c));
+                var resultPoker = pokerCasinos.Select(c => Casino.FromCasino(PubSub, CacheService, c));
             
                 resultAll = resultPoker.OrderBy(c => c.SecondaryName);
 

@@ -47,21 +47,21 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.Controls
                 VerticalOptions = LayoutOptions.Center,
                 Orientation = StackOrientation.Vertical, Children = { titleLabel, summaryLabel }, Padding = new Thickness(4, 16) };
             
-            var calendarLayout = new RelativeLayout {HorizontalOptions = LayoutOptions.StartAndExpand, Padding = new Thickness (0, 12, 0, 0)};
+            var tableIconLayout = new RelativeLayout {HorizontalOptions = LayoutOptions.StartAndExpand, Padding = new Thickness (0, 12, 0, 0)};
 			// The icon is placed 17 below the layout's 12 top padding; the labels' offsets below
 			// assume this position.
-			calendarLayout.Children.Add (cashGameImage, Constraint.Constant (0), Constraint.Constant (17), Constraint.Constant (60), Constraint.Constant (55));
+			tableIconLayout.Children.Add (cashGameImage, Constraint.Constant (0), Constraint.Constant (17), Constraint.Constant (60), Constraint.Constant (55));
 			// Vertical offsets differ per platform (15/22/17 here, 36/42/32 for the number) so
 			// both labels land inside the icon; change them together.
-			calendarLayout.Children.Add(tableLabel, Constraint.Constant(0), Constraint.Constant(Device.OnPlatform(iOS : 15, Android: 22, WinPhone: 17)), Constraint.Constant(60), Constraint.Constant(20));
-            calendarLayout.Children.Add(tableNumber, Constraint.Constant(0), Constraint.Constant(Device.OnPlatform(iOS : 36, Android: 42, WinPhone: 32)), Constraint.Constant(60), Constraint.Constant(30));
+			tableIconLayout.Children.Add(tableLabel, Constraint.Constant(0), Constraint.Constant(Device.OnPlatform(iOS : 15, Android: 22, WinPhone: 17)), Constraint.Constant(60), Constraint.Constant(20));
+            tableIconLayout.Children.Add(tableNumber, Constraint.Constant(0), Constraint.Constant(Device.OnPlatform(iOS : 36, Android: 42, WinPhone: 32)), Constraint.Constant(60), Constraint.Constant(30));
             
             var separatorLine = new SeparatorLine { HeightRequest = 1, Stroke= Color.Aqua, StrokeThickness = 1, HorizontalOptions = LayoutOptions.FillAndExpand};
             containerGrid.Children.Add(separatorLine, 0, 1);
             // Spans 3 though only two columns exist, so the line covers the full width.
             Grid.SetColumnSpan(separatorLine, 3);
             containerGrid.Children.Add(textLayout,1,0);
-            containerGrid.Children.Add(calendarLayout, 0,0);
+            containerGrid.Children.Add(tableIconLayout, 0,0);
             containerGrid.BackgroundColor = Color.Transparent;
             View = containerGrid;
         }

@@ -53,10 +53,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages
 
             CashGameListView.ItemSelected += (sender, e) => 
             {
-                var o = e.SelectedItem;
-                if(o != null)
+                var selectedItem = e.SelectedItem;
+                if(selectedItem != null)
                 {
-                    var cashGame = (CashGame)o;
+                    var cashGame = (CashGame)selectedItem;
                     // A game is only opened when it has at least one active or waiting player;
                     // otherwise a message box is shown and nothing is navigated.
                     if(cashGame.listOfCashGameActivePlayer.Count == 0 && cashGame.listOfCashGameWaitingPlayer.Count == 0)

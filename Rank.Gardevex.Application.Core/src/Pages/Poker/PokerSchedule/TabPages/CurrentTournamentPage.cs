@@ -37,15 +37,15 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages
 			this.TournamentListView.SeparatorVisibility = Xamarin.Forms.SeparatorVisibility.None;
             TournamentListView.ItemSelected += (sender, e) =>
             {
-                var svm = (Tournament)e.SelectedItem;
+                var tournament = (Tournament)e.SelectedItem;
                 // ItemSelected also fires with a null item when the selection is cleared, so only
                 // a real tournament navigates.
-                if (svm != null)
+                if (tournament != null)
                 {
                     // Zero or one stage opens the plain details page. Several stages open the
                     // flight page, which also gets the stage list, and hasFlight is always true
                     // there.
-                    if (svm.listOfTournamentStage.Count <= 1)
+                    if (tournament.listOfTournamentStage.Count <= 1)
                     {
 
                         // Device.OnPlatform runs the first action on iOS and the second on every
@@ -55,34 +55,34 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages
                             ViewModel.NavigationManager
                                 .Show<TournamentInfoPageiOS>(new TournamentInfoPageParameter()
                                 {
-                                    currentTournament = svm,
+                                    currentTournament = tournament,
                                 }, false);
                         }, () =>
                         {
                             ViewModel.NavigationManager
                                 .Show<TournamentInfoPage>(new TournamentInfoPageParameter()
                                 {
-                                    currentTournament = svm,
+                                    currentTournament = tournament,
                                 }, false);
                         });
                     }
-                    else if (svm.listOfTournamentStage.Count > 1)
+                    else if (tournament.listOfTournamentStage.Count > 1)
                     {
                         Device.OnPlatform(() =>
                         {
                             ViewModel.NavigationManager.Show<TournamentFlightInfoPageiOS>(new TournamentFlightInfoPageParameter()
                             {
-                                currentTournament = svm,
-                                hasFlight = svm.listOfTournamentStage.Count > 1 ? true : false,
-                                tournamentStage = svm.listOfTournamentStage
+                                currentTournament = tournament,
+                                hasFlight = tournament.listOfTournamentStage.Count > 1 ? true : false,
+                                tournamentStage = tournament.listOfTournamentStage
                             }, false);
                         }, () =>
                         {
                             ViewModel.NavigationManager.Show<TournamentFlightInfoPage>(new TournamentFlightInfoPageParameter()
                             {
-                                currentTournament = svm,
-                                hasFlight = svm.listOfTournamentStage.Count > 1 ? true : false,
-                                tournamentStage = svm.listOfTournamentStage
+                                currentTournament = tournament,
+                                hasFlight = tournament.listOfTournamentStage.Count > 1 ? true : false,
+                                tournamentStage = tournament.listOfTournamentStage
                             }, false);
                         });                        
                     }

@@ -25,7 +25,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Cash
         /// Set once the Waiting Players tab page has been added, so repeated taps on segment 1 only
         /// switch tabs instead of adding the page again.
         /// </summary>
-        private bool _activePlayersTabAdded = false;
+        private bool _waitingPlayersTabAdded = false;
         private bool _waitingPlayersTabAddedTest = false;
 
         public CashGameInfoViewModel()
@@ -385,13 +385,13 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Cash
                 }},
                 new SegmentDefinition {Index = 1, Text = "Waiting Players", Action = async () =>
                 {
-                    if (!_activePlayersTabAdded)
+                    if (!_waitingPlayersTabAdded)
                     {
                         await NavigationManager.AddTab<CashGameInfoViewModel, WaitingPlayersPage>(this,
                             this.NavigationParameter);
                         // The flag is set only after AddTab finishes, so a second tap made while
                         // AddTab is still running would add the page again.
-                        _activePlayersTabAdded = true;
+                        _waitingPlayersTabAdded = true;
                     }          
                     // Runs on every tap, including the first, after the page has been added.
                     NavigationManager.ShowTabIndex(1);

@@ -19,7 +19,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
     /// </summary>
     public class TournamentInfoViewModel : ViewModelBase<TournamentInfoPageParameter>, IMasterViewModel
     {
-        private bool _previousTabAdded;
+        private bool _entrantsTabAdded;
         private bool _resultsTabAdded;
         private bool _flightTabAdded;
 
@@ -343,12 +343,12 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
         {
             IncreaseActivityIndicatorReference();
 
-            Tournament firstCheck = (from x in (await GetTournamentDetails()).data.listOfTournament
+            Tournament refreshedTournament = (from x in (await GetTournamentDetails()).data.listOfTournament
                                      select x).FirstOrDefault();
             
             // The fetched tournament is changed in place and the same instance is returned and
             // stored.
-            Tournament TournamentDateConstructed = ConstructTournamentDate(firstCheck);
+            Tournament TournamentDateConstructed = ConstructTournamentDate(refreshedTournament);
 
             CurrentTournament = TournamentDateConstructed;
 
@@ -427,10 +427,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 
                            // Tabs are added lazily on the first tap, and the flag stops a second
                            // copy being added on later taps.
-                           if (!_previousTabAdded)
+                           if (!_entrantsTabAdded)
                            {
                                await NavigationManager.AddTab<TournamentInfoViewModel, TournamentEntrantsPage>(this, NavigationParameter);
-                               _previousTabAdded = true; // this stops the tab being added multiple times
+                               _entrantsTabAdded = true; // this stops the tab being added multiple times
                            }
 
                            NavigationManager.ShowTabIndex(1);}
@@ -446,10 +446,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
                       },
                       new SegmentDefinition(){Index = 1, Text = "Entries", Action = async () => {
 
-                           if (!_previousTabAdded)
+                           if (!_entrantsTabAdded)
                            {
                                await NavigationManager.AddTab<TournamentInfoViewModel, TournamentEntrantsPage>(this, NavigationParameter);
-                               _previousTabAdded = true;
+                               _entrantsTabAdded = true;
                            }
 
                            NavigationManager.ShowTabIndex(1);}

@@ -29,9 +29,9 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		private CancellableCommand _refreshTournamentDetails;
 		private bool _hasFlight;
 		private bool _entrantsAvaliable;
-		private bool _previousTabAdded;
+		private bool _flightsTabAdded;
 		private bool _resultsTabAdded;
-		private bool _flightTabAdded;
+		private bool _entrantsTabAdded;
 		private string _gameNameSummary;
 		private string _date;
 		private string _start;
@@ -455,11 +455,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 					// This is a pseudo-stage named "All" whose entry count is the tournament's
 					// runners. It is added to the list held by the navigation parameter, so that
 					// shared list is changed, not a copy.
-					var allEntrants = new TournamentStage {dayNumber = null, flightName = "All", numberOfEntries = CurrentTournament.runners, entryStage = true, IsAllEntries = true};
+					var allEntriesStage = new TournamentStage {dayNumber = null, flightName = "All", numberOfEntries = CurrentTournament.runners, entryStage = true, IsAllEntries = true};
 					var flightsWithAll = NavigationParameter.tournamentStage;
 					if (!flightsWithAll.Exists(flight => flight.IsAllEntries))
 					{
-						flightsWithAll.Add(allEntrants);
+						flightsWithAll.Add(allEntriesStage);
 					}
 					TournamentStage = flightsWithAll;
 				}
@@ -485,8 +485,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		public async void TournamentDetailsRefresh()
 		{
 			// Only the first tournament in the refreshed list is used.
-			var data = (await GetTournamentDetails()).data.listOfTournament.FirstOrDefault();
-			var tournamentToDisplay = ConstructTournamentDate(data);
+			var refreshedTournament = (await GetTournamentDetails()).data.listOfTournament.FirstOrDefault();
+			var tournamentToDisplay = ConstructTournamentDate(refreshedTournament);
 			this.CurrentTournament = tournamentToDisplay;
 
 			var result = await RefreshTournamentEntrants(NavigationParameter.currentTournament);
@@ -567,10 +567,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						{
 							// The flag makes sure this page is added once; later taps only switch
 							// to it.
-							if (!this._previousTabAdded)
+							if (!this._flightsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentFlightsPage>(this, NavigationParameter);
-								this._previousTabAdded = true;
+								this._flightsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(1);
 						}
@@ -583,10 +583,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						{
 							// The flag makes sure this page is added once; later taps only switch
 							// to it.
-							if (!this._flightTabAdded)
+							if (!this._entrantsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentEntrantsPage>(this, NavigationParameter);
-								this._flightTabAdded = true;
+								this._entrantsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(2);
 						}
@@ -613,10 +613,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						Text = "Flights",
 						Action = async () =>
 						{
-							if (!this._previousTabAdded)
+							if (!this._flightsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentFlightsPage>(this, NavigationParameter);
-								this._previousTabAdded = true;
+								this._flightsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(1);
 						}
@@ -627,10 +627,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						Text = "Entries",
 						Action = async () =>
 						{
-							if (!this._flightTabAdded)
+							if (!this._entrantsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentEntrantsPage>(this, NavigationParameter);
-								this._flightTabAdded = true;
+								this._entrantsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(2);
 						}

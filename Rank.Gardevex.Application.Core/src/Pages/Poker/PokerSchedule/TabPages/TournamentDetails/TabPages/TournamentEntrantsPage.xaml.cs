@@ -20,9 +20,9 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
         /// </summary>
         public TournamentEntrantsPage(TournamentInfoPageParameter navigationParameter)
         {
-            var split = navigationParameter.GetCurrentTournament().GetTournamentNameDisplay.Length;
+            var nameLength = navigationParameter.GetCurrentTournament().GetTournamentNameDisplay.Length;
             int Title_Line = 1;
-            if (split > 21) { Title_Line = 2; }
+            if (nameLength > 21) { Title_Line = 2; }
             NavigationParameter = navigationParameter;
             // The entrant count is set before InitializeComponent, so bindings read a value that
             // is already filled in.

@@ -13,11 +13,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             // Names longer than 21 characters get a title row twice as tall, since they are
             // expected to wrap onto a second line.
             var lenGameName = navigationParameter.GetCurrentTournament().GetTournamentNameDisplay.Length;
-            var j = 1; 
+            var titleLineCount = 1; 
 
             if (lenGameName > 21)
             {
-                j = 2;
+                titleLineCount = 2;
             }
             
 
@@ -49,7 +49,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             // on Android and Windows Phone.
             GameNamelbl
                 .Fill(7.5)
-                .Height(Device.OnPlatform(j*40,j*32,j*32))
+                .Height(Device.OnPlatform(titleLineCount*40,titleLineCount*32,titleLineCount*32))
                 .Below(Statuslbl)
                 .Left(15);
 

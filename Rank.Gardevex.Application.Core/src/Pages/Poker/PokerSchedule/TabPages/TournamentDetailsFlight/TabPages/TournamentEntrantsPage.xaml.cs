@@ -34,11 +34,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             // A tournament name longer than 21 characters gets a two-line title, doubling the
             // title height below (for example 80 instead of 40 on iOS, 64 instead of 32
             // elsewhere).
-            var playerInformationLength = navigationParameter.GetCurrentTournament().GetTournamentNameDisplay.Length;            
-            var headerHeight = 1;
-            if (playerInformationLength > 21)
+            var nameLength = navigationParameter.GetCurrentTournament().GetTournamentNameDisplay.Length;            
+            var titleLineCount = 1;
+            if (nameLength > 21)
             {
-                headerHeight = 2;
+                titleLineCount = 2;
             }
             NavigationParameter = navigationParameter;
             // The count comes from the navigation parameter once, at construction; the setter
@@ -56,7 +56,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             L.Height(L.FillX(Header), Header.ActualHeight());
             EntrantListView.RowHeight = rowHeight;
             EntrantListView.ItemTemplate = new DataTemplate(typeof(EntrantItemCell));
-            L.Left(L.Below(L.Height(L.Fill(GameNamelbl, bottom: 7.5), Device.OnPlatform(headerHeight * 40, headerHeight * 32, headerHeight * 32)), Header, 15), 15);
+            L.Left(L.Below(L.Height(L.Fill(GameNamelbl, bottom: 7.5), Device.OnPlatform(titleLineCount * 40, titleLineCount * 32, titleLineCount * 32)), Header, 15), 15);
             L.Below(L.Left(L.Height(L.FillX(separatorLine), 5), 15), GameNamelbl, 5);
             // The empty-entrants message sits 30 below the separator in the same space the grid
             // and list occupy.

@@ -35,11 +35,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 
         public TournamentFlightsPage(TournamentFlightInfoPageParameter navigationParameter)
         {
-            var playerInformationLength = navigationParameter.GetCurrentTournament().GetTournamentNameDisplay.Length;
-            var headerHeight = 1;
-            if (playerInformationLength > 21)
+            var nameLength = navigationParameter.GetCurrentTournament().GetTournamentNameDisplay.Length;
+            var titleLineCount = 1;
+            if (nameLength > 21)
             {
-                headerHeight = 2;
+                titleLineCount = 2;
             }
             NavigationParameter = navigationParameter;
             // Flight rows are 60 high on iOS and 20 on the other platforms.
@@ -51,7 +51,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             L.Height(L.FillX(Header), Header.ActualHeight());
             FlightsListView.RowHeight = rowHeight;
             FlightsListView.ItemTemplate = new DataTemplate(typeof(FlightItemCell));
-            L.Left(L.Below(L.Height(L.Fill(GameNamelbl, bottom: 7.5), Device.OnPlatform(headerHeight * 40, headerHeight * 32, headerHeight * 32)), Header, 15), 15);
+            L.Left(L.Below(L.Height(L.Fill(GameNamelbl, bottom: 7.5), Device.OnPlatform(titleLineCount * 40, titleLineCount * 32, titleLineCount * 32)), Header, 15), 15);
             L.Below(L.Left(L.Height(L.FillX(separatorLine), 5), 15), GameNamelbl, 5);
             L.Left(L.Height(L.Below(L.Fill(GridLayout), separatorLine, 10), 20), 15);
             L.Below(L.Left(L.Height(L.FillX(separatorLineGridHeading), 5), 15), GridLayout, 2);

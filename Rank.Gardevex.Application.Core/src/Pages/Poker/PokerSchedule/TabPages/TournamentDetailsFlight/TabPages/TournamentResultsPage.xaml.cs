@@ -25,7 +25,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
                 howManyGameLblLines = 2;
             }
             var listViewRowHeight = 30;
-            var howManyEntries = navigationParameter.GetCurrentTournament().listOfTournamentPrize.Count;
+            var prizeCount = navigationParameter.GetCurrentTournament().listOfTournamentPrize.Count;
             
             // The sizes above come only from the parameter, so they are read before the XAML
             // controls exist.
@@ -52,7 +52,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             ResultsListView.DisableScroll = true;
             // With scrolling off, the list must be tall enough for every row: 12 prizes at 30 each
             // give 360.
-            ResultsListView.FillX().Height(howManyEntries * listViewRowHeight).Below(separatorLineResultsHeading, 0).Left(Device.OnPlatform(0,15,15));
+            ResultsListView.FillX().Height(prizeCount * listViewRowHeight).Below(separatorLineResultsHeading, 0).Left(Device.OnPlatform(0,15,15));
             ResultsListView.Loaded += (s, e) =>
             {
             };

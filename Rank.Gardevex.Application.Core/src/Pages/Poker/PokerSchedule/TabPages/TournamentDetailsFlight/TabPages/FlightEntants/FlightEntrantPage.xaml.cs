@@ -37,13 +37,13 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             TitleText.FillX().Height(30).CenterY(Header);
             PromotionsButton.Size(30, 30).Left(60).Top(15).CenterY(TitleText);
 
-            // screenSize is fixed at 22, so the test below always passes and pxlRatio is always 2;
+            // assumedNameLength is fixed at 22, so the test below always passes and titleLineCount is always 2;
             // GameNamelbl ends up 80 high on iOS and 64 on Android and Windows Phone.
-            int screenSize = 22;
-            int pxlRatio = 1;
-            if (screenSize > 21)
+            int assumedNameLength = 22;
+            int titleLineCount = 1;
+            if (assumedNameLength > 21)
             {
-                pxlRatio = 2;
+                titleLineCount = 2;
             }
             // Device.OnPlatform takes iOS, Android, Windows Phone in that order, so rows are 30
             // high on iOS and 20 elsewhere.
@@ -54,7 +54,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             
             // Fill sets the size first, and the Height, Below and Left calls that follow then
             // override it, so the order of these calls matters.
-            GameNamelbl.Fill(padding: 7.5).Height(Device.OnPlatform(pxlRatio*40, pxlRatio*32, pxlRatio*32)).Below(Header, 15).Left(15);
+            GameNamelbl.Fill(padding: 7.5).Height(Device.OnPlatform(titleLineCount*40, titleLineCount*32, titleLineCount*32)).Below(Header, 15).Left(15);
             separatorLine.FillX().Height(5).Left(15).Below(GameNamelbl, 5);
 
             EmptyEntrantGame.FillX(padding: 10).Height(60).Below(separatorLine, 30);
