@@ -676,8 +676,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder
             // made, and a default-constructed TournamentList is returned instead.
             if (casinoClubSiteId > 0)
             {
-                var tournamentList = await BusinessService.GetAllTournamentsBySiteId(casinoClubSiteId);
-                return tournamentList;
+                return await BusinessService.GetAllTournamentsBySiteId(casinoClubSiteId);
             }
             return new TournamentList();
         }
@@ -690,8 +689,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder
 
             if (casinoClubSiteId > 0)
             {
-                var tournamentList = await BusinessService.GetCashGameBySiteId(casinoClubSiteId);
-                return tournamentList;
+                return await BusinessService.GetCashGameBySiteId(casinoClubSiteId);
             }
             return new CashGameList();
         }

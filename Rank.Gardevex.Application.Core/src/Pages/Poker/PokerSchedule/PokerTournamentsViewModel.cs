@@ -399,7 +399,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
         {
             // Each Index must match the tab index passed to ShowTabIndex by its action: 0 current,
             // 1 previous, 2 cash games.
-            var Segment = new[]
+            TabPageSegments = new[]
             {
                 new SegmentDefinition
                 {
@@ -429,7 +429,6 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule
                     }
                 }
             };
-            TabPageSegments = Segment;
         }
 
         private ObservableCollection<CashGameGroup> ConstructCashGameGroupWithDate(ObservableCollection<CashGame> cashgames)

@@ -377,7 +377,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Cash
         /// </summary>
         protected void SetupSegmentedControl()
         {
-            var segments = new[]
+            TabPageSegments = new[]
             {
                 new SegmentDefinition {Index = 0, Text = "Active Players", Action = () =>
                 {
@@ -397,8 +397,6 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Cash
                     NavigationManager.ShowTabIndex(1);
                 }}
             };
-            
-            TabPageSegments = segments;
         }
 
         /// <summary>

@@ -348,9 +348,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             
             // The fetched tournament is changed in place and the same instance is returned and
             // stored.
-            Tournament TournamentDateConstructed = ConstructTournamentDate(refreshedTournament);
-
-            CurrentTournament = TournamentDateConstructed;
+            CurrentTournament = ConstructTournamentDate(refreshedTournament);
 
             // Entrants are refreshed for NavigationParameter.currentTournament, not for the
             // CurrentTournament just reloaded above.
@@ -382,26 +380,24 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             }
             else
             { 
-                var upcomingCompleteList = await BusinessService.GetTournamentDetailsRefresh(CurrentTournament.siteId,CurrentTournament.tournamentId); 
-                return upcomingCompleteList;
+                return await BusinessService.GetTournamentDetailsRefresh(CurrentTournament.siteId,CurrentTournament.tournamentId); 
             }
         }
 
-        private Tournament ConstructTournamentDate(Tournament tournamentToConstruct)
+        private Tournament ConstructTournamentDate(Tournament tournament)
         {
-            var tournamentData = tournamentToConstruct;
             var monthFormatter = new YearMonthFormatter();
             var dtFormatter = new DateTimeFormatter();
 
             // Date, DayOfWeek, DateFormatted and TimeFormatted are all derived from startDateTime,
             // so they change together when it does.
-            dtFormatter.SetDateTime(tournamentData.startDateTime);
-            tournamentData.Date = dtFormatter.Date;
-            tournamentData.DayOfWeek = dtFormatter.Day;
-            tournamentData.DateFormatted = dtFormatter.GetFullDateFormat();
-            tournamentData.TimeFormatted = dtFormatter.GetTime();
+            dtFormatter.SetDateTime(tournament.startDateTime);
+            tournament.Date = dtFormatter.Date;
+            tournament.DayOfWeek = dtFormatter.Day;
+            tournament.DateFormatted = dtFormatter.GetFullDateFormat();
+            tournament.TimeFormatted = dtFormatter.GetTime();
 
-            return tournamentData;
+            return tournament;
         }
 
         private void NavigationManagerOnPageNavigationFinished(object sender, NavigationFinishedEventArgs navigationFinishedEventArgs)
@@ -416,7 +412,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             // at index 2.
             if (!NavigationParameter.isPrevious)
             {
-                SegmentDefinition[] opts = new SegmentDefinition[]{ 
+                TabPageSegments = new SegmentDefinition[]{ 
                       new SegmentDefinition(){Index = 0, Text = "Details", Action = () => {
                                             // Segment Index values match the ShowTabIndex
                                             // positions; Details is tab 0 because Initialize adds
@@ -436,11 +432,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
                            NavigationManager.ShowTabIndex(1);}
                       },
                     };
-                TabPageSegments = opts;
             }
             else
             {
-                SegmentDefinition[] opts = new SegmentDefinition[]{ 
+                TabPageSegments = new SegmentDefinition[]{ 
                       new SegmentDefinition(){Index = 0, Text = "Details", Action = () => {
                                             NavigationManager.ShowTabIndex(0);}
                       },
@@ -467,20 +462,17 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
                            NavigationManager.ShowTabIndex(2);}
                       },
                     };
-                TabPageSegments = opts;
             }
         }
 
         private async Task<TournamentEntryList> GetTournamentEntrants(Tournament tournament) 
         {// Get Entrants if any exist
-            var entrantsList = await BusinessService.GetTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
-            return entrantsList;
+            return await BusinessService.GetTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
         }
 
         private async Task<TournamentEntryList> RefreshTournamentEntrants(Tournament tournament)
         { // Get Entrants if any exist
-            var entrantsList = await BusinessService.RefreshTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
-            return entrantsList;
+            return await BusinessService.RefreshTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
         }
 
 
@@ -490,9 +482,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             {
                 // Entrants are ordered by playerName with the default string comparer; a null name
                 // sorts first and equal names keep their original order.
-                List<TournamentEntrant> listSorted = (from x in listToBeSorted orderby x.playerName select x).ToList();
-
-                return listSorted;
+                return (from x in listToBeSorted orderby x.playerName select x).ToList();
             }
 
             // A null input becomes an empty list, so callers can read Count without a null check.

@@ -486,8 +486,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		{
 			// Only the first tournament in the refreshed list is used.
 			var refreshedTournament = (await GetTournamentDetails()).data.listOfTournament.FirstOrDefault();
-			var tournamentToDisplay = ConstructTournamentDate(refreshedTournament);
-			this.CurrentTournament = tournamentToDisplay;
+			this.CurrentTournament = ConstructTournamentDate(refreshedTournament);
 
 			var result = await RefreshTournamentEntrants(NavigationParameter.currentTournament);
 			var currentTournamentEntrants = result.data.listOfTournamentEntry.ToList();
@@ -503,17 +502,15 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 
 		private async Task<TournamentList> GetTournamentDetails()
 		{
-			var result = await BusinessService.GetTournamentDetailsRefresh(CurrentTournament.siteId, CurrentTournament.tournamentId);
-			return result;
+			return await BusinessService.GetTournamentDetailsRefresh(CurrentTournament.siteId, CurrentTournament.tournamentId);
 		}
 
 		/// <summary>
 		/// Fills the display date and time fields from startDateTime on the instance passed in.
 		/// That same instance is returned, not a copy.
 		/// </summary>
-		private Tournament ConstructTournamentDate(Tournament tournamentToConstruct)
+		private Tournament ConstructTournamentDate(Tournament tournament)
 		{
-			var tournament = tournamentToConstruct;
 			var yearMonthFormatter = new YearMonthFormatter();
 			var dateTimeFormatter = new DateTimeFormatter();
 			dateTimeFormatter.SetDateTime((long) tournament.startDateTime);
@@ -534,9 +531,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 
 		private async Task<TournamentEntryList> RefreshTournamentEntrants(Tournament tournament)
 		{
-			TournamentEntryList result;
-			result = await BusinessService.RefreshTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
-			return result;
+			return await BusinessService.RefreshTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
 		}
 
 		/// <summary>
@@ -548,7 +543,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		{
 			if (!NavigationParameter.isPrevious && NavigationParameter.hasFlight)
 			{
-				var tabPageSegments = new[]
+				TabPageSegments = new[]
 				{
 					new SegmentDefinition()
 					{
@@ -592,11 +587,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						}
 					}
 				};
-				TabPageSegments = tabPageSegments;
 			}
 			else if (NavigationParameter.isPrevious && NavigationParameter.hasFlight)
 			{
-				var tabPageSegments = new[]
+				TabPageSegments = new[]
 				{
 					new SegmentDefinition()
 					{
@@ -652,21 +646,17 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						}
 					}
 				};
-				TabPageSegments = tabPageSegments;
 			}
 		}
 
 		private async Task<TournamentEntryList> GetTournamentEntrants(Tournament tournament)
 		{
-			var result = await BusinessService.GetTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
-			return result;
+			return await BusinessService.GetTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
 		}
 
 		private async Task<TournamentEntryList> GetFlightEntrants(TournamentStage tournamentStage)
 		{
-			TournamentEntryList result;
-			result = await BusinessService.GetFlightEntry(tournamentStage);
-			return result;
+			return await BusinessService.GetFlightEntry(tournamentStage);
 		}
 
 		/// <summary>

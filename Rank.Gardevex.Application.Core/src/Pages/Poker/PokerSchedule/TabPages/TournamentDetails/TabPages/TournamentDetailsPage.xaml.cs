@@ -38,7 +38,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
             this.ScrollContent.Fill();
 
             this.Statuslbl.Fill().Height(30).Left(15);
-            this.GameNamelbl.Fill(7.5).Height((int)Device.OnPlatform(multiplier * 40, multiplier * 32, multiplier * 32)).Below(Statuslbl).Left(15);
+            this.GameNamelbl.Fill(7.5).Height(Device.OnPlatform(multiplier * 40, multiplier * 32, multiplier * 32)).Below(Statuslbl).Left(15);
             this.separatorLine.FillX().Height(5).Below(GameNamelbl, 5).Left(15);
             separatorLine.Color = Color.Aqua;
             this.GridStack.Fill().Left(15).Below(separatorLine, 10);
