@@ -25,7 +25,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker
             this.RootLayout.Fill();
 
             this.Header
-                .Height(45)
+                .Height(HeaderHeight)
                 .FillX()
                 .Top();
 
@@ -36,7 +36,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker
 
             this.TitleText
                 .FillX()
-                .Height(45)
+                .Height(HeaderHeight)
                 .CenterY(this.Header);
 
             this.PromotionsButton

@@ -66,7 +66,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
 
             // A height of -1 is passed for every row control, the same value GetInfoContentControl
             // uses for its default content layout.
-            returnControl.Height(-1).FillX().DoneL();
+            returnControl.Height(L.AutoSize).FillX().DoneL();
 
             return returnControl;
         }
@@ -120,7 +120,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
             }
 
             //just default to filling the adjacent column, we may overwrite this
-            returnControl.FillX().Height(-1).DoneL();
+            returnControl.FillX().Height(L.AutoSize).DoneL();
             return returnControl;
         }
     }

@@ -193,7 +193,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
                 // A height of -1 lets the label size to its text before it is placed below the web
                 // view.
                 _additionalContentLabel
-                    .Height(-1)
+                    .Height(L.AutoSize)
                     .Below(_webView);
                
                 // The control's own height is recomputed from its children and laid out again, so

@@ -29,7 +29,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls.Simple
             //Scroll content
             this.Scroll.FillX().FillY(top: this.Header, bottom: 10).Below(this.Header, 10).DoneL();
 
-            this.SimpleTextContent.FillX(right: 10).Height(-1).Top(5).DoneL();
+            this.SimpleTextContent.FillX(right: 10).Height(L.AutoSize).Top(5).DoneL();
             this.SimpleTextContent.Loaded += (s, e) =>
                 {
                     // Waits until the label has measured its text, then adds 20 to the content
