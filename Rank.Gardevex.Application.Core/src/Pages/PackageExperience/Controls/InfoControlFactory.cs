@@ -48,14 +48,14 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
             // becomes an expandable row whose content comes from GetInfoContentControl.
             if (infoItem is LongTextItem)
             {
-                var lt = infoItem as LongTextItem;
+                var longTextItem = infoItem as LongTextItem;
                 returnControl = new ActionListItemControl(level) {
-                    Text = lt.Title,
+                    Text = longTextItem.Title,
                     Command = new Command(() =>
                         {
-                            // Captures lt, so the title and content are read when the row is
+                            // Captures longTextItem, so the title and content are read when the row is
                             // tapped, not when it is built.
-                            NavigationManager.Current.Show<SimpleTextPage>( new SimpleTextParameter() { Title = lt.Title, Body = lt.Content });
+                            NavigationManager.Current.Show<SimpleTextPage>( new SimpleTextParameter() { Title = longTextItem.Title, Body = longTextItem.Content });
                         })
                 };
             }
@@ -66,7 +66,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
 
             // A height of -1 is passed for every row control, the same value GetInfoContentControl
             // uses for its default content layout.
-            returnControl.Height(-1).FillX().DoneL();
+            returnControl.Height(L.AutoSize).FillX().DoneL();
 
             return returnControl;
         }
@@ -120,7 +120,7 @@ namespace Rank.Gardevex.Application.Core.Pages.PackageExperience.Controls
             }
 
             //just default to filling the adjacent column, we may overwrite this
-            returnControl.FillX().Height(-1).DoneL();
+            returnControl.FillX().Height(L.AutoSize).DoneL();
             return returnControl;
         }
     }

@@ -29,9 +29,9 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		private CancellableCommand _refreshTournamentDetails;
 		private bool _hasFlight;
 		private bool _entrantsAvaliable;
-		private bool _previousTabAdded;
+		private bool _flightsTabAdded;
 		private bool _resultsTabAdded;
-		private bool _flightTabAdded;
+		private bool _entrantsTabAdded;
 		private string _gameNameSummary;
 		private string _date;
 		private string _start;
@@ -455,11 +455,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 					// This is a pseudo-stage named "All" whose entry count is the tournament's
 					// runners. It is added to the list held by the navigation parameter, so that
 					// shared list is changed, not a copy.
-					var allEntrants = new TournamentStage {dayNumber = null, flightName = "All", numberOfEntries = CurrentTournament.runners, entryStage = true, IsAllEntries = true};
+					var allEntriesStage = new TournamentStage {dayNumber = null, flightName = "All", numberOfEntries = CurrentTournament.runners, entryStage = true, IsAllEntries = true};
 					var flightsWithAll = NavigationParameter.tournamentStage;
 					if (!flightsWithAll.Exists(flight => flight.IsAllEntries))
 					{
-						flightsWithAll.Add(allEntrants);
+						flightsWithAll.Add(allEntriesStage);
 					}
 					TournamentStage = flightsWithAll;
 				}
@@ -485,9 +485,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		public async void TournamentDetailsRefresh()
 		{
 			// Only the first tournament in the refreshed list is used.
-			var data = (await GetTournamentDetails()).data.listOfTournament.FirstOrDefault();
-			var tournamentToDisplay = ConstructTournamentDate(data);
-			this.CurrentTournament = tournamentToDisplay;
+			var refreshedTournament = (await GetTournamentDetails()).data.listOfTournament.FirstOrDefault();
+			this.CurrentTournament = ConstructTournamentDate(refreshedTournament);
 
 			var result = await RefreshTournamentEntrants(NavigationParameter.currentTournament);
 			var currentTournamentEntrants = result.data.listOfTournamentEntry.ToList();
@@ -503,17 +502,15 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 
 		private async Task<TournamentList> GetTournamentDetails()
 		{
-			var result = await BusinessService.GetTournamentDetailsRefresh(CurrentTournament.siteId, CurrentTournament.tournamentId);
-			return result;
+			return await BusinessService.GetTournamentDetailsRefresh(CurrentTournament.siteId, CurrentTournament.tournamentId);
 		}
 
 		/// <summary>
 		/// Fills the display date and time fields from startDateTime on the instance passed in.
 		/// That same instance is returned, not a copy.
 		/// </summary>
-		private Tournament ConstructTournamentDate(Tournament tournamentToConstruct)
+		private Tournament ConstructTournamentDate(Tournament tournament)
 		{
-			var tournament = tournamentToConstruct;
 			var yearMonthFormatter = new YearMonthFormatter();
 			var dateTimeFormatter = new DateTimeFormatter();
 			dateTimeFormatter.SetDateTime((long) tournament.startDateTime);
@@ -534,9 +531,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 
 		private async Task<TournamentEntryList> RefreshTournamentEntrants(Tournament tournament)
 		{
-			TournamentEntryList result;
-			result = await BusinessService.RefreshTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
-			return result;
+			return await BusinessService.RefreshTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
 		}
 
 		/// <summary>
@@ -548,7 +543,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 		{
 			if (!NavigationParameter.isPrevious && NavigationParameter.hasFlight)
 			{
-				var tabPageSegments = new[]
+				TabPageSegments = new[]
 				{
 					new SegmentDefinition()
 					{
@@ -567,10 +562,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						{
 							// The flag makes sure this page is added once; later taps only switch
 							// to it.
-							if (!this._previousTabAdded)
+							if (!this._flightsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentFlightsPage>(this, NavigationParameter);
-								this._previousTabAdded = true;
+								this._flightsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(1);
 						}
@@ -583,20 +578,19 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						{
 							// The flag makes sure this page is added once; later taps only switch
 							// to it.
-							if (!this._flightTabAdded)
+							if (!this._entrantsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentEntrantsPage>(this, NavigationParameter);
-								this._flightTabAdded = true;
+								this._entrantsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(2);
 						}
 					}
 				};
-				TabPageSegments = tabPageSegments;
 			}
 			else if (NavigationParameter.isPrevious && NavigationParameter.hasFlight)
 			{
-				var tabPageSegments = new[]
+				TabPageSegments = new[]
 				{
 					new SegmentDefinition()
 					{
@@ -613,10 +607,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						Text = "Flights",
 						Action = async () =>
 						{
-							if (!this._previousTabAdded)
+							if (!this._flightsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentFlightsPage>(this, NavigationParameter);
-								this._previousTabAdded = true;
+								this._flightsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(1);
 						}
@@ -627,10 +621,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						Text = "Entries",
 						Action = async () =>
 						{
-							if (!this._flightTabAdded)
+							if (!this._entrantsTabAdded)
 							{
 								await NavigationManager.AddTab<TournamentFlightInfoViewModel, TournamentEntrantsPage>(this, NavigationParameter);
-								this._flightTabAdded = true;
+								this._entrantsTabAdded = true;
 							}
 							NavigationManager.ShowTabIndex(2);
 						}
@@ -652,21 +646,17 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 						}
 					}
 				};
-				TabPageSegments = tabPageSegments;
 			}
 		}
 
 		private async Task<TournamentEntryList> GetTournamentEntrants(Tournament tournament)
 		{
-			var result = await BusinessService.GetTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
-			return result;
+			return await BusinessService.GetTournamentEntryBySiteAndTournamentId(tournament.siteId, tournament);
 		}
 
 		private async Task<TournamentEntryList> GetFlightEntrants(TournamentStage tournamentStage)
 		{
-			TournamentEntryList result;
-			result = await BusinessService.GetFlightEntry(tournamentStage);
-			return result;
+			return await BusinessService.GetFlightEntry(tournamentStage);
 		}
 
 		/// <summary>
