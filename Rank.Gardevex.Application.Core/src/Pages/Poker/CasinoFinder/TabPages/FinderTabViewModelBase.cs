@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using Rank.Gardevex.Application.Core.Caching;
 using Rank.Gardevex.Application.Core.PubSub;
 using Rank.Gardevex.Application.Core.Support;
 using Rank.Gardevex.Application.Core.ViewModels;
@@ -128,7 +129,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.CasinoFinder.TabPages
 			if (Casinos == null) return;
 
 		    var favs = await CacheService.Get<List<int>>(
-		        "FavouriteCasinos",
+		        CacheKeys.FavouriteCasinos,
 		        new List<int>());
 
 		    // Resets the unfavouriting state on every casino and sets Favourite from the cached
