@@ -69,7 +69,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
 			var view = new FileImageControl { Source = "open24HoursBorder.png" };
 			view.FillX(margin: 10).Height(80);
 			Children.Add(view);
-			var closeLabel = new CustomFontLabel
+			var openLabel = new CustomFontLabel
 			{
 				Text = "This casino is open",
 				ClassId = "normalTextColor, largeFont",
@@ -78,7 +78,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
 				YAlign = TextAlignment.End
 			};
 
-			closeLabel.FillX().Height(20).Top(20);
+			openLabel.FillX().Height(20).Top(20);
 			var label24Hours = new CustomFontLabel
 			{
 				Text = " 24hrs",
@@ -88,7 +88,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
 			};
 
 			label24Hours.FillX().Height(20).Top(40);
-			Children.Add(closeLabel);
+			Children.Add(openLabel);
 			Children.Add(label24Hours);
 		}
 		

@@ -389,15 +389,15 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
             // at the right resolution.
             var imageResolution = PlatformSpecificProvider.HasHighResolutionDisplay ? Rank.API.Contracts.Data.ImageResolutions.High : Rank.API.Contracts.Data.ImageResolutions.Low;
 
-            var casinoPromoImagePictures =
+            var mediaAtResolution =
                 from i in mediaLinks.Where(i => i.Resolution == imageResolution)
                 select new
                 {
                     i.ImageType,
                     GalleryPictureInfo = new GalleryPictureInfo { Name = i.Title, Url = i.Href }
                 };
-            var images = casinoPromoImagePictures.ToArray();
-            // Only promotional images go into the gallery; an empty array results when there are
+            var images = mediaAtResolution.ToArray();
+            // Only gallery images go into the gallery; an empty array results when there are
             // none.
             casino.GalleryPictures =
                 images.Where(i => i.ImageType == Rank.API.Contracts.Data.ImageTypes.GalleryImage).Select(i => i.GalleryPictureInfo).ToArray();

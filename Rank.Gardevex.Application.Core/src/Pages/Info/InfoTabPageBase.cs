@@ -18,10 +18,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Info
                 // only when a section opens.
                 if (NavigationManager.CurrentPage.GetType() != GetType() || ScrollViewControl == null ||
                     !message.IsOpened) return;
-                var placeInformation = ScrollViewControl.Rect();
+                var scrollViewRect = ScrollViewControl.Rect();
                 // Content taller than the visible area jumps to the opened item; content that fits
                 // goes back to the top.
-                if (placeInformation.Height < message.AllRequiredSpace)
+                if (scrollViewRect.Height < message.AllRequiredSpace)
                 {
                     ScrollViewControl.Offset = (float) message.ItemPosition;
                     ScrollViewControl.RaiseOffsetChanged();

@@ -72,7 +72,7 @@ namespace Rank.Gardevex.Application.Core.Pages.SocialNetworking
                 })
             };
 
-            var loginCanExecute = new CancellableCommand<string>(url =>
+            var loginPageLoadedCommand = new CancellableCommand<string>(url =>
             {
                 if (IsUrlBlank(url) || IsUrlBlank(LoginUrl))
                 {
@@ -97,7 +97,7 @@ namespace Rank.Gardevex.Application.Core.Pages.SocialNetworking
             LoginWebView = new WebViewControl
             {
                 IsVisible = true,
-                PageLoadedCommand = loginCanExecute
+                PageLoadedCommand = loginPageLoadedCommand
             };
 
             AuthenticatedWebView = new WebViewControl

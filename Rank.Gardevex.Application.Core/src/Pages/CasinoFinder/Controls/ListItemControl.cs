@@ -89,13 +89,13 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls
 
 			// The swiper sits over the delete label, so a tap on the delete panel runs the
 			// unfavouriting command.
-			var swiper = new SwipeControl().Self(s =>
+			var deleteSwiper = new SwipeControl().Self(s =>
 				{
 					s.SetBinding(SwipeControl.SwipeCommandProperty, (Casino m) => m.FavouriteSwipeCommand);
 					s.SetBinding(SwipeControl.TapCommandProperty, (Casino m) => m.UnFavouritingCommand);
 				});
 
-			_unFavouritingPanel.Children.Add(swiper);
+			_unFavouritingPanel.Children.Add(deleteSwiper);
 
 			_contentPanel = new LayoutControl();
 			Children.Add(_contentPanel);
@@ -128,13 +128,13 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls
 
 			// Covers the whole content panel: a swipe toggles the delete panel, a tap opens the
 			// venue details.
-			var swiper2 = new SwipeControl().Self(s =>
+			var contentSwiper = new SwipeControl().Self(s =>
 				{
 					s.SetBinding(SwipeControl.SwipeCommandProperty, (Casino m) => m.FavouriteSwipeCommand);
 					s.SetBinding(SwipeControl.TapCommandProperty, (Casino m) => m.ViewCasinoDetailsCommand);
 				});
 
-			_contentPanel.Children.Add(swiper2);
+			_contentPanel.Children.Add(contentSwiper);
 
 			var distanceText = new MapLocateButton
 				{
@@ -179,7 +179,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls
 
 			deleteLabel.Size(100, itemHeight);
 
-			swiper.Size(100, itemHeight);
+			deleteSwiper.Size(100, itemHeight);
 
 			_contentPanel.Size(itemWidth, itemHeight);
 
@@ -189,7 +189,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Controls
 
 			addressText.Size(itemWidth * 0.7, itemHeight * 0.3 - 5).Below(nameText, 0).Left(5);
 
-			swiper2.Size(itemWidth, itemHeight);
+			contentSwiper.Size(itemWidth, itemHeight);
 
 			distanceText.Right(5, itemWidth).Bottom(25, itemHeight);
 

@@ -316,21 +316,21 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model
                         }
 
                         //Retrieve list from the cache
-                        var cachedIds =await cache.Get("FavouriteCasinos", new List<int>());
+                        var favouriteNumbers =await cache.Get("FavouriteCasinos", new List<int>());
                             
                         //Update the list
-                        if (cachedIds.Contains(result.Number))
+                        if (favouriteNumbers.Contains(result.Number))
                         {
                             // Favourites are stored by casino Number, not Id. If the number is
                             // missing, the list is saved back unchanged.
-                            cachedIds.Remove(result.Number);
+                            favouriteNumbers.Remove(result.Number);
                         }
 
 
 
                         // The list is written back with no expiry, and subscribers are told which
                         // number was removed so they can refresh the list.
-                        await cache.Set("FavouriteCasinos", cachedIds, RelativeCachePolicy.Infinite);
+                        await cache.Set("FavouriteCasinos", favouriteNumbers, RelativeCachePolicy.Infinite);
                         pubsub.Publish(new CasinoUnFavouritedMessage
                         {
                             CasinoNumber = result.Number
@@ -516,12 +516,12 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model
 
                 if (Distance < 1000.0)
                 {
-                    var temp = String.Format("{0:0.#}", Distance);
+                    var distanceText = String.Format("{0:0.#}", Distance);
                     // Values wider than three characters drop the decimal to keep the label short,
                     // for example 123.4 gives "123 mi" and 9.4 gives "9.4 mi".
-                    temp = temp.Length > 3 ? String.Format("{0:0}", Distance) : temp;
-                    temp = String.Format("{0} mi", temp);
-                    result = temp;
+                    distanceText = distanceText.Length > 3 ? String.Format("{0:0}", Distance) : distanceText;
+                    distanceText = String.Format("{0} mi", distanceText);
+                    result = distanceText;
                 }
 
                 return result;

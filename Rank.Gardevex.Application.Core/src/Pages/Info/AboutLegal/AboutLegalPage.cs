@@ -41,7 +41,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal
         private CancellableCommand _mainMenuCommand;
         private Command<string> _openExternalUrlCommand;
         private int _selectedSegmentIndex;
-        private string _promotionsButtonText;
+        private string _mainMenuLinkText;
         private IEnumerable<SegmentDefinition> _tabPageSegments;
         private Dictionary<API.Contracts.Data.InfoItems, Model.GeneralItem[]> _infoContents;
         private string _promotionsButtonImage;
@@ -59,8 +59,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal
                 true,
                 true);
 
-            // Stored in _promotionsButtonText; the field is shared with nothing else, despite its
-            // name.
+            // Stored in _mainMenuLinkText; the field is shared with nothing else.
             MainMenuLinkText = "Menu";
 
             // URLs from content links open in the external browser, not inside the app.
@@ -122,21 +121,21 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal
         }
 
         /// <summary>
-        /// Reads and writes _promotionsButtonText, which holds the menu link text.
+        /// Reads and writes _mainMenuLinkText, which holds the menu link text.
         /// </summary>
         public string MainMenuLinkText
         {
             get
             {
-                return _promotionsButtonText;
+                return _mainMenuLinkText;
             }
             set
             {
-                if (_promotionsButtonText == value)
+                if (_mainMenuLinkText == value)
                 {
                     return;
                 }
-                _promotionsButtonText = value;
+                _mainMenuLinkText = value;
                 RaisePropertyChanged("MainMenuLinkText");
             }
         }

@@ -64,11 +64,11 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
             {
                 var item = (VideoItem)infoItem;
                 result = new VideoItemControl() { VideoItem = item, Level = level + 1 };
-                ((VideoItemControl)result).VideoPlayed += (sender, vsender) =>
+                ((VideoItemControl)result).VideoPlayed += (sender, playedItem) =>
                 {
                     // Plays are re-published through pubsub so that listeners can react without
                     // holding a reference to this control.
-                    pubsub.Publish(new PubSub.VideoPlayedMessage() { VideoItem = vsender });
+                    pubsub.Publish(new PubSub.VideoPlayedMessage() { VideoItem = playedItem });
                 };
             }
             else if (infoItem is ShortTextItem)

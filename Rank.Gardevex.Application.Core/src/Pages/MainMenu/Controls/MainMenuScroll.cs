@@ -45,11 +45,11 @@ namespace Rank.Gardevex.Application.Core.Pages.MainMenu.Controls
             var i = 0;
             foreach (var item in control.MenuItems)
             {
-                var i1 = new MenuImageItem {BindingContext = item};
+                var imageItem = new MenuImageItem {BindingContext = item};
                 // Items sit side by side: with a width of 100, the third item (i = 2) starts at
                 // 200.
-                i1.Size(MainMenuPage.MenuImageItemWidth, MainMenuPage.MenuImageItemHeight).Left(i*MainMenuPage.MenuImageItemWidth).Top(0);
-                control._scrollContent.Children.Add(i1);
+                imageItem.Size(MainMenuPage.MenuImageItemWidth, MainMenuPage.MenuImageItemHeight).Left(i*MainMenuPage.MenuImageItemWidth).Top(0);
+                control._scrollContent.Children.Add(imageItem);
                 i++;
             }
             // Content width is count times item width, so an empty array gives zero width and

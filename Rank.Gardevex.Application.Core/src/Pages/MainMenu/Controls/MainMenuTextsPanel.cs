@@ -36,9 +36,9 @@ namespace Rank.Gardevex.Application.Core.Pages.MainMenu.Controls
             var i = 0;
             foreach (var item in control.MenuItems)
             {
-                var i1 = new MenuTextItem {BindingContext = item};
-                i1.Size(MainMenuPage.MenuTextItemWidth, MainMenuPage.MenuTextItemHeight).Left(i*MainMenuPage.MenuTextItemWidth).Top(0);
-                control.Children.Add(i1);
+                var textItem = new MenuTextItem {BindingContext = item};
+                textItem.Size(MainMenuPage.MenuTextItemWidth, MainMenuPage.MenuTextItemHeight).Left(i*MainMenuPage.MenuTextItemWidth).Top(0);
+                control.Children.Add(textItem);
                 i++;
             }
             // Width grows with the count: four items at 120 each give 480; an empty array gives 0.

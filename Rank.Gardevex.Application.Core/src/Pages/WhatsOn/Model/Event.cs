@@ -152,8 +152,8 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn.Model
 			// Strips tags and non-breaking space entities first, then collapses runs of two or
 			// more whitespace characters into one space.
 			if (value == null) return null;
-			var step1 = Regex.Replace (value, "<[^>]+>|&nbsp;", "").Trim ();
-			var step2 = Regex.Replace (step1, @"\s{2,}", " ");
+			var withoutTags = Regex.Replace (value, "<[^>]+>|&nbsp;", "").Trim ();
+			var step2 = Regex.Replace (withoutTags, @"\s{2,}", " ");
 			return step2;
 		}
 	}

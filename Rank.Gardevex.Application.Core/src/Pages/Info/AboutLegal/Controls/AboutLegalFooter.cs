@@ -94,10 +94,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.Controls
             // the resource.
             htmlStream.Seek(0, SeekOrigin.Begin);
             string htmlText = new StreamReader(htmlStream).ReadToEnd();
-            // Despite its name, this value is the full page width less 20. The embedded page's
-            // {WIDTH} placeholder and the web view's own width both use it.
-            double halfWidth = (Theme.Current.PageSize.Width - 20);
-            string formattedText = htmlText.Replace("{WIDTH}", halfWidth.ToString(CultureInfo.InvariantCulture));
+            // This value is the full page width less 20. The embedded page's {WIDTH} placeholder
+            // and the web view's own width both use it.
+            double bottomTextWidth = (Theme.Current.PageSize.Width - 20);
+            string formattedText = htmlText.Replace("{WIDTH}", bottomTextWidth.ToString(CultureInfo.InvariantCulture));
 
             // Links tapped in the legal text go through the same handler as taps on the logos.
             this.BottomText.UrlLoadingCommand = new CancellableCommand<string>(this.RaiseRequestOpenExternalUrl);
@@ -105,7 +105,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.Controls
             // source is HTML as per 'legal' menu
             this.BottomText.Source = new HtmlWebViewSource { Html = formattedText };
 
-            this.BottomText.Width(halfWidth).CenterX().Height(Device.OnPlatform(350, 300, 300)).Below(this.GamblingLeftLogo, 20);
+            this.BottomText.Width(bottomTextWidth).CenterX().Height(Device.OnPlatform(350, 300, 300)).Below(this.GamblingLeftLogo, 20);
         }
 
         public Command<string> RequestOpenExternalUrlCommand

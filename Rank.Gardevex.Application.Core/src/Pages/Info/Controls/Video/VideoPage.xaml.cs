@@ -109,14 +109,14 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.Video
             var videoHeight = orientation == Orientation.Portrait ? _portraitVideoHeight : ScreenWidth - StatusBarHeight;
 
 			var regex = new Regex(".*youtube.com/embed/(.*)");
-	        var matches = regex.Match(url);
+	        var match = regex.Match(url);
 			// A URL not matching the embed pattern gives an empty id.
-			var videoId=matches.Groups[1].Value;
+			var videoId=match.Groups[1].Value;
 			// Invariant culture keeps a dot as the decimal mark in the injected numbers.
-			var uri = _infoVideoTemplate.Replace("{WIDTH}", videoWidth.ToString(CultureInfo.InvariantCulture));
-			uri = uri.Replace("{HEIGHT}", videoHeight.ToString(CultureInfo.InvariantCulture));
-			uri = uri.Replace("{VIDEOID}", videoId);
-			return new HtmlWebViewSource { Html = uri };
+			var videoHtml = _infoVideoTemplate.Replace("{WIDTH}", videoWidth.ToString(CultureInfo.InvariantCulture));
+			videoHtml = videoHtml.Replace("{HEIGHT}", videoHeight.ToString(CultureInfo.InvariantCulture));
+			videoHtml = videoHtml.Replace("{VIDEOID}", videoId);
+			return new HtmlWebViewSource { Html = videoHtml };
 		}
 
 		/// <summary>

@@ -277,7 +277,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
 
                 AuthToken token = await GetAuthToken();
 
-                string membershipNo = await GetMembershipNo(token,CardNumberEntry.Text,FilterDate(DOBPicker.Date));
+                string membershipNo = await GetMembershipNo(token,CardNumberEntry.Text,FormatDateOfBirth(DOBPicker.Date));
                 // A null result means no match. Throwing sends it to the same catch as a service
                 // failure, which shows the message and clears the inputs.
                 if (membershipNo == null)
@@ -314,7 +314,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
         }
 
 
-        string FilterDate(DateTime date){
+        string FormatDateOfBirth(DateTime date){
             // The date parts are not zero-padded. For example, 7 March 1980 becomes "1980-3-7".
             return string.Format("{0}-{1}-{2}",date.Year,date.Month,date.Day);
         }

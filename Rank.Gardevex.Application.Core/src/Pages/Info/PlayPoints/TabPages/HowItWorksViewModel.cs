@@ -173,24 +173,24 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
             // never changes, so we'll just do it
             var result = new List<ShortTextItem>();
 
-            string textMessageHardCode = "Play Points are our way of saying thanks. Whether you sit at our bar or at our gaming test tables, if you’ve registered an account with us you can earn Play Points whenever you spend at Gardevex Casinos. You can spend your Play Points as you would your money – in casino or online – or you can choose from the rewards available on our website.";
+            string howItWorksText = "Play Points are our way of saying thanks. Whether you sit at our bar or at our gaming test tables, if you’ve registered an account with us you can earn Play Points whenever you spend at Gardevex Casinos. You can spend your Play Points as you would your money – in casino or online – or you can choose from the rewards available on our website.";
 
-            string tileTitleHardCode = @"How it works";
+            string howItWorksTitle = @"How it works";
 
-            string textMessageHardCode2 = "Hand us your card when you buy in at the gaming tables, and at the bar when you order. For slots and electronic games, make sure to insert your card in the machine when you begin to play.";
+            string howToEarnText = "Hand us your card when you buy in at the gaming tables, and at the bar when you order. For slots and electronic games, make sure to insert your card in the machine when you begin to play.";
 
-            string tileTitleHardCode2 = @"How to earn";
+            string howToEarnTitle = @"How to earn";
 
-            string textMessageHardCode3 = "Bring your Play Points card to our cash desk to swap points for gaming chips or vouchers. If you would like to put your points towards food and drink, let our bar or waiting team know and they'll take the balance off your total bill. You can check your Play Points balance by inserting your card into any gaming machine. To order a reward from our online catalogue, hand your Play Points card to our team at the cash desk, where you can also check your balance at any time.";
+            string howToSpendText = "Bring your Play Points card to our cash desk to swap points for gaming chips or vouchers. If you would like to put your points towards food and drink, let our bar or waiting team know and they'll take the balance off your total bill. You can check your Play Points balance by inserting your card into any gaming machine. To order a reward from our online catalogue, hand your Play Points card to our team at the cash desk, where you can also check your balance at any time.";
 
-            string tileTitleHardCode3 = @"How to spend";
+            string howToSpendTitle = @"How to spend";
 
-            string textMessageHardCode4 = "Connect. Collect. \nPlay Points are banked automatically when you play online. \nTo link your Play Points card to your online account, or to choose from our rewards, visit our website. \nTo link your card.Register an account or login.Click 'Link your card'.Enter your Play Points card number and date of birth.Click ‘Continue’. Your balance will update automatically.";
-            string tileTitleHardCode4 = @"Connect. Collect";
+            string connectCollectText = "Connect. Collect. \nPlay Points are banked automatically when you play online. \nTo link your Play Points card to your online account, or to choose from our rewards, visit our website. \nTo link your card.Register an account or login.Click 'Link your card'.Enter your Play Points card number and date of birth.Click ‘Continue’. Your balance will update automatically.";
+            string connectCollectTitle = @"Connect. Collect";
 
             // Tile titles are the keys here too; all four must stay distinct or construction
             // throws.
-            Dictionary<string, string> content = new Dictionary<string, string> { { tileTitleHardCode, textMessageHardCode }, { tileTitleHardCode2, textMessageHardCode2 }, { tileTitleHardCode3, textMessageHardCode3}, { tileTitleHardCode4,textMessageHardCode4}};
+            Dictionary<string, string> content = new Dictionary<string, string> { { howItWorksTitle, howItWorksText }, { howToEarnTitle, howToEarnText }, { howToSpendTitle, howToSpendText}, { connectCollectTitle,connectCollectText}};
 
             // Tiles are emitted by enumerating the dictionary, which is relied on to keep
             // insertion order, giving "How it works", "How to earn", "How to spend", "Connect.

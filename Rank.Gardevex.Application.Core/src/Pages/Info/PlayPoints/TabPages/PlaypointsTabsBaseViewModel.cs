@@ -16,7 +16,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
             //check if there are cached paragraphs loaded previously in the the application object
             PageTitle = "PLAY POINTS";
             PlayPointDescription = "To view your PLAY POINTS balance, please enter your card number and your date of birth below.";
-            await RunAsync(LoadPlaypointInformtoleContentsAndSetTheContent, true, false);            
+            await RunAsync(LoadPlayPointsContent, true, false);            
         }
 
         protected InfoItems InfoTab
@@ -94,7 +94,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
         /// Runs in the background from Initialize. Builds the cache only when Root.InfoContents is
         /// still null, so the service is called once and later tabs reuse the stored dictionary.
         /// </summary>
-        private void LoadPlaypointInformtoleContentsAndSetTheContent()
+        private void LoadPlayPointsContent()
         {
             if(Root.InfoContents==null)
             {
