@@ -24,10 +24,10 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
     public GalleryCarousel()
     {
         // Decimal(5, 0, 0, false, 2) is 0.05, so the gap is 5% of the screen width.
-        this.ItemGap = (Decimal) Theme.Current.ScreenSize.Width * new Decimal(5, 0, 0, false, (byte) 2);
+        this.ItemGap = (Decimal) Theme.Current.ScreenSize.Width * new Decimal(5, 0, 0, false, 2);
         this.ItemStartPercent = new Decimal(50);
         this.ShouldLoop = true;
-        ((View) this).Set(new Rectangle(0.0, 0.0, Theme.Current.ScreenSize.Width, GalleryCarousel.ItemHeight));
+        this.Set(new Rectangle(0.0, 0.0, Theme.Current.ScreenSize.Width, GalleryCarousel.ItemHeight));
         // IsMini is static, so this overwrites the value set by any earlier instance for every
         // carousel.
         GalleryCarousel.IsMini = true;
@@ -40,10 +40,10 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
     public GalleryCarousel(bool isMini)
     {
       GalleryCarousel.IsMini = isMini;
-      this.ItemGap = (Decimal) Theme.Current.ScreenSize.Width * new Decimal(5, 0, 0, false, (byte) 2);
+      this.ItemGap = (Decimal) Theme.Current.ScreenSize.Width * new Decimal(5, 0, 0, false, 2);
       this.ItemStartPercent = new Decimal(50);
       this.ShouldLoop = true;
-      ((View) this).Set(new Rectangle(0.0, 0.0, Theme.Current.ScreenSize.Width, GalleryCarousel.ItemHeight));
+      this.Set(new Rectangle(0.0, 0.0, Theme.Current.ScreenSize.Width, GalleryCarousel.ItemHeight));
     }
 
     public static double ItemHeight { get; set; }

@@ -404,10 +404,8 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder
 
             // The cover is the first plain image, or null when the media list has none at this
             // resolution.
-            var coverBackground2 =
+            casino.CoverBackground =
                 (from i in images where i.ImageType == Rank.API.Contracts.Data.ImageTypes.BackGroundImage select i.GalleryPictureInfo.Url).FirstOrDefault();
-
-            casino.CoverBackground = coverBackground2;
             return casino;
         }
 

@@ -262,9 +262,7 @@ namespace Rank.Gardevex.Application.Core.Pages.MainMenu
 
         private async Task<AuthToken> GetOAuthToken()
         {
-            var result = await BusinessService.GetOAuthToken();
-            var token = result;
-            return token;
+            return await BusinessService.GetOAuthToken();
         }
 
         private string promotionButtonImage;

@@ -53,8 +53,7 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 
         static WhatsOnPage ()
         {
-            var w = Theme.Current.ScreenSize.Width;
-            ListItemWidth = w;
+            ListItemWidth = Theme.Current.ScreenSize.Width;
             ItemHeight = ListItemWidth * 0.25;
         }
 

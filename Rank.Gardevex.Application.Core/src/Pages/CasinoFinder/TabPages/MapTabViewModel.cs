@@ -318,10 +318,8 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 
         private void GetCasinos()
         {
-            var getCasinosTask = BusinessService.GetCasinos();
-
             // Blocks on the service call; GetCasinos is run through RunAsync rather than awaited.
-            var casinos = getCasinosTask.Result;
+            var casinos = BusinessService.GetCasinos().Result;
 
             // Sorted by SecondaryName. This is the order the drawer shows when no location is
             // available.
@@ -401,9 +399,8 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
             var mapDirections = new MapDirectionOptions(UserLocation, casino.Position);
             mapDirections.TargetName = casino.Name;
             mapDirections.TargetApplication = result.Replace("Directions with ", "");
-            var openWithOption = mapDirections;
 
-            DirectionsService.GetDirections(openWithOption);
+            DirectionsService.GetDirections(mapDirections);
         }
 
         public override void OnDestroy()

@@ -74,22 +74,20 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
             else if (infoItem is ShortTextItem)
             {
                 var item = (ShortTextItem)infoItem;
-                var label = new CustomFontLabel()
+                result = new CustomFontLabel()
                 {
                     Text = item.Content,
                     ClassId = "futuraMedium, grayedTextColor, largeFont"
                 };
-                result = label;
             }
             else if (infoItem is ContainerItem)
             {
                 var item = (ContainerItem)infoItem;
 
-                var stack = new InfoListControl(level + 1)
+                result = new InfoListControl(level + 1)
                 {
                     Items = item.Items
                 };
-                result = stack;
             }
             else if (infoItem is StackItem)
             {

@@ -79,8 +79,7 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn.Model
 
         private static string FormatDate(DateTime d)
         {
-            string result = $"{GetDayWithSuffix(d.Day)} {d.ToString("MMM")} {d.ToString("yyyy")}";
-            return result;            
+            return $"{GetDayWithSuffix(d.Day)} {d.ToString("MMM")} {d.ToString("yyyy")}";
         }
 
         private static string FormatRange(DateTime start, DateTime end)
@@ -90,8 +89,7 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn.Model
             if (start.Year != end.Year)
                 return $"{FormatDate(start)} to {FormatDate(end)}";
 
-            string result = $"{GetDayWithSuffix(start.Day)} {start.ToString("MMM")} to {GetDayWithSuffix(end.Day)} {end.ToString("MMM")} {start.ToString("yyyy")}";
-            return result;
+            return $"{GetDayWithSuffix(start.Day)} {start.ToString("MMM")} to {GetDayWithSuffix(end.Day)} {end.ToString("MMM")} {start.ToString("yyyy")}";
         }
 
 	    private static string GetDayWithSuffix(int day)
@@ -153,8 +151,7 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn.Model
 			// more whitespace characters into one space.
 			if (value == null) return null;
 			var withoutTags = Regex.Replace (value, "<[^>]+>|&nbsp;", "").Trim ();
-			var step2 = Regex.Replace (withoutTags, @"\s{2,}", " ");
-			return step2;
+			return Regex.Replace (withoutTags, @"\s{2,}", " ");
 		}
 	}
 }

@@ -59,9 +59,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.TabPages
 
 					// Duplicate keys from the service make ToDictionary throw, and items are
 					// mapped with the connectivity state at load time.
-					var dictionary = info.GeneralItems.ToDictionary(generalItem => generalItem.Key,
+					Root.InfoContents = info.GeneralItems.ToDictionary(generalItem => generalItem.Key,
 						generalItem => generalItem.Value.Select(item => GeneralItemMapper.Map(item, ConnectivityService.IsConnected)).ToArray());
-					Root.InfoContents = dictionary;
 				}
 
 				// A tab whose key is missing from the cached content gets an empty list rather

@@ -27,19 +27,19 @@ public partial class AboutTabPage : InfoTabPageBase
     // Footer and version text are chained below the info list, so every time the list's layout
     // changes they are moved, and the scroll content is resized to the new total height and laid
     // out again.
-    this.InfoContainer.LayoutChanged += (EventHandler) ((s, e) =>
+    this.InfoContainer.LayoutChanged += (s, e) =>
     {
       this.Footer.Below(this.InfoContainer, 10.0);
       this.VersionText.Below(this.Footer, 10.0);
-      ((View) this.ScrollContent).Height(this.ScrollContent.ActualHeight());
+      this.ScrollContent.Height(this.ScrollContent.ActualHeight());
       this.ScrollContent.DoLayout();
-    });
+    };
     // Reloads the list's videos each time the page disappears.
-    this.Disappearing += (EventHandler) ((sender, args) => this.InfoContainer.ReloadVideos());
+    this.Disappearing += (sender, args) => this.InfoContainer.ReloadVideos();
     // Footer is placed once here; the LayoutChanged handler re-places it whenever the list's size
     // changes.
     this.Footer.FillX().Height(this.Footer.ActualHeight()).Below(this.InfoContainer, 10.0);
-    ((View) this.ScrollContent).Size(Theme.Current.ScreenSize.Width, this.ScrollContent.ActualHeight());
+    this.ScrollContent.Size(Theme.Current.ScreenSize.Width, this.ScrollContent.ActualHeight());
     this.Indicator.Fill();
   }
 

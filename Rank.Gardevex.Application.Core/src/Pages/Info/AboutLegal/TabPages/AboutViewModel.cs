@@ -15,7 +15,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.TabPages
     this.InfoTab = InfoItems.About;
     // The label is built once, when the view model is constructed, from
     // ApplicationSettings.Version.
-    this.Version = string.Format("Version {0}", (object) ApplicationSettings.Version);
+    this.Version = string.Format("Version {0}", ApplicationSettings.Version);
   }
 
   /// <summary>
@@ -37,7 +37,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.TabPages
       if (string.Equals(this.version, value, StringComparison.Ordinal))
         return;
       this.version = value;
-      this.RaisePropertyChanged<string>((System.Linq.Expressions.Expression<Func<string>>) (() => this.Version));
+      this.RaisePropertyChanged(() => this.Version);
     }
   }
 }

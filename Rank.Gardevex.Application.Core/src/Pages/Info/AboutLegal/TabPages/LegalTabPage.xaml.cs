@@ -23,18 +23,18 @@ public partial class LegalTabPage : InfoTabPageBase
     this.InfoContainer.FillX().Top(5.0);
     // Unlike the About tab there is no version text, so only the footer follows the list before
     // the scroll content is resized and laid out again.
-    this.InfoContainer.LayoutChanged += (EventHandler) ((s, e) =>
+    this.InfoContainer.LayoutChanged += (s, e) =>
     {
       this.Footer.Below(this.InfoContainer, 10.0);
-      ((View) this.ScrollContent).Height(this.ScrollContent.ActualHeight());
+      this.ScrollContent.Height(this.ScrollContent.ActualHeight());
       this.ScrollContent.DoLayout();
-    });
+    };
     // Reloads the list's videos each time the page disappears.
-    this.Disappearing += (EventHandler) ((sender, args) => this.InfoContainer.ReloadVideos());
+    this.Disappearing += (sender, args) => this.InfoContainer.ReloadVideos();
     // Initial footer position; the LayoutChanged handler keeps it below the list as the list
     // grows.
     this.Footer.FillX().Height(this.Footer.ActualHeight()).Below(this.InfoContainer, 10.0);
-    ((View) this.ScrollContent).Size(Theme.Current.ScreenSize.Width, this.ScrollContent.ActualHeight());
+    this.ScrollContent.Size(Theme.Current.ScreenSize.Width, this.ScrollContent.ActualHeight());
     this.Indicator.Fill();
   }
 

@@ -137,7 +137,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.Video
 		    // top of 218.75.
 		    var topMargin = isPortrait ? (height - _portraitVideoHeight) / 2 : 0;
 		    VideoWebView.Width(videoWidth).Height(videoHeight).Top(topMargin).Left(0);
-		    ((View)BackIcon).Size(L.IconSize).Left(width - L.IconSize.Width).Top(5);
+		    BackIcon.Size(L.IconSize).Left(width - L.IconSize.Width).Top(5);
 		    AdjustVideoSize(videoWidth, videoHeight);
 		}
 

@@ -95,11 +95,9 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Help.TabPages
                     {
                         if (Root.InfoContents == null)
                         {
-                            var generalInfoTask = this.BusinessService.GetHelpInfo();
-                            
                             // Blocks on the task result inside the RunAsync delegate rather than
                             // awaiting it.
-                            var generalInfo = generalInfoTask.Result;
+                            var generalInfo = this.BusinessService.GetHelpInfo().Result;
                             
                             // Each item is mapped with the connectivity state read at load time,
                             // and that mapping stays in the cache for later tabs.

@@ -98,11 +98,9 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.PlayPoints.TabPages
         {
             if(Root.InfoContents==null)
             {
-                 var playpointsDetail = BusinessService.GetPlaypointsInfo();
-
                  // Blocks on the service task through Result. Each group becomes an array keyed by
                  // tab, and items are mapped with the connectivity state at this moment.
-                 var contents = playpointsDetail.Result.GeneralItems.ToDictionary(
+                 var contents = BusinessService.GetPlaypointsInfo().Result.GeneralItems.ToDictionary(
                        generalItem => generalItem.Key, 
                        generalItem => generalItem.Value.Select(
                            item => GeneralItemMapper.Map(item,ConnectivityService.IsConnected)).ToArray());
