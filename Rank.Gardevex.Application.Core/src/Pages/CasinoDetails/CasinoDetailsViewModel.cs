@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Rank.API.Extended.Contracts;
+using Rank.Gardevex.Application.Core.Caching;
 using Rank.Gardevex.Application.Core.Caching.Policies;
 using Rank.Gardevex.Application.Core.Models;
 using Rank.Gardevex.Application.Core.Pages.CasinoGallery;
@@ -186,12 +187,12 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoDetails
         /// </summary>
         private async Task ToggleFavourite()
         {
-            var favouriteCasinos = await CacheService.Get("FavouriteCasinos", new List<int>(), RelativeCachePolicy.Infinite);
+            var favouriteCasinos = await CacheService.Get(CacheKeys.FavouriteCasinos, new List<int>(), RelativeCachePolicy.Infinite);
             if (!favouriteCasinos.Remove(CasinoDetails.Number))
             {
                 favouriteCasinos.Add(CasinoDetails.Number);
             }
-            await CacheService.Set("FavouriteCasinos", favouriteCasinos, RelativeCachePolicy.Infinite);
+            await CacheService.Set(CacheKeys.FavouriteCasinos, favouriteCasinos, RelativeCachePolicy.Infinite);
 
             Favourite = favouriteCasinos.Contains(CasinoDetails.Number);
             PubSub.Publish(new ReloadFavouriteCasinosMessage());

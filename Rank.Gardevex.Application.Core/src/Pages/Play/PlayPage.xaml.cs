@@ -24,13 +24,13 @@ namespace Rank.Gardevex.Application.Core.Pages.Play
             // covers the content while the real height is measured.
             Background.FillX().Height(Theme.Current.PageSize.Height + HeaderHeight*5).Top();
             Header.FillX().Height(HeaderHeight).Top();
-            MenuButton.Size(45, 20).Left(10).CenterY(Header);
+            MenuButton.Size(HeaderHeight, 20).Left(10).CenterY(Header);
             TitleText.FillX().Height(30).CenterY(Header);
             PromotionsButton.Size(30, 30).Top(15).Left(65).CenterY(TitleText);
 
             Scroll.FillX().Height(Theme.Current.PageSize.Height - HeaderHeight).Below(Header);
 
-            InitialText.FillX(HorizontalSpacing).Height(-1).Top(20).Left(18);
+            InitialText.FillX(HorizontalSpacing).Height(L.AutoSize).Top(20).Left(HorizontalSpacing);
 
 			InitialText.Loaded += (sender, args) =>
 			{
@@ -39,7 +39,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Play
 
             DownloadButton.FillX(HorizontalSpacing + 5).Height(55).BelowPrev(20);
 
-            SomeGamesText.FillX(30).Height(-1).BelowPrev(20).Left(18);
+            SomeGamesText.FillX(30).Height(L.AutoSize).BelowPrev(20).Left(HorizontalSpacing);
 
             SomeGamesText.Loaded += (sender, args) =>
             {
@@ -48,12 +48,12 @@ namespace Rank.Gardevex.Application.Core.Pages.Play
 
             Separator1.FillX().Height(2).BelowPrev(VerticalSpacing).Left(Padding.Left);
 
-            CleopatraImage.Size(100,68).BelowPrev(20).Left(18);
-            CleopatraTitle.Width(100).Height(-1);
+            CleopatraImage.Size(100,68).BelowPrev(VerticalSpacing).Left(HorizontalSpacing);
+            CleopatraTitle.Width(100).Height(L.AutoSize);
 
             // With a 360-wide screen the text gets 360 - 120 - 36 = 204, which leaves room for the
             // 100-wide image and the gap beside it.
-            CleopatraText.Width(screenWidth - 120 - 2 * HorizontalSpacing).Height(-1);
+            CleopatraText.Width(screenWidth - 120 - 2 * HorizontalSpacing).Height(L.AutoSize);
 
             CleopatraText.Loaded += (sender, args) =>
             {
@@ -63,10 +63,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Play
             Separator2.FillX().Height(2).BelowPrev(VerticalSpacing).Left(Padding.Left);
 
 
-            LiveRouletteImage.Size(100, 68).BelowPrev(20).Left(18);
-            LiveRouletteTitle.Width(100).Height(-1);
+            LiveRouletteImage.Size(100, 68).BelowPrev(VerticalSpacing).Left(HorizontalSpacing);
+            LiveRouletteTitle.Width(100).Height(L.AutoSize);
 
-            LiveRouletteText.Width(screenWidth - 120 - 2 * HorizontalSpacing).Height(-1);
+            LiveRouletteText.Width(screenWidth - 120 - 2 * HorizontalSpacing).Height(L.AutoSize);
 
             LiveRouletteText.Loaded += (sender, args) =>
             {
@@ -75,10 +75,10 @@ namespace Rank.Gardevex.Application.Core.Pages.Play
 
             Separator3.FillX().Height(2).BelowPrev(VerticalSpacing).Left(Padding.Left);
 
-            BlackjackImage.Size(100, 68).BelowPrev(20).Left(18);
-            BlackjackTitle.Width(100).Height(-1);
+            BlackjackImage.Size(100, 68).BelowPrev(VerticalSpacing).Left(HorizontalSpacing);
+            BlackjackTitle.Width(100).Height(L.AutoSize);
 
-            BlackjackText.Width(screenWidth - 120 - 2 * HorizontalSpacing).Height(-1);
+            BlackjackText.Width(screenWidth - 120 - 2 * HorizontalSpacing).Height(L.AutoSize);
 
             BlackjackText.Loaded += (sender, args) =>
             {
@@ -113,8 +113,8 @@ namespace Rank.Gardevex.Application.Core.Pages.Play
             LiveRouletteText.Below(Separator2, 18).After(LiveRouletteImage, 9);
             Separator3.BelowAll(new View[] { LiveRouletteTitle, LiveRouletteText }, VerticalSpacing);
 
-            BlackjackImage.BelowPrev(20).Left(18);
-            BlackjackTitle.BelowPrev(5).Left(18);
+            BlackjackImage.BelowPrev(VerticalSpacing).Left(HorizontalSpacing);
+            BlackjackTitle.BelowPrev(5).Left(HorizontalSpacing);
             BlackjackText.Below(Separator3, 18).After(BlackjackImage, 9);
 
             // The background and scroll content take the measured total height only after every

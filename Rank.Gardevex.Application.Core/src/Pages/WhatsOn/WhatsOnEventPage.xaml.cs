@@ -60,8 +60,8 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 			L.FillY(L.FillX(Scroll, null, null, Margin), Header, null);
 
 			// Resize labels after titling
-			L.Top(L.Height(L.FillX(CasinoName, null, null, 5), -1), 10);
-			L.Left(L.BelowPrev(L.Height(L.Width(SubTitleText, ClientWidth - 10), -1), 20), 5);
+			L.Top(L.Height(L.FillX(CasinoName, null, null, 5), L.AutoSize), 10);
+			L.Left(L.BelowPrev(L.Height(L.Width(SubTitleText, ClientWidth - 10), L.AutoSize), 20), 5);
 
 			// Create delegates that reformat on loads
 			NarrowDescription.Loaded += (sender, args) => { LayoutDependants(); };
@@ -109,7 +109,7 @@ namespace Rank.Gardevex.Application.Core.Pages.WhatsOn
 			// Position the description
 			L.AfterPrev(L.Below(L.Size(NarrowDescription, ClientWidth - 20 - ImageWidth, LabelHeight), SchedulingBox, 10), 10);
 			// Text that does not fit beside the image flows into this full-width label below it.
-			L.Left(L.BelowPrev(L.Width(L.Height(WideDescription, -1, true), ClientWidth - 10)), 5);
+			L.Left(L.BelowPrev(L.Width(L.Height(WideDescription, L.AutoSize, true), ClientWidth - 10)), 5);
 
 			// Position the share control
 			L.BelowPrev(L.Left(L.Size(Share, L.LargeIconSize), 5), 30);

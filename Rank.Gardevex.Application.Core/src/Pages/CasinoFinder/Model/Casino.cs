@@ -316,7 +316,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model
                         }
 
                         //Retrieve list from the cache
-                        var favouriteNumbers =await cache.Get("FavouriteCasinos", new List<int>());
+                        var favouriteNumbers =await cache.Get(CacheKeys.FavouriteCasinos, new List<int>());
                             
                         //Update the list
                         if (favouriteNumbers.Contains(result.Number))
@@ -330,7 +330,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.Model
 
                         // The list is written back with no expiry, and subscribers are told which
                         // number was removed so they can refresh the list.
-                        await cache.Set("FavouriteCasinos", favouriteNumbers, RelativeCachePolicy.Infinite);
+                        await cache.Set(CacheKeys.FavouriteCasinos, favouriteNumbers, RelativeCachePolicy.Infinite);
                         pubsub.Publish(new CasinoUnFavouritedMessage
                         {
                             CasinoNumber = result.Number

@@ -2,6 +2,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 {
 	using Model;
 	using PubSub;
+	using Rank.Gardevex.Application.Core.Caching;
 	using Rank.Gardevex.Application.Core.Caching.Policies;
 	using System;
 	using System.Collections.Generic;
@@ -180,7 +181,7 @@ namespace Rank.Gardevex.Application.Core.Pages.CasinoFinder.TabPages
 			{
 				// An empty list is the default when nothing is cached, which leaves every casino
 				// unfavourited.
-				var favouriteCasinoNumbers = await this.CacheService.Get("FavouriteCasinos", new List<int>(), RelativeCachePolicy.Infinite);
+				var favouriteCasinoNumbers = await this.CacheService.Get(CacheKeys.FavouriteCasinos, new List<int>(), RelativeCachePolicy.Infinite);
 				// Replacing the favourites collection and updating the flags happen under one lock
 				// so calls running at the same time do not interleave.
 				lock (this._favouriteCasinosSync)

@@ -117,7 +117,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
             // The width leaves room for the icon plus Spacing so the title never runs under the
             // expand icon.
             _title
-                .Height(-1, true)
+                .Height(L.AutoSize, true)
                 .Width(Theme.Current.PageSize.Width - Padding.Left - Padding.Right - L.IconSize.Width - Spacing)
                 .Left(Padding.Left)
                 .Top(Padding.Top);

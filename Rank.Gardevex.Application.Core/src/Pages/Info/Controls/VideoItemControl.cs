@@ -79,7 +79,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
             Children.Add(_webView);
             Children.Add(_additionalContentLabel);
 
-            _contentLabel.Height(-1).Width(Theme.Current.PageSize.Width - Padding.Left - Padding.Right).Left().Top();
+            _contentLabel.Height(L.AutoSize).Width(Theme.Current.PageSize.Width - Padding.Left - Padding.Right).Left().Top();
             _webView.Height(_videoHeight).Width(Theme.Current.PageSize.Width - Padding.Left - Padding.Right).Left().BelowPrev(Spacing);
 
             Device.OnPlatform(
@@ -118,7 +118,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
             // whenever the video moves.
             _NoConnectionOverlay.Width(_webView.Rect().Width).Height(_webView.Rect().Height).Top(_webView.Rect().Top).Left(_webView.Rect().Left);
 
-            _additionalContentLabel.Height(-1).Width(Theme.Current.PageSize.Width - Padding.Left - Padding.Right).Left().BelowPrev(Spacing);
+            _additionalContentLabel.Height(L.AutoSize).Width(Theme.Current.PageSize.Width - Padding.Left - Padding.Right).Left().BelowPrev(Spacing);
 
             // The content label's height is known only once it has loaded. So the video is moved
             // below it again, both overlays are re-aligned to the video's new rectangle, and the
@@ -130,7 +130,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
                     Android: () => { _webClickOverlay.Width(_webView.Rect().Width).Height(_webView.Rect().Height).Top(_webView.Rect().Top).Left(_webView.Rect().Left); });
 
                 _NoConnectionOverlay.Width(_webView.Rect().Width).Height(_webView.Rect().Height).Top(_webView.Rect().Top).Left(_webView.Rect().Left);
-                _additionalContentLabel.Height(-1).Below(_webView);
+                _additionalContentLabel.Height(L.AutoSize).Below(_webView);
 
                 this.Height(ActualHeight());
                 Layout(this.Rect());

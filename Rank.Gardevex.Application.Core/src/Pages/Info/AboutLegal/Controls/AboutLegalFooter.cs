@@ -33,7 +33,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.AboutLegal.Controls
             this.InitializeComponent();
 
             // Lay out manually. 
-            this.TitleText.FillX().Height(-1).Top(20);
+            this.TitleText.FillX().Height(L.AutoSize).Top(20);
             // This only fires when TitleText raises Loaded. Until then, the offsets set in the
             // constructor stay in place.
             this.TitleText.Loaded += (sender, args) =>

@@ -37,7 +37,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls.SimpleText
 
             SimpleTextContent
                 .FillX(padding:10)
-                .Height(-1)
+                .Height(L.AutoSize)
                 .Top(5);
             
             // Content height is only known after load; the extra 20 keeps the end of the text
