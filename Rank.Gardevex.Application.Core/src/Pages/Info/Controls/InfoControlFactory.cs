@@ -64,32 +64,30 @@ namespace Rank.Gardevex.Application.Core.Pages.Info.Controls
             {
                 var item = (VideoItem)infoItem;
                 result = new VideoItemControl() { VideoItem = item, Level = level + 1 };
-                ((VideoItemControl)result).VideoPlayed += (sender, vsender) =>
+                ((VideoItemControl)result).VideoPlayed += (sender, playedItem) =>
                 {
                     // Plays are re-published through pubsub so that listeners can react without
                     // holding a reference to this control.
-                    pubsub.Publish(new PubSub.VideoPlayedMessage() { VideoItem = vsender });
+                    pubsub.Publish(new PubSub.VideoPlayedMessage() { VideoItem = playedItem });
                 };
             }
             else if (infoItem is ShortTextItem)
             {
                 var item = (ShortTextItem)infoItem;
-                var label = new CustomFontLabel()
+                result = new CustomFontLabel()
                 {
                     Text = item.Content,
                     ClassId = "futuraMedium, grayedTextColor, largeFont"
                 };
-                result = label;
             }
             else if (infoItem is ContainerItem)
             {
                 var item = (ContainerItem)infoItem;
 
-                var stack = new InfoListControl(level + 1)
+                result = new InfoListControl(level + 1)
                 {
                     Items = item.Items
                 };
-                result = stack;
             }
             else if (infoItem is StackItem)
             {
