@@ -82,17 +82,17 @@ namespace Rank.Gardevex.Application.Core.Controls
             var rect = (Rectangle)GetValue(RectProperty);
 
             // The box takes the size of RectProperty but keeps its own position.
-            var boxPosition = _box.Rect();
-            boxPosition.Width = rect.Width;
-            boxPosition.Height = rect.Height;
-            _box.Set(boxPosition);
+            var boxRect = _box.Rect();
+            boxRect.Width = rect.Width;
+            boxRect.Height = rect.Height;
+            _box.Set(boxRect);
 
 	    // Label spans the width minus padding on both sides and is centred vertically, 2 lower.
 	    // E.g. width 200, padding 10, height 50, label height 20, box Y 0: width 180, top 0 + 15 +
 	    // 2 = 17.
 	    _label.Width(width: rect.Width - 2 * _innerPadding)
 		  .CenterX(container: _box)
-		  .Top(boxPosition.Y + (boxPosition.Height - _label.Rect().Height) / 2 + 2);
+		  .Top(boxRect.Y + (boxRect.Height - _label.Rect().Height) / 2 + 2);
 
             Layout(rect);
             DoLayout();

@@ -81,17 +81,17 @@ namespace Rank.Gardevex.Application.Core.Controls
       {
          var rect = (Rectangle)GetValue(RectProperty);
 
-         var b = _box.Rect();
-         b.Width = rect.Width;
-         b.Height = rect.Height;
-         _box.Set( b);
+         var boxRect = _box.Rect();
+         boxRect.Width = rect.Width;
+         boxRect.Height = rect.Height;
+         _box.Set( boxRect);
 
          // Width leaves InnerPadding on both sides, and Top centres the image vertically. For
          // example, a 300-wide, 100-high rect with InnerPadding 10 and a 60-high image at Y 0
          // gives width 280 and top 20.
          _image.Width(rect.Width - 2.0*InnerPadding)
             .CenterX(_box)
-            .Top(b.Y + (b.Height - _image.Rect().Height) / 2.0);
+            .Top(boxRect.Y + (boxRect.Height - _image.Rect().Height) / 2.0);
          
          Layout(rect);
 

@@ -109,13 +109,13 @@ namespace Rank.Gardevex.Application.Core.Controls {
         /// </summary>
         private int GetNextItemIndex(int index, int diff = 1)
         {
-            var items = Items.Count();
-            if (index < 0 || index >= items) throw new ArgumentException($"invalid index: {index}");
-            if (diff > items) throw new ArgumentException($"invalid difference: {diff}");
+            var itemCount = Items.Count();
+            if (index < 0 || index >= itemCount) throw new ArgumentException($"invalid index: {index}");
+            if (diff > itemCount) throw new ArgumentException($"invalid difference: {diff}");
 
-            if (index + diff <= items - 1) return index + diff;
+            if (index + diff <= itemCount - 1) return index + diff;
 
-            var excessDiff = diff - items + index;
+            var excessDiff = diff - itemCount + index;
             return excessDiff;
         }
 
@@ -125,14 +125,14 @@ namespace Rank.Gardevex.Application.Core.Controls {
         /// </summary>
         private int GetPreviousItemIndex(int index, int diff = 1)
         {
-            var items = Items.Count();
-            if (index < 0 || index >= items) throw new ArgumentException($"invalid index: {index}");
-            if (diff > items) throw new ArgumentException($"invalid difference: {diff}");
+            var itemCount = Items.Count();
+            if (index < 0 || index >= itemCount) throw new ArgumentException($"invalid index: {index}");
+            if (diff > itemCount) throw new ArgumentException($"invalid difference: {diff}");
 
             if (index - diff >= 0) return index - diff;
 
             var excessDiff = diff - index;
-            return items - excessDiff;
+            return itemCount - excessDiff;
         }
 
         /// <summary>
@@ -189,15 +189,15 @@ namespace Rank.Gardevex.Application.Core.Controls {
             foreach (var index in indexes)
             {
                 var item = items[index];
-                TView t = new TView
+                TView itemView = new TView
                 {
                     BindingContext = item
                 };
-                t.Swiped += Swiped;
-                if (t is IScrollableCarouselView swipableView)
+                itemView.Swiped += Swiped;
+                if (itemView is IScrollableCarouselView swipableView)
                     swipableView.Translated += Translated;
 
-                Children.Add(t);
+                Children.Add(itemView);
             }
             _doLayout = true;
 
@@ -327,7 +327,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
 
             // Snapshot taken before the animation. Indexes in the continuation refer to this list,
             // not to a possibly changed Items.
-            var casinos = Items.ToList();
+            var itemsSnapshot = Items.ToList();
 
             var size = CurrentItem.Rect();
             var shift = -1 * (size.Width + (double)ItemGap);
@@ -346,21 +346,21 @@ namespace Rank.Gardevex.Application.Core.Controls {
 
                 try
                 {
-                    var oldIndex = casinos.IndexOf(SelectedItem);
+                    var oldIndex = itemsSnapshot.IndexOf(SelectedItem);
                     _isInternalUpdate = true;
-                    if (IsLooping || (oldIndex < casinos.Count - 1))
-                        SelectedItem = casinos[GetNextItemIndex(oldIndex)];
+                    if (IsLooping || (oldIndex < itemsSnapshot.Count - 1))
+                        SelectedItem = itemsSnapshot[GetNextItemIndex(oldIndex)];
                     _isInternalUpdate = false;
 
                     // A view for the model after the last cached one is appended, unless the end
                     // of a non-looping list has been reached.
                     var lastCached = CachedItems.Last();
-                    var lastCachedIndex = casinos.IndexOf(lastCached);
-                    if (IsLooping || (lastCachedIndex < casinos.Count - 1))
+                    var lastCachedIndex = itemsSnapshot.IndexOf(lastCached);
+                    if (IsLooping || (lastCachedIndex < itemsSnapshot.Count - 1))
                     {
                         var newView = new TView
                         {
-                            BindingContext = casinos[GetNextItemIndex(lastCachedIndex)]
+                            BindingContext = itemsSnapshot[GetNextItemIndex(lastCachedIndex)]
                         };
                         newView.Swiped += Swiped;
                         if (newView is IScrollableCarouselView swipableView)
@@ -373,9 +373,9 @@ namespace Rank.Gardevex.Application.Core.Controls {
                     // when more than BufferSize views already precede the current one.
                     if (IsLooping || (((SelectedItem != Items.LastOrDefault()) && (BufferSize < Children.IndexOf(CurrentItem)))))
                     {
-                        var f = ItemViews.First();
-                        Children.Remove(f);
-                        f.Dispose();
+                        var firstView = ItemViews.First();
+                        Children.Remove(firstView);
+                        firstView.Dispose();
                     }
 
                     _doLayout = true; // enable layout
@@ -391,7 +391,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
             if (CurrentItem == null) return Task.FromResult(false);
             if (!IsLooping && (SelectedItem == Items.FirstOrDefault())) return Task.FromResult(false);
 
-            var casinos = Items.ToList();
+            var itemsSnapshot = Items.ToList();
 
             var size = CurrentItem.Rect();
             // A positive shift moves the strip right, which brings the previous item into place.
@@ -410,21 +410,21 @@ namespace Rank.Gardevex.Application.Core.Controls {
             {
                 try
                 {
-                    var oldIndex = casinos.IndexOf(SelectedItem);
+                    var oldIndex = itemsSnapshot.IndexOf(SelectedItem);
                     _isInternalUpdate = true;
                     if (IsLooping || (0 < oldIndex))
-                        SelectedItem = casinos[GetPreviousItemIndex(oldIndex)];
+                        SelectedItem = itemsSnapshot[GetPreviousItemIndex(oldIndex)];
                     _isInternalUpdate = false;
 
                     // Mirror of ShiftLeft: a view for the model before the first cached one is
                     // prepended at index 0.
                     var firstCached = CachedItems.First();
-                    var firstCachedIndex = casinos.IndexOf(firstCached);
+                    var firstCachedIndex = itemsSnapshot.IndexOf(firstCached);
                     if (IsLooping || (0 < firstCachedIndex))
                     {
                         var newView = new TView
                         {
-                            BindingContext = casinos[GetPreviousItemIndex(firstCachedIndex)]
+                            BindingContext = itemsSnapshot[GetPreviousItemIndex(firstCachedIndex)]
                         };
                         newView.Swiped += Swiped;
                         if (newView is IScrollableCarouselView swipableView)

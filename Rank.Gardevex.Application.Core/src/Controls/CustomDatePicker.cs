@@ -18,14 +18,14 @@ namespace Rank.Gardevex.Application.Core.Controls
 		public static readonly BindableProperty NullableDateProperty =
 			BindableProperty.Create<CustomDatePicker, DateTime?> (i => i.NullableDate, null, defaultBindingMode: BindingMode.TwoWay, propertyChanged: NullableDateChanged);
 
-		static void NullableDateChanged(BindableObject obj, DateTime? oldValue, DateTime? newValue)
+		static void NullableDateChanged(BindableObject bindable, DateTime? oldValue, DateTime? newValue)
 		{
-			var item = obj as CustomDatePicker;
+			var picker = bindable as CustomDatePicker;
 
 			// Null is not copied, so clearing NullableDate leaves Date as it was.
-			if (item != null && newValue.HasValue)
+			if (picker != null && newValue.HasValue)
 			{
-				((DatePicker)item).Date = newValue.Value;
+				((DatePicker)picker).Date = newValue.Value;
 			}
 		}
 
@@ -111,17 +111,16 @@ namespace Rank.Gardevex.Application.Core.Controls
 		}
 
 		/// <summary>
-		/// Hides the inherited Date: inside this class, Date and item.Date name this nullable
-		/// field, not the base DatePicker.Date.
+		/// The last picked date and time.
 		/// </summary>
-		new DateTime? Date = null;
+		DateTime? _selectedDate = null;
 
 		void CustomDatePicker_Unfocused (object sender, FocusEventArgs e)
 		{
 			if (!NullableDate.HasValue) {
-				// Leaving the picker with no date falls back to the last selected Date, else the
-				// current time.
-				NullableDate = Date != null ? Date : DateTime.Now;
+				// Leaving the picker with no date falls back to _selectedDate, the last picked date,
+				// else the current time.
+				NullableDate = _selectedDate != null ? _selectedDate : DateTime.Now;
 			}
 		}
 
@@ -130,8 +129,8 @@ namespace Rank.Gardevex.Application.Core.Controls
 		{
 			// Takes the chosen day but keeps the time of day from NullableDate, or midnight when
 			// none is set; e.g. 14:30:15 with 2 March picked gives 2 March 14:30:15.
-			Date = new DateTime (e.NewDate.Year, e.NewDate.Month, e.NewDate.Day, NullableDate.HasValue ? NullableDate.Value.Hour : 0, NullableDate.HasValue ? NullableDate.Value.Minute : 0, NullableDate.HasValue ? NullableDate.Value.Second : 0);
-			NullableDate = Date;
+			_selectedDate = new DateTime (e.NewDate.Year, e.NewDate.Month, e.NewDate.Day, NullableDate.HasValue ? NullableDate.Value.Hour : 0, NullableDate.HasValue ? NullableDate.Value.Minute : 0, NullableDate.HasValue ? NullableDate.Value.Second : 0);
+			NullableDate = _selectedDate;
 		}
     }
 }

@@ -156,7 +156,7 @@ namespace Rank.Gardevex.Application.Core.Controls
         // true.
         if (Command != null && Command.CanExecute(BindingContext))
         {
-          var result = await ActionSynchronizer.Current.Sync(() => DoClick(), 0);
+          var result = await ActionSynchronizer.Current.Sync(() => AnimateButton(), 0);
 
           if (result)
           {
@@ -168,7 +168,7 @@ namespace Rank.Gardevex.Application.Core.Controls
       GestureRecognizers.Add(tap);
     }
 
-    async Task DoClick()
+    async Task AnimateButton()
     {
       if (Animate)
       {

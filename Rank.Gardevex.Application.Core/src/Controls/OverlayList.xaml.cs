@@ -24,10 +24,10 @@ namespace Rank.Gardevex.Application.Core.Controls
             OverlayItemModel[] newValue)
         {
             // Children are cleared on every assignment, so a null value leaves the list empty.
-            var item = (OverlayList)bindable;
+            var overlayList = (OverlayList)bindable;
 
             // 0. Empty
-            item.Children.Clear();
+            overlayList.Children.Clear();
 
             // 1. Check if it is not null
             // 2. If it's not null - add routines
@@ -53,14 +53,14 @@ namespace Rank.Gardevex.Application.Core.Controls
                     // The flag is true for every entry except the last. With three entries it is
                     // true, true, false.
                     itemControl = new OverlayListItem(model, i < newValue.Length - 1);
-                    item.Children.Add(itemControl);
+                    overlayList.Children.Add(itemControl);
                 }
 
                 // *. Build simple text
                 if (newValue[i].ViewType == OverlayItemType.Label)
                 {
                     itemControl = new OverlayListItem(newValue[i], i < newValue.Length - 1);
-                    item.Children.Add(itemControl);
+                    overlayList.Children.Add(itemControl);
                 }
 
                 if (itemControl != null)
@@ -75,17 +75,17 @@ namespace Rank.Gardevex.Application.Core.Controls
                             // The first child stays pinned at the top. Every later child re-stacks
                             // under its predecessor whenever its own layout changes. The list
                             // height is then recomputed and laid out again.
-                            if (item.Children.First() != itemControl)
+                            if (overlayList.Children.First() != itemControl)
                             {
                                 itemControl.BelowPrev(0);
                             }
 
-                            item.Height(item.ActualHeight());
-                            item.Layout(item.Rect());
+                            overlayList.Height(overlayList.ActualHeight());
+                            overlayList.Layout(overlayList.Rect());
                         };
 
                     // *. Position of item
-                    if (item.Children.Count == 1)
+                    if (overlayList.Children.Count == 1)
                     {
                         itemControl.Top(0);
                     }
@@ -95,11 +95,11 @@ namespace Rank.Gardevex.Application.Core.Controls
                     }
                 }
 
-                item.Height(item.ActualHeight());
-                item.Width(item.ParentView.Width);
+                overlayList.Height(overlayList.ActualHeight());
+                overlayList.Width(overlayList.ParentView.Width);
             }
 
-            item.Layout(item.Rect());
+            overlayList.Layout(overlayList.Rect());
         }
 
         /// <summary>

@@ -99,8 +99,8 @@ namespace Rank.Gardevex.Application.Core.Controls
 
                 // Copying the event to a local before the null check keeps a handler removed
                 // between the check and the call from causing a null dereference.
-                var result = PositionChanged;
-                if (result != null)
+                var handler = PositionChanged;
+                if (handler != null)
                 {
                     PositionChanged(this, Position);
                 }

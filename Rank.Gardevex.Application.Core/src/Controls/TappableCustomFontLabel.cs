@@ -52,7 +52,7 @@ namespace Rank.Gardevex.Application.Core.Controls
             {
                 // The command executes only when the synchronizer's result is true. The animation
                 // runs inside the synchronizer, and Execute runs after it completes.
-                var result = await ActionSynchronizer.Current.Sync(ExecuteCommand);
+                var result = await ActionSynchronizer.Current.Sync(AnimateTap);
                 if (result)
                     this.Command.Execute(this.BindingContext);
             }
@@ -69,7 +69,7 @@ namespace Rank.Gardevex.Application.Core.Controls
             GestureRecognizers.Clear();
         }
 
-        private async Task ExecuteCommand()
+        private async Task AnimateTap()
         {
             if (Animate)
             {

@@ -46,8 +46,8 @@ namespace Rank.Gardevex.Application.Core.Logging
 
             // Proxy is reached through reflection because the portable profile does not expose it
             // on WebRequest. Setting it to null sends the request without a proxy.
-            var credentialInfo = request.GetType().GetTypeInfo().GetDeclaredProperty("Proxy");
-            credentialInfo.SetValue(request, null);
+            var proxyProperty = request.GetType().GetTypeInfo().GetDeclaredProperty("Proxy");
+            proxyProperty.SetValue(request, null);
             // TypeNameHandling.Objects writes a "$type" entry into every object so the receiver
             // can rebuild the concrete types.
             var body = JsonConvert.SerializeObject(data, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects });

@@ -56,20 +56,20 @@ namespace Rank.Gardevex.Application.Core.Models
         public static double Distance(this Position from, Position to, DistanceUnit distanceUnit = DistanceUnit.Mile)
         {
             double theta = from.Longitude - to.Longitude;
-            double dist1 = Math.Sin(DegreeToRadian(from.Latitude)) * Math.Sin(DegreeToRadian(to.Latitude))
+            double distance = Math.Sin(DegreeToRadian(from.Latitude)) * Math.Sin(DegreeToRadian(to.Latitude))
                            + Math.Cos(DegreeToRadian(from.Latitude)) * Math.Cos(DegreeToRadian(to.Latitude))
                            * Math.Cos(DegreeToRadian(theta));
 
             // Rounding can push the cosine just outside [-1, 1], and Acos would then return NaN
             // for identical or antipodal points.
-            dist1 = Math.Max(-1.0, Math.Min(1.0, dist1));
-            dist1 = Math.Acos(dist1);
-            dist1 = RadianToDegree(dist1);
+            distance = Math.Max(-1.0, Math.Min(1.0, distance));
+            distance = Math.Acos(distance);
+            distance = RadianToDegree(distance);
             // One degree of arc is 60 nautical miles, and 1.1515 converts that to statute miles,
             // so 1 degree is about 69.09 mi.
-            dist1 = dist1 * 60.0 * 1.1515;
-            dist1 *= _distanceConversionConstants[distanceUnit];
-            return dist1;
+            distance = distance * 60.0 * 1.1515;
+            distance *= _distanceConversionConstants[distanceUnit];
+            return distance;
         }
 
         /// <summary>

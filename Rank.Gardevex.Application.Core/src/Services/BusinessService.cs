@@ -543,25 +543,25 @@ namespace Rank.Gardevex.Application.Core.Services
 				TypeNameHandling = TypeNameHandling.All
 			};
 
-			string serializedDictionary;
+			string serializedJson;
 
 			// Escaped CRLF sequences inside JSON strings become spaces, so text in the bundled
 			// files carries no line breaks.
-			serializedDictionary = JsonConvert.SerializeObject(castinoResponse.Result, serializerSettings).Replace("\\r\\n", " ");
+			serializedJson = JsonConvert.SerializeObject(castinoResponse.Result, serializerSettings).Replace("\\r\\n", " ");
 
-			valuesToCache.Add(RetentionDataSourceKey.CasinoList, serializedDictionary);
+			valuesToCache.Add(RetentionDataSourceKey.CasinoList, serializedJson);
 
-			serializedDictionary = JsonConvert.SerializeObject(infoResponse.Result, serializerSettings).Replace("\\r\\n", " ");
+			serializedJson = JsonConvert.SerializeObject(infoResponse.Result, serializerSettings).Replace("\\r\\n", " ");
 
-			valuesToCache.Add(RetentionDataSourceKey.PlayPointsInfo, serializedDictionary);
+			valuesToCache.Add(RetentionDataSourceKey.PlayPointsInfo, serializedJson);
 
-			serializedDictionary = JsonConvert.SerializeObject(infoHelpResponse.Result, serializerSettings).Replace("\\r\\n", " ");
+			serializedJson = JsonConvert.SerializeObject(infoHelpResponse.Result, serializerSettings).Replace("\\r\\n", " ");
 
-			valuesToCache.Add(RetentionDataSourceKey.HelpInfo, serializedDictionary);
+			valuesToCache.Add(RetentionDataSourceKey.HelpInfo, serializedJson);
 
-			serializedDictionary = JsonConvert.SerializeObject(infoLegalResponse.Result, serializerSettings).Replace("\\r\\n", " ");
+			serializedJson = JsonConvert.SerializeObject(infoLegalResponse.Result, serializerSettings).Replace("\\r\\n", " ");
 
-			valuesToCache.Add(RetentionDataSourceKey.LegalInfo, serializedDictionary);
+			valuesToCache.Add(RetentionDataSourceKey.LegalInfo, serializedJson);
 	
 
 			return valuesToCache;

@@ -158,8 +158,8 @@ namespace Rank.Gardevex.Application.Core.Services
         {
             return _mainThreadRunner.Run(() =>
             {
-                var currentPage = GardevexApplication.Current.StartupPage;
-                var dialogTask = currentPage.DisplayActionSheet(title, cancel, destroy, options);
+                var startupPage = GardevexApplication.Current.StartupPage;
+                var dialogTask = startupPage.DisplayActionSheet(title, cancel, destroy, options);
                 return dialogTask.WithErrorHandling();
             });
         }

@@ -225,8 +225,8 @@ namespace Rank.Gardevex.Application.Core.Support
 		{
 			var rect = v.Rect ();
 			// Max throws on an empty array; the bottom edge taken is the lowest among all views.
-			double height = views.Select (view => view.Rect ()).Max (r => r.Y + r.Height);
-			rect.Y = height + margin;
+			double lowestBottom = views.Select (view => view.Rect ()).Max (r => r.Y + r.Height);
+			rect.Y = lowestBottom + margin;
 			v.Set (rect);
 			return v;
 		}
@@ -403,9 +403,9 @@ namespace Rank.Gardevex.Application.Core.Support
 
 			if (from != null) 
 			{
-				var lr = from.Rect ();
+				var fromRect = from.Rect ();
 				// Starts just past the right edge of the from view.
-				x = lr.X + lr.Width + margin;
+				x = fromRect.X + fromRect.Width + margin;
 			}
 
 			var x2 = PageWidth - margin;
@@ -439,8 +439,8 @@ namespace Rank.Gardevex.Application.Core.Support
 
 			if (from != null) 
 			{
-				var lr = from.Rect ();
-				y = lr.Y + lr.Height + margin;
+				var fromRect = from.Rect ();
+				y = fromRect.Y + fromRect.Height + margin;
 			}
 
 			var y2 = PageHeight - margin;

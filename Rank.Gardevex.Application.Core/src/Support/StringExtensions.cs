@@ -29,12 +29,12 @@ namespace Rank.Gardevex.Application.Core.Support
         {
             var stripped = name;
 
-            var postfix = string.Empty;
+            var codePrefix = string.Empty;
             // A leading one-character code plus underscore, such as "A_", is kept aside and put
             // back in front afterwards.
             if (stripped.Length > 1 && stripped[1] == '_')
             {
-                postfix = stripped.Substring(0, 2);
+                codePrefix = stripped.Substring(0, 2);
                 stripped = stripped.Substring(2);
             }
 
@@ -47,7 +47,7 @@ namespace Rank.Gardevex.Application.Core.Support
                 break;
             }
 
-            stripped = postfix + stripped;
+            stripped = codePrefix + stripped;
 
             return stripped;
         }

@@ -42,29 +42,29 @@ namespace Rank.Gardevex.Application.Core.Themes
 
             if (_fontBuilder != null)
             {
-                var l2 = view as CustomFontLabel;
-                if (l2 != null)
+                var customLabel = view as CustomFontLabel;
+                if (customLabel != null)
                 {
                     // An explicit family on the style wins; otherwise the label's own family is
                     // copied into the builder, which changes it for every later view this builder
                     // styles.
                     if (_fontBuilder.FontFamily != null && _fontBuilder.FontFamily != Fonts.FontFamily.Default)
                     {
-                        l2.FontFamily = _fontBuilder.FontFamily;
+                        customLabel.FontFamily = _fontBuilder.FontFamily;
                     }
-                    else if (l2.FontFamily != null)
+                    else if (customLabel.FontFamily != null)
                     {
-                        _fontBuilder.FontFamily = l2.FontFamily;
+                        _fontBuilder.FontFamily = customLabel.FontFamily;
                     }
                     // The same rule as the family: a nonzero style size wins, and otherwise the
                     // label's size is written back into the builder.
                     if (_fontBuilder.Size != 0)
                     {
-                        l2.FontSize = _fontBuilder.Size;
+                        customLabel.FontSize = _fontBuilder.Size;
                     }
-                    else if (l2.FontSize != 0)
+                    else if (customLabel.FontSize != 0)
                     {
-                        _fontBuilder.Size = l2.FontSize;
+                        _fontBuilder.Size = customLabel.FontSize;
                     }
                 }
 

@@ -28,7 +28,7 @@ namespace Rank.Gardevex.Application.Core.ViewModels
 		private ILogger _logger;
 		/// <summary>
 		/// This counter and the one below are the working counts changed by the reference-count
-		/// methods. The "1"-suffixed fields back the bound properties that publish them.
+		/// methods. The "_published" fields back the bound properties that publish them.
 		/// </summary>
 		private int _asyncTaskReferenceCount;
 		private int _activityIndicatorReferenceCount;
@@ -58,9 +58,9 @@ namespace Rank.Gardevex.Application.Core.ViewModels
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private object _navigationParameter;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private int _asyncTaskReferenceCount1;
+		private int _publishedAsyncTaskReferenceCount;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
-		private int _activityIndicatorReferenceCount1;
+		private int _publishedActivityIndicatorReferenceCount;
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private ObservableCollection<CancellationTokenSource> _cancellationTokenSources;
 		/// <summary>
@@ -301,15 +301,15 @@ namespace Rank.Gardevex.Application.Core.ViewModels
 		/// </summary>
 		public int AsyncTaskReferenceCount
 		{
-			get { return _asyncTaskReferenceCount1; }
+			get { return _publishedAsyncTaskReferenceCount; }
 			private set
 			{
-				if (_asyncTaskReferenceCount1 == value)
+				if (_publishedAsyncTaskReferenceCount == value)
 				{
 					return;
 				}
 
-				_asyncTaskReferenceCount1 = value;
+				_publishedAsyncTaskReferenceCount = value;
 				RaisePropertyChanged();
 			}
 		}
@@ -319,15 +319,15 @@ namespace Rank.Gardevex.Application.Core.ViewModels
 		/// </summary>
 		public int ActivityIndicatorReferenceCount
 		{
-			get { return _activityIndicatorReferenceCount1; }
+			get { return _publishedActivityIndicatorReferenceCount; }
 			set
 			{
-				if (_activityIndicatorReferenceCount1 == value)
+				if (_publishedActivityIndicatorReferenceCount == value)
 				{
 					return;
 				}
 
-				_activityIndicatorReferenceCount1 = value;
+				_publishedActivityIndicatorReferenceCount = value;
 				// ActivityIndicatorVisible is computed from this count, so bindings to it must be
 				// told it changed too.
 				RaisePropertyChanged("ActivityIndicatorVisible");

@@ -23,15 +23,15 @@ namespace Rank.Gardevex.Application.Core.Caching.Policies
             if(!Duration.HasValue && !DateTime.HasValue)
                 return true;
 
-            var dateTimeValid = false;
+            var expiredByDate = false;
             if(DateTime.HasValue)
-                dateTimeValid = DateTime.HasValue && new System.DateTime(timeStamp) < DateTime;
+                expiredByDate = DateTime.HasValue && new System.DateTime(timeStamp) < DateTime;
 
-            var durationValid = false;
+            var expiredByDuration = false;
             if(Duration.HasValue)
-                durationValid = timeStamp + Duration.Value.Ticks <= System.DateTime.Now.Ticks;
+                expiredByDuration = timeStamp + Duration.Value.Ticks <= System.DateTime.Now.Ticks;
 
-            return dateTimeValid || durationValid;
+            return expiredByDate || expiredByDuration;
         }
     }
 }

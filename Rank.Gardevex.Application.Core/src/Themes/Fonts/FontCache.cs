@@ -16,11 +16,11 @@ namespace Rank.Gardevex.Application.Core.Themes.Fonts
         {
             // The key uses the file name, not the font name, so two families that share a file
             // name share an entry.
-            var fontFamily = builder.FontFamily != null ? builder.FontFamily.FontFileName : "default";
+            var fontFileName = builder.FontFamily != null ? builder.FontFamily.FontFileName : "default";
             var fontSize = builder.Size.ToString();
             // For example "default-14". The key is built before Build runs, so a size of 0 is
             // stored under "-0" even though Build swaps in the theme's small size.
-            var key = string.Format("{0}-{1}", fontFamily, fontSize);
+            var key = string.Format("{0}-{1}", fontFileName, fontSize);
             // A font is built once per key and reused afterwards, even if the theme later changes.
             if (!Cache.ContainsKey(key))
             {

@@ -118,7 +118,7 @@ namespace Rank.Gardevex.Application.Core.WebPromotion.Controls
                 BindingContext = this,
                 TextColor = Color.White
             };
-            var userNameTextLabel = new CustomFontLabel()
+            var descriptionLabel = new CustomFontLabel()
             {
                 XAlign = TextAlignment.Start,
                 YAlign = TextAlignment.Center,
@@ -129,7 +129,7 @@ namespace Rank.Gardevex.Application.Core.WebPromotion.Controls
             };
 
             // Bound rather than assigned, so the label follows the message's Description.
-            userNameTextLabel.SetBinding(Label.TextProperty, "Description");
+            descriptionLabel.SetBinding(Label.TextProperty, "Description");
 
             var rightArrow = new CustomFontLabel
             {
@@ -172,7 +172,7 @@ namespace Rank.Gardevex.Application.Core.WebPromotion.Controls
                 HorizontalOptions = LayoutOptions.StartAndExpand,
                 Children =
                     {
-                        userNameTextLabel
+                        descriptionLabel
                     },
                 Orientation = StackOrientation.Vertical
             };
