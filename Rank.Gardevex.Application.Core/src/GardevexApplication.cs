@@ -116,9 +116,7 @@ namespace Rank.Gardevex.Application.Core
                 // It is also kept on the provider as its default.
                 PlatformSpecificProvider.DefaultConfiguration = (Configuration)serializer.Deserialize(configStream);
 
-                Configuration configuration = PlatformSpecificProvider.DefaultConfiguration;
-
-                Container.RegisterInstance(typeof(IApplicationConfiguration), configuration.Initialize(), new ContainerControlledLifetimeManager());
+                Container.RegisterInstance(typeof(IApplicationConfiguration), PlatformSpecificProvider.DefaultConfiguration.Initialize(), new ContainerControlledLifetimeManager());
 
                 NotificationService = Container.Resolve<INotificationService>();
 

@@ -39,10 +39,9 @@ namespace Rank.Gardevex.Application.Core.Caching
 			// The loader receives InsertOrUpdatePolicy so it can swap in a different policy for
 			// this type once it has fetched the data.
 			var value = onMissCache != null ? await onMissCache (InsertOrUpdatePolicy<T>) : null;
-			var valueObj = value;
 			// Stores the result even when it is null, overwriting any expired entry.
-			await _store.Set(compositeKey, valueObj);
-			return valueObj;
+			await _store.Set(compositeKey, value);
+			return value;
 		}
 
 		public Task<T> Get<T>(string key, Func<Action<CachePolicyBase>, T> onCacheMiss = null, CachePolicyBase policyBase = null) where T : class

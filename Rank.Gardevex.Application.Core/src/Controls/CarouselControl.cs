@@ -48,7 +48,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
         /// Compared by reference, so each new tuple from Translated is always passed on to the
         /// views.
         /// </summary>
-        public Tuple<decimal, uint> ItemsTranslation { get => (Tuple<decimal, uint>)GetValue(ItemsTranslationProperty); set { if ((object)ItemsTranslation == (object)value) return; SetValue(ItemsTranslationProperty, value); OnPropertyChanged(); } }
+        public Tuple<decimal, uint> ItemsTranslation { get => (Tuple<decimal, uint>)GetValue(ItemsTranslationProperty); set { if (ItemsTranslation == value) return; SetValue(ItemsTranslationProperty, value); OnPropertyChanged(); } }
 
         public bool ShouldLoop { get => (bool)GetValue(ShouldLoopProperty); set { if (ShouldLoop == value) return; SetValue(ShouldLoopProperty, value); OnPropertyChanged(nameof(IsLooping)); OnPropertyChanged(); } }
 
@@ -105,7 +105,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
 
         /// <summary>
         /// Wraps forward past the end. Example with 4 items: index 3 and diff 2 gives 3 + 2 = 5,
-        /// which is past 3, so excessDiff = 2 - 4 + 3 = 1. diff may be at most the item count.
+        /// which is past 3, so the result is 2 - 4 + 3 = 1. diff may be at most the item count.
         /// </summary>
         private int GetNextItemIndex(int index, int diff = 1)
         {
@@ -115,8 +115,7 @@ namespace Rank.Gardevex.Application.Core.Controls {
 
             if (index + diff <= itemCount - 1) return index + diff;
 
-            var excessDiff = diff - itemCount + index;
-            return excessDiff;
+            return diff - itemCount + index;
         }
 
         /// <summary>

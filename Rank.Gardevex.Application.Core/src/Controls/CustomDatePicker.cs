@@ -25,7 +25,7 @@ namespace Rank.Gardevex.Application.Core.Controls
 			// Null is not copied, so clearing NullableDate leaves Date as it was.
 			if (picker != null && newValue.HasValue)
 			{
-				((DatePicker)picker).Date = newValue.Value;
+				picker.Date = newValue.Value;
 			}
 		}
 

@@ -81,8 +81,7 @@ namespace Rank.Gardevex.Application.Core.Logging
 
         protected override Task DoFlushAsync(LogWriteContext context, IEnumerable<LogEventInfo> errors)
         {
-            LogPackage package = new LogPackage(errors);
-            return this.Call(this.Url, package);
+            return this.Call(this.Url, new LogPackage(errors));
         }
 
         /// <summary>

@@ -126,8 +126,7 @@ namespace Rank.Gardevex.Application.Core.Models
             double mHeight = Math.Abs(maxY - minY);
 
             // X is longitude and Y is latitude, starting at the minimum corner.
-            var boundBox = new Rectangle(minX, minY, mWidth, mHeight);
-            return boundBox;
+            return new Rectangle(minX, minY, mWidth, mHeight);
         }
 
         /// <summary>

@@ -69,12 +69,10 @@ namespace Rank.Gardevex.Application.Core.Services
 					// Objects serialised with TypeNameHandling.All by GeneratePrecompiledCache
 					// carry $type names; TypeNameHandling.Objects lets those be restored as their
 					// concrete types.
-					var errorHandling = JsonConvert.DeserializeObject<T>(reader.ReadToEnd(), new JsonSerializerSettings
+					return JsonConvert.DeserializeObject<T>(reader.ReadToEnd(), new JsonSerializerSettings
 					{
 						TypeNameHandling = TypeNameHandling.Objects,
 					});
-
-					return errorHandling;
 				}
 			}
 			catch
@@ -263,9 +261,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				.ContinueWith(task =>
 				{
 					var data = RetentionService.GetData(key, async () => {
-						var response = await PokerScheduleService.GetTournamentForId(siteId, tournamentId).WithErrorHandling();
-
-						return response;
+						return await PokerScheduleService.GetTournamentForId(siteId, tournamentId).WithErrorHandling();
 					}, cacheKey: string.Format("{0}-{1}", key.ToString(), tournamentId));
 
 					return data.WithErrorHandling();
@@ -280,9 +276,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
 			var data = RetentionService.GetData(key, async () =>
 			{
-				var response = await PokerScheduleService.GetTournamentForId(siteId, tournamentId).WithErrorHandling();
-
-				return response;
+				return await PokerScheduleService.GetTournamentForId(siteId, tournamentId).WithErrorHandling();
 			}, cacheKey: $@"{key.ToString()}-{tournamentId}");
 
 			return data.WithErrorHandling();
@@ -294,9 +288,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
 			var data = RetentionService.GetData(key, async () =>
 			{
-				var response = await PokerScheduleService.GetAllTournamentsBySiteId(siteId).WithErrorHandling();
-
-				return response;
+				return await PokerScheduleService.GetAllTournamentsBySiteId(siteId).WithErrorHandling();
 			}, cacheKey: $"{key}-{siteId}");
 
 			return data.WithErrorHandling();
@@ -309,11 +301,9 @@ namespace Rank.Gardevex.Application.Core.Services
 			var data = RetentionService.GetData(key, async () =>
 			{
 				// tournamentStage must not be null; its fields are also read for the partition.
-				var response = await PokerScheduleService.GetTournamentFlightEntrants(tournamentStage.siteId, tournamentStage.tournamentId, tournamentStage.stageId).WithErrorHandling();
-
 				// Partitioned by stage only, so two tournaments sharing a stageId would share one
 				// cached entry.
-				return response;
+				return await PokerScheduleService.GetTournamentFlightEntrants(tournamentStage.siteId, tournamentStage.tournamentId, tournamentStage.stageId).WithErrorHandling();
 			}, cacheKey: $"{key}-{tournamentStage.stageId}");
 
 			return data.WithErrorHandling();
@@ -330,9 +320,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				{
 					var data = RetentionService.GetData(key, async () =>
 					{
-						var response = await PokerScheduleService.GetTournamentEntrants(siteId, tournament).WithErrorHandling();
-
-						return response;
+						return await PokerScheduleService.GetTournamentEntrants(siteId, tournament).WithErrorHandling();
 					}, cacheKey: string.Format("{0}-{1}-{2}", key, siteId, tournament.tournamentId));
 
 					return data.WithErrorHandling();
@@ -346,9 +334,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
 			var data = RetentionService.GetData(key, async () =>
 			{
-				var response = await PokerScheduleService.GetTournamentEntrants(siteId, tournament).WithErrorHandling();
-
-				return response;
+				return await PokerScheduleService.GetTournamentEntrants(siteId, tournament).WithErrorHandling();
 			}, cacheKey: $"{key}-{siteId}-{tournament.tournamentId}");
 
 			return data.WithErrorHandling();
@@ -360,9 +346,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
 			var data = RetentionService.GetData(key, async () =>
 			{
-				var response = await PokerScheduleService.GetAllSites().WithErrorHandling();
-
-				return response;
+				return await PokerScheduleService.GetAllSites().WithErrorHandling();
 			}, cacheKey: $"{key}-{"listOfTournSites"}");
 
 			return data.WithErrorHandling();
@@ -374,10 +358,8 @@ namespace Rank.Gardevex.Application.Core.Services
 
 			var data = RetentionService.GetData(key, async () =>
 			{
-				var response = await OAuthService.GetToken().WithErrorHandling();
-
 				// A single fixed partition, so only one token is held at a time.
-				return response;
+				return await OAuthService.GetToken().WithErrorHandling();
 			}, cacheKey: $"{key}-{"OAuthToken"}");
 
 			return data.WithErrorHandling();
@@ -394,9 +376,7 @@ namespace Rank.Gardevex.Application.Core.Services
 				{
 					var data = RetentionService.GetData(key, async () =>
 					{
-						var response = await OAuthService.GetMembershipNumber(token, cardNumber, dateOfBirth).WithErrorHandling();
-
-						return response;
+						return await OAuthService.GetMembershipNumber(token, cardNumber, dateOfBirth).WithErrorHandling();
 					}, cacheKey: string.Format("{0}-{1}", key.ToString(), "MembershipNumber"));
 
 					return data.WithErrorHandling();
@@ -425,9 +405,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
 			var data = RetentionService.GetData(key, async () =>
 			{
-				var response = await OAuthService.GetPlaypointBalance(token, membershipNumber).WithErrorHandling();
-
-				return response;
+				return await OAuthService.GetPlaypointBalance(token, membershipNumber).WithErrorHandling();
 			}, cacheKey: $"{key + membershipNumber}-{"playpointBalance"}");
 
 			return data.WithErrorHandling();
@@ -464,9 +442,7 @@ namespace Rank.Gardevex.Application.Core.Services
 
 			var data = RetentionService.GetData(key, async () =>
 			{
-				var response = await PokerScheduleService.GetAllCashGamesBySiteId(siteId).WithErrorHandling();
-
-				return response;
+				return await PokerScheduleService.GetAllCashGamesBySiteId(siteId).WithErrorHandling();
 			}, cacheKey: $"{key}-{siteId}");
 
 			return data.WithErrorHandling();
@@ -480,21 +456,16 @@ namespace Rank.Gardevex.Application.Core.Services
 		{
 			var key = RetentionDataSourceKey.PackageExperience;
 
-			var data = RetentionService.GetData(key, async () =>
+			return RetentionService.GetData(key, async () =>
 			{
-                var result = await PackageExperienceService.GetAllPackagesForAllClubs();
-
-                return result;
+                return await PackageExperienceService.GetAllPackagesForAllClubs();
 
 			}, cacheKey: $"{key}");
-
-			return data;
 		}
 
         public List<Rank.API.Extended.Contracts.Packages> GetPackageListFromObject(JObject obj, int clubNumber)
         {
-            var packages = PackageExperienceService.GetPackagesForAllClubs(obj, clubNumber);
-            return packages;
+            return PackageExperienceService.GetPackagesForAllClubs(obj, clubNumber);
         }
 
 		/// <summary>

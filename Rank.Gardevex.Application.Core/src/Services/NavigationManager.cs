@@ -159,8 +159,7 @@ namespace Rank.Gardevex.Application.Core.Services
             return _mainThreadRunner.Run(() =>
             {
                 var startupPage = GardevexApplication.Current.StartupPage;
-                var dialogTask = startupPage.DisplayActionSheet(title, cancel, destroy, options);
-                return dialogTask.WithErrorHandling();
+                return startupPage.DisplayActionSheet(title, cancel, destroy, options).WithErrorHandling();
             });
         }
 

@@ -42,7 +42,7 @@ namespace Rank.Gardevex.Application.Core.Support
             // Only six placeholders are used, so TargetName is passed but never appears in the
             // link. Coordinates are formatted with the invariant culture, which always writes a
             // dot as the decimal separator.
-            var url = string.Format (CultureInfo.InvariantCulture, BaseUrl + "?saddr={0},{1}&daddr={2},{3}&t={4}&dirflg={5}" ,
+            return string.Format (CultureInfo.InvariantCulture, BaseUrl + "?saddr={0},{1}&daddr={2},{3}&t={4}&dirflg={5}" ,
                 options.FromPosition.Latitude,
                 options.FromPosition.Longitude,
                 options.ToPosition.Latitude,
@@ -50,8 +50,6 @@ namespace Rank.Gardevex.Application.Core.Support
                 maptypeString,
                 routeOption,
                 options.TargetName);
-
-            return url;
         }
     }
 }

@@ -44,8 +44,7 @@ namespace Rank.Gardevex.Application.Core.Support
 
 		public static View Set(this View v, double x, double y, double width, double height)
 		{
-			var rect = new Rectangle(x, y, width, height);
-			return v.Set(rect);
+			return v.Set(new Rectangle(x, y, width, height));
 		}
 
 		public static View X(this View v, double x)

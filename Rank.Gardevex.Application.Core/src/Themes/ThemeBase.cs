@@ -105,15 +105,13 @@ namespace Rank.Gardevex.Application.Core.Themes
         {
             // Truncates toward zero, so 1079 px at density 3 gives 359. A density of zero gives
             // infinity or NaN, and casting that to int gives an unspecified result.
-            var dp = (int)(pixelValue / PlatformSpecificProvider.ScreenDensity);
-            return dp;
+            return (int)(pixelValue / PlatformSpecificProvider.ScreenDensity);
         }
 
         public int ConvertDpToPixels(double dpValue)
         {
             // Also truncates, so 100.5 dp at density 1.5 gives 150.
-            var px = (int)(dpValue * PlatformSpecificProvider.ScreenDensity);
-            return px;
+            return (int)(dpValue * PlatformSpecificProvider.ScreenDensity);
         }
 
         public double ToFontSize(double value)

@@ -196,8 +196,7 @@ namespace Rank.Gardevex.Application.Core.Caching.Retention
         private async Task<RetentionPolicy> GetPolicyAsync()
         {
             var json = await DownloadPolicy();
-            var policy = JsonConvert.DeserializeObject<RetentionPolicy>(json);
-            return policy;
+            return JsonConvert.DeserializeObject<RetentionPolicy>(json);
         }
     }
 }

@@ -114,9 +114,7 @@ namespace Rank.Gardevex.Application.Core.Caching.Store
                 return null;
             }
 
-            var serializedValue = result.Value;
-
-            var typedValue = JsonConvert.DeserializeObject<T>(serializedValue, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects, });
+            var typedValue = JsonConvert.DeserializeObject<T>(result.Value, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects, });
 
             return new CacheItem<T>(result.TimeStamp, typedValue);
         }

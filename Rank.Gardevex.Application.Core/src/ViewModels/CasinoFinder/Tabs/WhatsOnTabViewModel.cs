@@ -123,8 +123,7 @@ namespace Rank.Gardevex.Application.Core.ViewModels.CasinoFinder.Tabs
 
             try
             {
-                Task<EventCategoryData[]> task = BusinessService.GetEventCategories();
-                eventCategoryDatas = task.Result;
+                eventCategoryDatas = BusinessService.GetEventCategories().Result;
             }
             catch
             {
