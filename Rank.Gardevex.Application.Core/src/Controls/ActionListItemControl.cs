@@ -48,7 +48,7 @@ namespace Rank.Gardevex.Application.Core.Controls
             // The text width leaves room for the arrow and a gap. On a 320-wide page with a
             // 24-wide icon at level 0, that is 320 - 10 - 10 - 24 - 20 = 256.
             _textLabel
-                .Height(-1, true)
+                .Height(L.AutoSize, true)
                 .Width(Theme.Current.PageSize.Width - Padding.Left - Padding.Right - L.IconSize.Width - Spacing)
                 .Left(Padding.Left)
                 .Top(Padding.Top);

@@ -71,7 +71,7 @@ namespace Rank.Gardevex.Application.Core.Controls
       };
 
       Children.Add(_label);
-      _label.Height(-1, true);
+      _label.Height(L.AutoSize, true);
 
       PropertyChanged += (sender, args) =>
       {

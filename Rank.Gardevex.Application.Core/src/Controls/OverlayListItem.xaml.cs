@@ -24,11 +24,11 @@ namespace Rank.Gardevex.Application.Core.Controls
 
             BindingContext = model;
             
-            Icon.Height(-1).Width(_iconWidth).Top(_topPadding + 5).Left(_horizontalPadding);
+            Icon.Height(L.AutoSize).Width(_iconWidth).Top(_topPadding + 5).Left(_horizontalPadding);
 
-            TitleLabel.Height(-1).Width(_textWidth).Top(_topPadding).AfterPrev(_horizontalPadding);
+            TitleLabel.Height(L.AutoSize).Width(_textWidth).Top(_topPadding).AfterPrev(_horizontalPadding);
 
-            DescriptionLabel.Height(-1).Width(_textWidth).BelowPrev(5).After(Icon, _horizontalPadding);
+            DescriptionLabel.Height(L.AutoSize).Width(_textWidth).BelowPrev(5).After(Icon, _horizontalPadding);
 
             // Indent equals icon width plus padding on both sides, so the separator starts under
             // the text column.
