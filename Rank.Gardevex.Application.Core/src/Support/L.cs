@@ -44,8 +44,7 @@ namespace Rank.Gardevex.Application.Core.Support
 
 		public static View Set(this View v, double x, double y, double width, double height)
 		{
-			var rect = new Rectangle(x, y, width, height);
-			return v.Set(rect);
+			return v.Set(new Rectangle(x, y, width, height));
 		}
 
 		public static View X(this View v, double x)
@@ -225,8 +224,8 @@ namespace Rank.Gardevex.Application.Core.Support
 		{
 			var rect = v.Rect ();
 			// Max throws on an empty array; the bottom edge taken is the lowest among all views.
-			double height = views.Select (view => view.Rect ()).Max (r => r.Y + r.Height);
-			rect.Y = height + margin;
+			double lowestBottom = views.Select (view => view.Rect ()).Max (r => r.Y + r.Height);
+			rect.Y = lowestBottom + margin;
 			v.Set (rect);
 			return v;
 		}
@@ -403,9 +402,9 @@ namespace Rank.Gardevex.Application.Core.Support
 
 			if (from != null) 
 			{
-				var lr = from.Rect ();
+				var fromRect = from.Rect ();
 				// Starts just past the right edge of the from view.
-				x = lr.X + lr.Width + margin;
+				x = fromRect.X + fromRect.Width + margin;
 			}
 
 			var x2 = PageWidth - margin;
@@ -439,8 +438,8 @@ namespace Rank.Gardevex.Application.Core.Support
 
 			if (from != null) 
 			{
-				var lr = from.Rect ();
-				y = lr.Y + lr.Height + margin;
+				var fromRect = from.Rect ();
+				y = fromRect.Y + fromRect.Height + margin;
 			}
 
 			var y2 = PageHeight - margin;
