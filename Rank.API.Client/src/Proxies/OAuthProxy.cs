@@ -22,8 +22,7 @@ namespace Rank.API.Client.Proxies
             // Token requests use the Basic client header, while later calls use the token's own
             // type and value.
             Task<AuthToken> tokenTask = CallAuthApi<AuthToken>(Routes.GetOAuthToken, ApiSettings.BaseOAuthTokenUrl, parameters, null, headers.GetTokenHeaders());
-            // Reading Result blocks until the token call completes and throws if it failed; the
-            // headers then hold the new token for later calls.
+            // Reading Result blocks until the token call completes and throws if it failed.
             headers.SetPostTokenHeaders(tokenTask.Result);
             return tokenTask;
         }

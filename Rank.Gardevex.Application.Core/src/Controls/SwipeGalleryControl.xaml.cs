@@ -143,7 +143,7 @@ namespace Rank.Gardevex.Application.Core.Controls
 				// valid picture once one has been shown.
 				_currentPictureIndex = i;
 
-				if ((int)GetValue(CurrentPictureIndexProperty) != i)
+				if (CurrentPictureIndex != i)
 				{
 					SetValue(CurrentPictureIndexProperty, i);
 					return;
