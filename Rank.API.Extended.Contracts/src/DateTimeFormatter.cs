@@ -5,7 +5,7 @@ using System.Text;
 namespace Rank.API.Extended.Contracts
 {
     /// <summary>
-    /// Turns service timestamps into UTC day values and a local display time.
+    /// Turns service timestamps into a local day and display time.
     /// </summary>
     public class DateTimeFormatter
     {
@@ -23,20 +23,17 @@ namespace Rank.API.Extended.Contracts
         }
 
         /// <summary>
-        /// Example: 0 becomes (0 + 978307200) * 1000 ms after 1970-01-01 UTC. Day and Date are
-        /// taken before ToLocalTime, so they hold the UTC day, while EndDate and the text built
-        /// from it use local time.
+        /// Example: 0 becomes (0 + 978307200) * 1000 ms after 1970-01-01 UTC. Day, Date, EndDate
+        /// and the text built from it all use local time.
         /// </summary>
         public void SetDateTime(long startDateTime)
         {
             long epochTime = (startDateTime + DATE_EPOCH_ADDITION) * 1000;
 
-            EndDate = StartDate.AddMilliseconds(epochTime);
+            EndDate = StartDate.AddMilliseconds(epochTime).ToLocalTime();
 
             string dayName = EndDate.DayOfWeek.ToString();
             Date = EndDate.Day;
-
-            EndDate = EndDate.ToLocalTime();
 
             FormatDayOfWeek(dayName);
         }

@@ -359,7 +359,7 @@ namespace Rank.API.Extended.Contracts
 
                 if (split >= 0)
                 {
-                    return gameSummaryDisplay.Substring(0, (split + 2));
+                    return gameSummaryDisplay.Substring(0, Math.Min(split + 2, gameSummaryDisplay.Length));
                 }
                 else
                 {

@@ -419,7 +419,7 @@ namespace Rank.Gardevex.Application.Android
             // gardevex_abc_twitter_image.jpg.
             string path = string.Format(_imageTempPath, casinoName);
             var webClient = new WebClient();
-            var imageBytes = webClient.DownloadDataTaskAsync(imgUrl).Result;
+            var imageBytes = webClient.DownloadData(imgUrl);
             // Create truncates an existing file, so no trailing bytes from an older image remain.
             var fileStream = new FileStream(path, FileMode.Create);
             fileStream.Write(imageBytes, 0, imageBytes.Length);

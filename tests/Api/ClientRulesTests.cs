@@ -9,6 +9,14 @@ using Xunit;
 
 namespace Rank.Gardevex.Tests.Api
 {
+    /// <summary>Runs alone: a date case sets the process's time zone for a moment.</summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class LocalTimeCollection
+    {
+        public const string Name = "Local time";
+    }
+
+    [Collection(LocalTimeCollection.Name)]
     public class ClientRulesTests
     {
         [Fact]
@@ -49,6 +57,22 @@ namespace Rank.Gardevex.Tests.Api
             Assert.Equal("Wed", formatter.Day);
             Assert.Equal(3, formatter.Date);
 
+            // 03:00 UTC on Wednesday 3 January 2001 is Tuesday evening in Los Angeles.
+            Environment.SetEnvironmentVariable("TZ", "America/Los_Angeles");
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                formatter.SetDateTime(86400 * 2 + 3 * 3600);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", null);
+                TimeZoneInfo.ClearCachedData();
+            }
+            Assert.Equal("Tue", formatter.Day);
+            Assert.Equal(2, formatter.Date);
+            Assert.Equal("Tue, 02 January 2001", formatter.GetFullDateFormat());
+
             var yearMonth = new YearMonthFormatter();
             Assert.Equal("March 2017", yearMonth.GetYearAndMonth("201703"));
             Assert.Equal(string.Empty, yearMonth.GetYearAndMonth(null));
@@ -70,6 +94,7 @@ namespace Rank.Gardevex.Tests.Api
             Assert.Equal("-", tournament.GetGuaranteeFormatted);
             Assert.Equal("Total Prizes: £150", tournament.GetTotalPrizeAmount);
             Assert.Equal("NLH £50 + £5", tournament.GetTournamentDetailSummary);
+            Assert.Equal("Buy-in £", new Tournament { gameSummaryDisplay = "Buy-in £" }.GetTournamentDetailSummary);
             Assert.True(tournament.IsPrevious());
         }
 

@@ -52,6 +52,9 @@ namespace Rank.Gardevex.Tests.Core
             Assert.Equal("fresh 1", await _cache.Get("key", _ => Source(), policy));
             await Task.Delay(2500);
             Assert.Equal("fresh 2", await _cache.Get("key", _ => Source(), policy));
+
+            // A synchronous loader may set the policy too.
+            Assert.Equal("loaded", await _cache.Get<string>("other", setPolicy => { setPolicy(policy); return "loaded"; }));
         }
 
         [Fact]

@@ -58,6 +58,12 @@ namespace Rank.Gardevex.Tests.Core
 
             Assert.True(await first);
             Assert.True(await synchronizer.Sync(() => Task.CompletedTask));
+
+            // A failing action frees the synchronizer after its pause as well.
+            await Assert.ThrowsAsync<InvalidOperationException>(() => synchronizer.Sync(() => Task.FromException(new InvalidOperationException()), 0));
+            Assert.Throws<InvalidOperationException>(() => synchronizer.Sync((Action)(() => throw new InvalidOperationException()), 0));
+            await Task.Delay(100);
+            Assert.True(await synchronizer.Sync(() => Task.CompletedTask));
         }
 
         private class Provider : FederationProviderBase

@@ -1,5 +1,11 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Text.Json.Nodes;
+using Rank.Gardevex.Application.Android.Renderers;
+using Rank.Gardevex.Application.Core.Controls;
 using Rank.Gardevex.Tests.Support;
+using Xamarin.Forms;
+using Xamarin.Forms.Platform.Android;
 using Xunit;
 using NavigationManager = Rank.Gardevex.Application.Core.Services.NavigationManager;
 
@@ -25,6 +31,9 @@ namespace Rank.Gardevex.Tests.Screens
             app.Run("tap 4");
             return app.WaitFor("FRIDAY FREEZEOUT");
         }
+
+        private static IEnumerable<SegmentedControl> SegmentedControls(Element element) =>
+            ((IElementController)element).LogicalChildren.SelectMany(SegmentedControls).Prepend(element as SegmentedControl).Where(c => c != null);
 
         [Fact]
         public void PokerScheduleLeadsThroughTheHubToThePokerCasinos()
@@ -67,6 +76,10 @@ namespace Rank.Gardevex.Tests.Screens
             Assert.Contains("label LEEDS\n6 label January 2027\n7 row FRIDAY FREEZEOUT", current);
             Assert.Contains("8 row WINTER SERIES MAIN EVENT", current);
             Assert.DoesNotContain("DEEPSTACK", current);
+            var segments = SegmentedControls(NavigationManager.CurrentPage).First();
+            var buttons = ((SegmentedControlRenderer)Platform.GetRenderer(segments)).Control;
+            Assert.Equal(3, buttons.ChildCount);
+            Assert.Equal(segments.TextSize, ((global::Android.Widget.Button)buttons.GetChildAt(0)).TextSize);
 
             var previous = app.Run("tap PREVIOUS");
             Assert.Contains("label November 2026\n7 row NOVEMBER DEEPSTACK", previous);
@@ -93,6 +106,11 @@ namespace Rank.Gardevex.Tests.Screens
 
             app.Run("back");
             Assert.StartsWith("== TournamentDetailsPage ==", app.Run("tap 7"));
+
+            // A refresh that cannot reach the server leaves the details up and stops the activity indicator.
+            app.StopServer();
+            Assert.StartsWith("== TournamentDetailsPage ==", app.Run("tap refresh.png"));
+            Assert.False(NavigationManager.CurrentPage.ViewModel.ActivityIndicatorVisible);
         }
 
         [Fact]

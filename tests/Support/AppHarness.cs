@@ -70,6 +70,9 @@ namespace Rank.Gardevex.Tests.Support
             Phone = Phone.Start(typeof(Rank.Gardevex.Application.Android.SplashScreen).Assembly);
         }
 
+        /// <summary>Stops the API replacement, as when the network is lost.</summary>
+        public void StopServer() => _server.StopAsync().Wait();
+
         /// <summary>The API replacement's root, e.g. http://127.0.0.1:PORT/.</summary>
         public string BaseUrl { get; }
 

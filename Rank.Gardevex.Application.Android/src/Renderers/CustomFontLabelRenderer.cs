@@ -22,6 +22,10 @@ namespace Rank.Gardevex.Application.Android.Renderers {
         protected override void OnElementChanged(ElementChangedEventArgs<Label> e) {
             base.OnElementChanged(e);
 
+            if (e.NewElement == null) {
+                return;
+            }
+
             // subscribe to dispose request to make sure no reference leak
             this.SubscribeElement(e.NewElement);
 

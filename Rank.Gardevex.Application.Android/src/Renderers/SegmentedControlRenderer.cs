@@ -24,10 +24,10 @@ namespace Rank.Gardevex.Application.Android.Renderers
 			}
 
 			_segmentedControlDroidView = new SegmentedControlDroidView(Context);
-			SetProperties();
 
 			Element.PropertyChanged += OnPropertyChanged;
 			SetNativeControl(_segmentedControlDroidView);
+			SetProperties();
 
 			base.OnElementChanged(e);
 			ObjectDisposer.SubscribeElement(this, e.NewElement);
@@ -53,13 +53,14 @@ namespace Rank.Gardevex.Application.Android.Renderers
 				return;
 			}
 
-			_segmentedControlDroidView.Segments = Element.Segments;
-			_segmentedControlDroidView.SelectedSegmentIndex = Element.SelectedSegmentIndex;
 			_segmentedControlDroidView.BackgroundColor = Element.BackgroundColor.ToAndroid();
 			_segmentedControlDroidView.TextSize = Element.TextSize;
 			// The indicator colour follows the current theme rather than the element.
 			_segmentedControlDroidView.IndicatorColor = Theme.Current.Primary.ToAndroid();
 			_segmentedControlDroidView.ForeColor = Element.ForeColor.ToAndroid();
+			// Buttons are built and styled from the values above.
+			_segmentedControlDroidView.Segments = Element.Segments;
+			_segmentedControlDroidView.SelectedSegmentIndex = Element.SelectedSegmentIndex;
 
 			_segmentedControlDroidView.Invalidate();
 		}

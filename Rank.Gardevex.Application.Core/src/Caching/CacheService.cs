@@ -46,9 +46,8 @@ namespace Rank.Gardevex.Application.Core.Caching
 
 		public Task<T> Get<T>(string key, Func<Action<CachePolicyBase>, T> onCacheMiss = null, CachePolicyBase policyBase = null) where T : class
 		{
-			// The loader is handed null rather than the policy setter, so a synchronous loader
-			// cannot change the policy.
-			return Get(key, p=> onCacheMiss != null? Task.FromResult(onCacheMiss(null)) : Task.FromResult((T)null), policyBase);
+			// The loader is handed the policy setter, as the asynchronous loader is.
+			return Get(key, p=> onCacheMiss != null? Task.FromResult(onCacheMiss(p)) : Task.FromResult((T)null), policyBase);
 		}
 
 		public Task<T> Get<T>(string key, T valueObj, CachePolicyBase policyBase = null) where T : class

@@ -34,15 +34,19 @@ namespace Rank.Gardevex.Application.Core.Services
             // Atomic claim: a second caller finds 1 and returns without running anything.
             if (Interlocked.CompareExchange(ref _exclusive, 1, 0) != 0) return;
 
-            // If the action throws, the flag is never reset.
-            action.Invoke();
-            
-            // Release comes separationDelay ms after the action, 200 by default, so quick repeat
-            // taps are ignored.
-            Task.Delay(separationDelay).ContinueWith(d =>
+            try
             {
-                _exclusive = 0;
-            });
+                action.Invoke();
+            }
+            finally
+            {
+                // Release comes separationDelay ms after the action, 200 by default, even when
+                // it throws, so quick repeat taps are ignored.
+                Task.Delay(separationDelay).ContinueWith(d =>
+                {
+                    _exclusive = 0;
+                });
+            }
         }
 
         /// <summary>
@@ -52,11 +56,17 @@ namespace Rank.Gardevex.Application.Core.Services
         {
             if (Interlocked.CompareExchange(ref _exclusive, 1, 0) == 0)
             {
-                await action();
-                await Task.Delay(separationDelay).ContinueWith(d =>
+                try
                 {
-                    _exclusive = 0;
-                });
+                    await action();
+                }
+                finally
+                {
+                    await Task.Delay(separationDelay).ContinueWith(d =>
+                    {
+                        _exclusive = 0;
+                    });
+                }
 
                 return true;
             }

@@ -339,33 +339,38 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
         }
 
         // Refresh page data
-        public async void TournamentDetailsRefresh()
+        public async Task TournamentDetailsRefresh()
         {
             IncreaseActivityIndicatorReference();
-
-            Tournament refreshedTournament = (from x in (await GetTournamentDetails()).data.listOfTournament
-                                     select x).FirstOrDefault();
-            
-            // The fetched tournament is changed in place and the same instance is returned and
-            // stored.
-            CurrentTournament = ConstructTournamentDate(refreshedTournament);
-
-            // Entrants are refreshed for NavigationParameter.currentTournament, not for the
-            // CurrentTournament just reloaded above.
-            var entrantsModel = await RefreshTournamentEntrants(NavigationParameter.currentTournament);
-            List<TournamentEntrant> entrants = entrantsModel.data.listOfTournamentEntry.ToList();
-
-            // An empty refresh leaves the previous entrant list and EntrantsAvaliable as they
-            // were; only a non-empty result replaces them.
-            if (entrants.Count > 0)
+            try
             {
-                EntrantsAvaliable = true;
+                Tournament refreshedTournament = (from x in (await GetTournamentDetails()).data.listOfTournament
+                                         select x).FirstOrDefault();
 
-                CurrentTournamentEntrants = SortTournamentEntrants(entrants);
-                NavigationParameter.currentTournamentEntrantsCount = CurrentTournamentEntrants.Count;
+                // The fetched tournament is changed in place and the same instance is returned and
+                // stored.
+                CurrentTournament = ConstructTournamentDate(refreshedTournament);
+
+                // Entrants are refreshed for NavigationParameter.currentTournament, not for the
+                // CurrentTournament just reloaded above.
+                var entrantsModel = await RefreshTournamentEntrants(NavigationParameter.currentTournament);
+                List<TournamentEntrant> entrants = entrantsModel.data.listOfTournamentEntry.ToList();
+
+                // An empty refresh leaves the previous entrant list and EntrantsAvaliable as they
+                // were; only a non-empty result replaces them.
+                if (entrants.Count > 0)
+                {
+                    EntrantsAvaliable = true;
+
+                    CurrentTournamentEntrants = SortTournamentEntrants(entrants);
+                    NavigationParameter.currentTournamentEntrantsCount = CurrentTournamentEntrants.Count;
+                }
             }
-            
-            DecreaseActivityIndicatorReference();
+            finally
+            {
+                // Released even when the refresh fails.
+                DecreaseActivityIndicatorReference();
+            }
         }
 
         // MARK: Service requests

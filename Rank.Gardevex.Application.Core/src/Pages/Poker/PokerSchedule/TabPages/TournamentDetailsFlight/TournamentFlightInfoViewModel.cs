@@ -482,7 +482,7 @@ namespace Rank.Gardevex.Application.Core.Pages.Poker.PokerSchedule.TabPages.Tour
 			}
 		}
 
-		public async void TournamentDetailsRefresh()
+		public async Task TournamentDetailsRefresh()
 		{
 			// Only the first tournament in the refreshed list is used.
 			var refreshedTournament = (await GetTournamentDetails()).data.listOfTournament.FirstOrDefault();
